@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DeactivateMe : MonoBehaviour
+{
+    void Awake()
+	{
+		this.gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,100 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Queues message boxes and shows one at a time, cloning each into the UI.
+/// </summary>
+public class MsgBoxAlarm : Manager<MsgBoxAlarm> {
+
+	public GameObject MsgBox;
+	public GameObject UI;
+	public GameObject Happy;
+	GameObject tmpRp;
+	 
+	public GameObject PivotObj;
+	Vector3 tmpvec = new Vector3(0.0f, -380.0f, 0.0f);
+
+
+	/// <summary>
+	/// Static, so it outlives scenes. It is a stack, so the newest request is shown first.
+	/// </summary>
+	public static Stack<GameObject> MsgStack = new Stack<GameObject>();
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// A new box appears only after the previous clone is destroyed, which makes tmpRp null
+		// again.
+		if(tmpRp == null && MsgStack.Count != 0) {
+			tmpRp = Instantiate(MsgStack.Pop()) as GameObject;
+			tmpRp.transform.SetParent(UI.transform);
+			tmpRp.gameObject.SetActive(true);
+
+			Vector2 anchor = new Vector2();
+			Vector3 scale = new Vector3();
+
+			anchor.Set(0.5f, 0.5f);
+			tmpRp.GetComponent<RectTransform> ().anchorMax = anchor;
+			tmpRp.GetComponent<RectTransform> ().anchorMin = anchor;
+			tmpRp.GetComponent<RectTransform> ().pivot = anchor;			
+			scale.Set(1, 1, 1);
+
+			// The clone is centred on the UI root and its scale reset to 1, since reparenting can
+			// change scale.
+			tmpRp.GetComponent<RectTransform>().position = UI.transform.position;
+			tmpRp.GetComponent<RectTransform> ().localScale = scale;
+		}
+		else {
+			return;
+		}
+    }
+
+    /// <summary>
+    /// Empty button texts fall back to string 92 for Yes and OK and string 3 for No.
+    /// </summary>
+    public void PushAlarm(int code, string msg, int type, string yestext = "", string oktext = "", string notext = "")
+    {
+        if (yestext == string.Empty)
+        {
+            yestext = Manager<StringMgr>.GetInstance().GetString(92);
+        }
+
+        if (oktext == string.Empty)
+        {
+            oktext = Manager<StringMgr>.GetInstance().GetString(92);
+        }
+
+        if (notext == string.Empty)
+        {
+            notext = Manager<StringMgr>.GetInstance().GetString(3);
+        }
+
+        MsgBox.GetComponent<MsgBox>().SetMsg(code, msg, type, yestext, oktext, notext);
+        // The same template object is pushed every time. A later push changes it before an earlier
+        // entry is cloned, so queued entries all show the last settings.
+        MsgStack.Push(MsgBox);
+    }
+
+    public void PushAlarm(int code, string msg, int type, int param1 = 0, int param2 = 0, int param3 = 0, string yestext = "", string oktext = "", string notext = "") {
+		if(yestext == string.Empty) {
+			yestext = Manager<StringMgr>.GetInstance().GetString(92);
+		}
+
+		if(oktext == string.Empty) {
+			oktext = Manager<StringMgr>.GetInstance().GetString(92);
+		}
+
+		if(notext == string.Empty) {
+			notext = Manager<StringMgr>.GetInstance().GetString(3);
+		}
+
+		MsgBox.GetComponent<MsgBox>().SetMegParam(param1, param2, param3);
+		MsgBox.GetComponent<MsgBox>().SetMsg(code, msg, type, yestext, oktext, notext);
+		MsgStack.Push(MsgBox);
+	}
+}

@@ -1,0 +1,124 @@
+using System.Collections.Generic;
+using UnityEngine;
+using System.Linq;
+using UnityEngine.UI;
+
+/// <summary>
+/// Loads QuestData from RankDataFiles into its own table, kept apart from QuestMgr's table.
+/// </summary>
+public class QuestMgrTest : Manager<QuestMgrTest>
+{
+    public List<string> RankDataFiles;
+
+
+    protected Dictionary<int, QuestData> types;
+    protected Loader<QuestData> loader;
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+
+    protected override void Init()
+    {
+        types = new Dictionary<int, QuestData>();
+
+
+        if (RankDataFiles != null)
+        {
+            foreach (string dataFile in RankDataFiles)
+            {
+
+                LoadExpDataFromResource(dataFile, false);
+
+            }
+        }
+
+        initialised = true;
+    }
+
+    public virtual bool CanBuildBuilding(int buildingTypeId)
+    {
+
+        if (types.ContainsKey(buildingTypeId))
+        {
+
+            return true;
+
+        }
+        return false;
+
+    }
+
+    /// <summary>
+    /// When skipDuplicates is true a repeated Code is skipped and the first entry is kept.
+    /// Otherwise the Dictionary.Add error is rethrown.
+    /// </summary>
+    public virtual void LoadExpDataFromResource(string dataFile, bool skipDuplicates)
+    {
+
+        if (loader == null)
+        {
+
+            loader = new Loader<QuestData>();
+
+        }
+
+
+        List<QuestData> aBuildingScheme = loader.Load(dataFile);
+
+
+        foreach (QuestData buildingScheme in aBuildingScheme)
+        {
+
+            try
+            {
+
+                types.Add(buildingScheme.Code, buildingScheme);
+
+            }
+            catch (System.Exception e)
+            {
+                if (!skipDuplicates)
+                {
+
+                    throw e;
+
+                }
+            }
+
+        }
+
+
+    }
+
+
+    /// <summary>
+    /// Returns null for an unknown id, so callers must check before using the result.
+    /// </summary>
+    public virtual QuestData GetRankTypeData(int id)
+    {
+
+        if (types.ContainsKey(id))
+        {
+
+            return types[id];
+
+        }
+
+        return null;
+    }
+
+
+
+
+    public virtual int GetRankDataCount()
+    {
+
+        return types.Count();
+
+    }
+}

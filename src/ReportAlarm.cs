@@ -1,0 +1,51 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Shows queued reports one at a time, at least 3 game seconds apart. The stack makes them come out
+/// newest first.
+/// </summary>
+public class ReportAlarm : Manager<ReportAlarm>
+{
+    public GameObject PivotObj;
+    public static Stack<GameObject> ReportStack = new Stack<GameObject>();
+    public GameObject Report;
+    public GameObject UI;
+    public GameObject Happy;
+
+    float delta;
+    GameObject tmpRp;
+    Vector3 tmpvec = new Vector3(0f, -380f, 0f);
+
+    void Start()
+    {
+        // Starting at 3 lets the first queued report show on the first frame.
+        delta = 3f;
+    }
+
+    void Update()
+    {
+        delta += Time.deltaTime * Manager<TimeMgr>.GetInstance().GameSpeed;
+        if (tmpRp == null && delta >= 3.0f)
+        {
+            if (ReportStack.Count != 0)
+            {
+                tmpRp = (GameObject)Instantiate(ReportStack.Pop());
+                tmpRp.transform.SetParent(UI.transform);
+                tmpRp.GetComponent<RectTransform>().transform.Translate(Happy.transform.position + tmpvec);
+                delta = 0f;
+            }
+        }
+    }
+
+
+
+    public void PushAlarm(int code, string msg)
+    {
+        Report.GetComponent<Report>().SetReport(code, msg);
+        // This pushes the same Report template every time, and SetReport changes its text. Copies
+        // are made only when shown, so all pending entries show the latest message.
+        ReportStack.Push(Report);
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class WorldManager : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
+/// <summary>
+/// Serializable so news entries can be stored; each field is a code.
+/// </summary>
+[System.Serializable]
+public class NewsData
+{
+
+    public NewsData()
+    {
+    }
+    public virtual int Code { get; set; }
+    public virtual int FacilityNum { get; set; }
+    public virtual int Des { get; set; }
+
+}
