@@ -132,7 +132,7 @@ public class InfoMenu : MonoBehaviour {
                 else
                 {
                     // At the limit, the alarm is shown and the panel still closes below.
-                    Manager<MsgBoxAlarm>.GetInstance().PushAlarm(0, Manager<StringMgr>.GetInstance().GetString(241), 0);
+                    Manager<MsgBoxAlarm>.GetInstance().PushAlarm(0, Manager<StringMgr>.GetInstance().GetString(241), 0, string.Empty);
                 }
             }
 
@@ -635,7 +635,7 @@ public class InfoMenu : MonoBehaviour {
     /// </summary>
     public void ClickNOLevelUp()
     {
-        Manager<MsgBoxAlarm>.GetInstance().PushAlarm(0, Manager<StringMgr>.GetInstance().GetString(16), 0);
+        Manager<MsgBoxAlarm>.GetInstance().PushAlarm(0, Manager<StringMgr>.GetInstance().GetString(16), 0, string.Empty);
     }
 
     /// <summary>

@@ -294,7 +294,7 @@ public class UserInfo : Manager<UserInfo> {
         // The rank 5 alarm appears only while BB is zero.
         if (Rank == 5 && BB == 0 )
         {
-            Manager<MsgBoxAlarm>.GetInstance().PushAlarm(9999, Manager<StringMgr>.GetInstance().GetString(243), 2);
+            Manager<MsgBoxAlarm>.GetInstance().PushAlarm(9999, Manager<StringMgr>.GetInstance().GetString(243), 2, string.Empty);
 
         }
 		LVUPAnim.SetTrigger("StartPlay");
@@ -744,7 +744,7 @@ public class UserInfo : Manager<UserInfo> {
         }
         else
         {
-            Manager<MsgBoxAlarm>.GetInstance().PushAlarm(0,Manager<StringMgr>.GetInstance().GetString(90));
+            Manager<MsgBoxAlarm>.GetInstance().PushAlarm(0,Manager<StringMgr>.GetInstance().GetString(90), 0, string.Empty);
         }
 
     }

@@ -648,7 +648,7 @@ public class WorldMgr : Manager<WorldMgr>
 			if(nowdate != DateTime.Now.Day)
 			{
 				nowdate = System.DateTime.Now.Day;
-				Manager<MsgBoxAlarm>.GetInstance().PushAlarm(0, Manager<StringMgr>.GetInstance().GetString(248), 0);
+				Manager<MsgBoxAlarm>.GetInstance().PushAlarm(0, Manager<StringMgr>.GetInstance().GetString(248), 0, string.Empty);
 				// The daily bonus is 10000 gold, saved at once so it persists.
 				Manager<UserInfo>.GetInstance().GetGold(10000);
 				Manager<DataMgr>.GetInstance().SaveUserState();
@@ -1559,7 +1559,7 @@ public class WorldMgr : Manager<WorldMgr>
 		}
 		else
 		{	
-			Manager<MsgBoxAlarm>.GetInstance().PushAlarm(0, Manager<StringMgr>.GetInstance().GetString(60), 0);
+			Manager<MsgBoxAlarm>.GetInstance().PushAlarm(0, Manager<StringMgr>.GetInstance().GetString(60), 0, string.Empty);
 		}
 	}
 	public void ClickLobbyBtn()

@@ -1,0 +1,89 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The typed commands of the start: each turns into what the scene's buttons, touches and keys
+/// would send, and runs the frames.
+/// </summary>
+public static class Commands
+{
+    /// <summary>Registers the scenes and opens the first one, scIntro.</summary>
+    public static void Boot()
+    {
+        Scenes.Register();
+        SceneManager.Load("scIntro");
+    }
+
+    /// <summary>Runs one command line; false once the game has quit.</summary>
+    public static bool Execute(string line, TextWriter output)
+    {
+        string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return true;
+        try
+        {
+            switch (words[0])
+            {
+                case "call": Call(words[1], words[2], words.Skip(3).ToArray()); EngineLoop.Frame(); break;
+                case "tap": Tap(Float(words[1]), Float(words[2])); break;
+                case "key":
+                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                    EngineLoop.Frame();
+                    break;
+                case "wait": EngineLoop.Run(Float(words[1])); break;
+                case "show": Show(output); break;
+                case "quit": Application.Quit(); break;
+                default: output.WriteLine("unknown command: " + words[0]); break;
+            }
+        }
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMethodException)
+        {
+            output.WriteLine("bad command: " + line.Trim() + " (" + e.Message + ")");
+        }
+        return !Application.HasQuit;
+    }
+
+    static float Float(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    // A button's or an event trigger's listener: the public method on the active object that carries the component.
+    static void Call(string component, string method, string[] args)
+    {
+        Type type = typeof(WorldMgr).Assembly.GetTypes().FirstOrDefault(t => t.Name == component && typeof(Component).IsAssignableFrom(t))
+                    ?? throw new ArgumentException("no component " + component);
+        var target = UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault()
+                     ?? throw new ArgumentException("no active object carries " + component);
+        MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                           .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length)
+                       ?? throw new MissingMethodException(component, method);
+        object[] values = m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        try { m.Invoke(target, values); }
+        catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+    }
+
+    // A finger on the world point (x, y) of the grid plane: the pointer moves there through the camera,
+    // and the camera's touch handler gets down, then up, as its event trigger sends them.
+    static void Tap(float x, float y)
+    {
+        Camera cam = Camera.main ?? throw new ArgumentException("no camera");
+        Input.mousePosition = cam.WorldToScreenPoint(new Vector3(x, y, 0));
+        TouchLast touch = cam.GetComponent<TouchLast>();
+        Input.SetMouseButton(0, true);
+        if (touch != null) touch.OnTouchDown();
+        EngineLoop.Frame();
+        Input.SetMouseButton(0, false);
+        if (touch != null) touch.TouchUp();
+        EngineLoop.Frame();
+    }
+
+    // The screen: every active Text with its object's name.
+    static void Show(TextWriter output)
+    {
+        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+            if (!string.IsNullOrEmpty(text.text)) output.WriteLine(text.name + ": " + text.text.Replace("\n", " / "));
+    }
+}
