@@ -29,7 +29,7 @@ public static class Commands
         {
             switch (words[0])
             {
-                case "call": Call(words[1], words[2], words.Skip(3).ToArray()); EngineLoop.Frame(); break;
+                case "call": Call(words[1], words[2], words.Skip(3).ToArray()); EngineLoop.Run(EngineLoop.FrameTime); break;
                 case "tap": Tap(Float(words[1]), Float(words[2])); break;
                 case "key":
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));

@@ -36,8 +36,9 @@ public static partial class Scenes
 
         // Prefabs.
         GameObject coin = GameObject.CreatePrefab("GetIcon");
-        coin.AddComponent<SpriteRenderer>();
-        coin.AddComponent<GetGoldAnim>();
+        coin.AddComponent<GetGoldAnim>().Icon = new[] {
+            Add<SpriteRenderer>("Gold", coin.transform).gameObject, Add<SpriteRenderer>("Exp", coin.transform).gameObject,
+            Add<SpriteRenderer>("Clean", coin.transform).gameObject };
 
         GameObject cloud = GameObject.CreatePrefab("Cloud");
         cloud.AddComponent<Animator>();
@@ -158,9 +159,6 @@ public static partial class Scenes
         Image[] bBtnImgBG = Many<Image>("BBtnImgBG", 4, hud.transform);
         GameObject qBtn = Btn("QBtn", hud.transform, false);
         Text qBtnText = Txt("QBtntext", qBtn.transform);
-        var menuText = new Text[51];
-        Transform labels = Obj("MenuText", hud.transform).transform;
-        for (int i = 0; i < menuText.Length; i++) menuText[i] = Txt("MenuText" + i, labels);
 
         HappyPanel happy = Add<HappyPanel>("HappyPanel", hud.transform);
         happy.HappyIcon = Img("HappyIcon", happy.transform).gameObject;
@@ -299,6 +297,28 @@ public static partial class Scenes
         GameObject cashShopObj = Obj("CashShop", ui, false);
         cashShopObj.AddComponent<CashShop>();
 
+        // The tutorial's talk, the pop-up over a tapped facility, the test modal window's panels.
+        TalkUI talk = Add<TalkUI>("TalkUI", ui);
+        talk.TalkPanel = Obj("TalkPanel", talk.transform, false);
+        talk.TalkText = Txt("TalkText", talk.TalkPanel.transform);
+        talk.Face = Img("Face", talk.TalkPanel.transform);
+
+        SelectAlarm select = Add<SelectAlarm>("SelectAlarm", ui);
+        select.AlarmPanel = Obj("AlarmPanel", select.transform, false);
+        select.NameText = Txt("NameText", select.AlarmPanel.transform);
+        select.LevelText = Txt("LevelText", select.AlarmPanel.transform);
+        select.InfoBtn = Btn("InfoBtn", select.AlarmPanel.transform);
+
+        ModalPanel modalPanel = Add<ModalPanel>("ModalPanel", ui);
+        modalPanel.modalPanelObject = Obj("Panel", modalPanel.transform, false);
+        Transform mt = modalPanel.modalPanelObject.transform;
+        modalPanel.question = Txt("question", mt);
+        modalPanel.iconImage = Img("iconImage", mt);
+        modalPanel.yesButton = Add<Button>("yesButton", mt);
+        modalPanel.noButton = Add<Button>("noButton", mt);
+        modalPanel.cancelButton = Add<Button>("cancelButton", mt);
+        Add<DisplayManager>("DisplayManager", ui).displayText = Txt("displayText", ui);
+
         // Player info.
         PlayerPanel player = Add<PlayerPanel>("PlayerPanel", hud.transform);
         player.backbtn = Btn("backbtn", player.transform, false);
@@ -357,6 +377,14 @@ public static partial class Scenes
         msgBox.CashShop = cashShopObj;
         msgBox.Bggg = msgBg;
 
+        // The menu's fixed labels (MenuString), each in the panel that shows it.
+        const string place = "hhhoooooooccccmmmmmhqqhhqeeeeeessnnnnnllllllloiiioo";
+        var at = new Dictionary<char, Transform> { { 'h', hud.transform }, { 'o', ot }, { 'l', option.TabMenu[3].transform },
+            { 'c', calcul.transform }, { 'm', myInfo.transform }, { 'q', questPanel.transform }, { 'e', et },
+            { 's', cashShopObj.transform }, { 'n', nickEnter.transform }, { 'i', it } };
+        var menuText = new Text[place.Length];
+        for (int i = 0; i < place.Length; i++) menuText[i] = Txt("MenuText" + i, at[place[i]]);
+
         // Managers.
         MenuInfo menuInfo;
         wake.Add(Mgr("MenuInfo", out menuInfo));
@@ -369,6 +397,12 @@ public static partial class Scenes
 
         ReturnShopImg shopImg;
         wake.Add(Mgr("ReturnShopImg", out shopImg));
+        shopImg.ShopImg = Sprites(FacilityTags.Length + 1);
+        shopImg.InfoIcon = Sprites(10);
+        shopImg.HappyIcon = Sprites(10);
+        shopImg.CloudImg = Sprites(3);
+        shopImg.FaceBig = Sprites(3);
+        shopImg.FaceSmall = Sprites(3);
 
         RankMgr rankMgr;
         wake.Add(Mgr("RankMgr", out rankMgr));
@@ -379,6 +413,7 @@ public static partial class Scenes
 
         FacilityLevelData levels;
         GameObject fatLevel = Mgr("FatLevel", out levels);
+        levels.LevelDataFiles = Files(FacilityLevelTable);
         wake.Add(fatLevel);
 
         BuffMgr buffMgr;
@@ -449,8 +484,6 @@ public static partial class Scenes
         tutorial.BackPanel2 = backPanel2;
         tutorial.ShopPanel = shopPanels;
 
-        TalkUI talk = Add<TalkUI>("TalkUI", ui);
-
         QuestMgr quest;
         wake.Add(Mgr("QuestMgr", out quest));
         quest.BuffDataFiles = Files(QuestTable);
@@ -472,8 +505,6 @@ public static partial class Scenes
         reportAlarm.Report = report;
         reportAlarm.UI = canvasObj;
         reportAlarm.Happy = happy.gameObject;
-
-        SelectAlarm select = Add<SelectAlarm>("SelectAlarm", ui);
 
         BackKeyMgr backKey;
         wake.Add(Mgr("BackKeyMgr", out backKey));
@@ -532,6 +563,13 @@ public static partial class Scenes
         npcMgr.NPCbrain = brain.gameObject;
 
         foreach (GameObject go in wake) go.SetActive(true);
+    }
+
+    static Sprite[] Sprites(int count)
+    {
+        var list = new Sprite[count];
+        for (int i = 0; i < count; i++) list[i] = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
+        return list;
     }
 
     static GameObject TipPanel(string name, Transform parent)

@@ -14,11 +14,13 @@ namespace UnityEngine
         public const float FrameTime = 1f / 40f;
         /// <summary>Runs one frame: Start, Update, invokes, coroutines, LateUpdate, end of frame, destroys, scene loads.</summary>
         public static void Frame() => Engine.Frame();
-        /// <summary>Runs the frames of that much scaled-or-not game time (frame count = seconds / FrameTime).</summary>
+        /// <summary>Runs the frames of that much time (seconds / FrameTime of them); a scene load asked for in
+        /// the last of them completes with one more frame, the one that loads it.</summary>
         public static void Run(float seconds)
         {
             int frames = Math.Max(1, (int)Math.Round(seconds / FrameTime));
             for (int i = 0; i < frames && !Application.quitRequested; i++) Engine.Frame();
+            if (SceneManagement.SceneManager.LoadPending && !Application.quitRequested) Engine.Frame();
         }
         /// <summary>Destroys every object and clears the clock, input and scene: a fresh engine (tests).</summary>
         public static void Reset() => Engine.Reset();
@@ -200,6 +202,7 @@ namespace UnityEngine
         {
             FrameCount++;
             Time.Advance();
+            SceneManagement.SceneManager.BeginFrame();
             foreach (var mb in Live())
                 if (!mb.started && mb.isActiveAndEnabled)
                 {
@@ -221,7 +224,6 @@ namespace UnityEngine
                 if (d.obj) DestroyNow(d.obj);
             }
             Input.EndFrame();
-            SceneManagement.SceneManager.EndFrame();
         }
 
         // Instantiate: copies the hierarchy with its components and their serialized fields, pointing

@@ -188,7 +188,7 @@ namespace UnityEngine
         }
         public static T[] LoadAll<T>(string name) where T : Object
         {
-            if (typeof(T) == typeof(Sprite)) return Enumerable.Range(0, 16).Select(i => (T)(Object)new Sprite { name = name + "_" + i }).ToArray();
+            if (typeof(T) == typeof(Sprite)) return Enumerable.Range(0, 32).Select(i => (T)(Object)new Sprite { name = name + "_" + i }).ToArray();
             var one = Load<T>(name);
             return one == null ? new T[0] : new[] { one };
         }

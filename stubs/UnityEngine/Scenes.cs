@@ -52,7 +52,10 @@ namespace UnityEngine.SceneManagement
             build();
         }
 
-        internal static void EndFrame()
+        internal static bool LoadPending => pending != null && pendingOp == null;
+
+        // Unity loads a scene asked for in one frame at the start of the next.
+        internal static void BeginFrame()
         {
             if (pending == null) return;
             if (pendingOp != null && pendingOp.progress < 0.9f) { pendingOp.progress = Math.Min(0.9f, pendingOp.progress + 0.1f); return; }
