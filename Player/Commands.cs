@@ -50,17 +50,29 @@ public static class Commands
 
     static float Float(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    // A button's or an event trigger's listener: the public method on the active object that carries the component.
+    // A button's or an event trigger's listener: the public method on the n-th active object (0 first)
+    // that carries the component. On an object with a Toggle the tap flips the Toggle first, as Unity's
+    // toggle does before its listener runs. A last string argument takes the rest of the line.
     static void Call(string component, string method, string[] args)
     {
-        Type type = typeof(WorldMgr).Assembly.GetTypes().FirstOrDefault(t => t.Name == component && typeof(Component).IsAssignableFrom(t))
-                    ?? throw new ArgumentException("no component " + component);
-        var target = UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault()
-                     ?? throw new ArgumentException("no active object carries " + component);
+        string[] parts = component.Split(':');
+        Type type = typeof(WorldMgr).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes())
+                        .FirstOrDefault(t => t.Name == parts[0] && typeof(Component).IsAssignableFrom(t))
+                    ?? throw new ArgumentException("no component " + parts[0]);
+        int index = parts.Length > 1 ? int.Parse(parts[1]) : 0;
+        var target = (Component)(UnityEngine.Object.FindObjectsOfType(type).ElementAtOrDefault(index)
+                     ?? throw new ArgumentException("no active object " + index + " carries " + parts[0]));
         MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                           .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length)
-                       ?? throw new MissingMethodException(component, method);
-        object[] values = m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+                           .Where(x => x.Name == method)
+                           .FirstOrDefault(x => x.GetParameters().Length == args.Length
+                               || x.GetParameters().Length > 0 && x.GetParameters().Length < args.Length && x.GetParameters().Last().ParameterType == typeof(string))
+                       ?? throw new MissingMethodException(parts[0], method);
+        var parameters = m.GetParameters();
+        if (args.Length > parameters.Length)
+            args = args.Take(parameters.Length - 1).Append(string.Join(" ", args.Skip(parameters.Length - 1))).ToArray();
+        object[] values = parameters.Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        Toggle toggle = target.GetComponent<Toggle>();
+        if (toggle != null && !(target is Toggle)) toggle.isOn = !toggle.isOn;
         try { m.Invoke(target, values); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }

@@ -17,12 +17,15 @@ public static partial class Scenes
 
     static List<string> Files(string name) { return new List<string> { name }; }
 
+    // A root object, inactive until the scene is set up, that carries one of the project's components.
     static GameObject Mgr<T>(string name, out T comp) where T : Component
     {
         GameObject go = Obj(name, null, false);
         comp = go.AddComponent<T>();
         return go;
     }
+
+    static GameObject Mgr<T>(string name) where T : Component { T comp; return Mgr(name, out comp); }
 
     static void BuildPlay()
     {
@@ -70,7 +73,6 @@ public static partial class Scenes
         npcCtrl.NPCMan = npcMan;
         npcCtrl.Cloud = cloud;
         npcCtrl.GetIcon = coin;
-        npcCtrl.npcSprite = new Sprite[16];
         NPCAnim npcAnim = npc.AddComponent<NPCAnim>();
         npcAnim.NPCMan = npcMan;
         npcAnim.npcSprite = new Sprite[17];
@@ -115,14 +117,13 @@ public static partial class Scenes
         report.AddComponent<Report>().Textmsg = Txt("Textmsg", report.transform);
 
         GameObject conEffect = GameObject.CreatePrefab("ConObjEff");
-        conEffect.AddComponent<Animator>();
 
         // The world: camera, light, screen filter, trains.
         GameObject cam = Obj("Main Camera", null, false);
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(14, 19, -100);
         cam.AddComponent<Camera>();
-        TouchLast touch = cam.AddComponent<TouchLast>();
+        cam.AddComponent<TouchLast>();
         wake.Add(cam);
 
         Light light = Obj("Directional Light").AddComponent<Light>();
@@ -310,7 +311,7 @@ public static partial class Scenes
         select.InfoBtn = Btn("InfoBtn", select.AlarmPanel.transform);
 
         ModalPanel modalPanel = Add<ModalPanel>("ModalPanel", ui);
-        modalPanel.modalPanelObject = Obj("Panel", modalPanel.transform, false);
+        modalPanel.modalPanelObject = Obj("modalPanelObject", modalPanel.transform, false);
         Transform mt = modalPanel.modalPanelObject.transform;
         modalPanel.question = Txt("question", mt);
         modalPanel.iconImage = Img("iconImage", mt);
@@ -363,16 +364,17 @@ public static partial class Scenes
         GameObject savingCover = Txt("SavingCover", ui, false).gameObject;
         GameObject loadingCover = Txt("LoadingCover", ui, false).gameObject;
 
+        // The message box template (tag MSGBOX) that MsgBoxAlarm copies onto the canvas.
         GameObject msgBoxPre = GameObject.CreatePrefab("MsgBox");
         msgBoxPre.tag = "MSGBOX";
         msgBoxPre.AddComponent<RectTransform>();
         MsgBox msgBox = msgBoxPre.AddComponent<MsgBox>();
         msgBox.Textmsg = Txt("Textmsg", msgBoxPre.transform);
-        msgBox.Yesbtn = Btn("Yesbtn", msgBoxPre.transform).GetComponent<Button>();
+        msgBox.Yesbtn = Add<Button>("Yesbtn", msgBoxPre.transform);
         msgBox.YesText = Txt("YesText", msgBox.Yesbtn.transform);
-        msgBox.Nobtn = Btn("Nobtn", msgBoxPre.transform).GetComponent<Button>();
+        msgBox.Nobtn = Add<Button>("Nobtn", msgBoxPre.transform);
         msgBox.NoText = Txt("NoText", msgBox.Nobtn.transform);
-        msgBox.OKbtn = Btn("OKbtn", msgBoxPre.transform).GetComponent<Button>();
+        msgBox.OKbtn = Add<Button>("OKbtn", msgBoxPre.transform);
         msgBox.OKText = Txt("OKText", msgBox.OKbtn.transform);
         msgBox.CashShop = cashShopObj;
         msgBox.Bggg = msgBg;
@@ -408,8 +410,7 @@ public static partial class Scenes
         wake.Add(Mgr("RankMgr", out rankMgr));
         rankMgr.RankDataFiles = Files(RankTable);
 
-        ShopListMgr shopList;
-        wake.Add(Mgr("ShopListMgr", out shopList));
+        wake.Add(Mgr<ShopListMgr>("ShopListMgr"));
 
         FacilityLevelData levels;
         GameObject fatLevel = Mgr("FatLevel", out levels);
@@ -511,18 +512,11 @@ public static partial class Scenes
         backKey.UIList = new GameObject[] { calcul.gameObject, cashShopObj, option.gameObject, buildList, cancelBuildBtn,
             info.gameObject, expand.gameObject, myInfo.gameObject, rankUp.gameObject, qStart.gameObject };
 
-        InAppPurchaser purchaser;
-        wake.Add(Mgr("InAppPurchaser", out purchaser));
-        ADManager ads;
-        wake.Add(Mgr("ADManager", out ads));
-        ads._BtnUnityAds = Btn("BtnUnityAds", hud.transform).GetComponent<Button>();
-        AdMob adMob;
-        wake.Add(Mgr("AdMob", out adMob));
-        Assets.SimpleAndroidNotifications.PauseMenu pause;
-        wake.Add(Mgr("PauseMenu", out pause));
-
-        TestModalWindow modal;
-        wake.Add(Mgr("TestModalWindow", out modal));
+        wake.Add(Mgr<InAppPurchaser>("InAppPurchaser"));
+        wake.Add(Mgr<ADManager>("ADManager"));
+        wake.Add(Mgr<AdMob>("AdMob"));
+        wake.Add(Mgr<Assets.SimpleAndroidNotifications.PauseMenu>("PauseMenu"));
+        wake.Add(Mgr<TestModalWindow>("TestModalWindow"));
 
         NPCMgr npcMgr;
         wake.Add(Mgr("NPCMgr", out npcMgr));

@@ -87,10 +87,10 @@ public static partial class Scenes
         GameObject main = Obj("MainScene", ui);
         main.AddComponent<AudioSource>();
         MainScene scene = main.AddComponent<MainScene>();
-        scene.StartBtn = Btn("StartBtn", main.transform).GetComponent<Button>();
-        scene.GoogleBtn = Btn("GoogleBtn", main.transform).GetComponent<Button>();
-        scene.FacebookBtn = Btn("FacebookBtn", main.transform).GetComponent<Button>();
-        scene.GuestBtn = Btn("GuestBtn", main.transform).GetComponent<Button>();
+        scene.StartBtn = Add<Button>("StartBtn", main.transform);
+        scene.GoogleBtn = Add<Button>("GoogleBtn", main.transform);
+        scene.FacebookBtn = Add<Button>("FacebookBtn", main.transform);
+        scene.GuestBtn = Add<Button>("GuestBtn", main.transform);
         scene.LoginMsg = Txt("LoginMsg", main.transform, false).gameObject;
         scene.Loadingpage = loading.gameObject;
     }
