@@ -40,6 +40,17 @@ public abstract class GameTest : IDisposable
         Start();
     }
 
+    /// <summary>A new game played through to the end of the tutorial (step 43).</summary>
+    protected void AfterTutorial()
+    {
+        // Interim, until the tutorial's command list lands: the tutorial's own last step.
+        Run("wait 3", "call MainScene ClickStart", "wait 2");
+        var tutorial = Manager<TutorialMgr>.GetInstance();
+        tutorial.nTutorialStep = 42;
+        tutorial.SetNext();
+        Run("wait 0.1");
+    }
+
     /// <summary>Runs typed commands; returns what they printed.</summary>
     protected string Run(params string[] lines)
     {
