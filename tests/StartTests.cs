@@ -34,7 +34,7 @@ public class StartTests : GameTest
         Find<MainScene>().ClickStart();
 
         Assert.False(Find<MainScene>().StartBtn.gameObject.activeSelf);
-        Assert.False(Manager<CheckSave>.GetInstance().GetCheckSave());
+        Assert.Contains("log in ok 3", Log);
         string tip = Run("wait 0.025", "show").Split('\n').Single(l => l.StartsWith("Loadingtext: ")).Substring("Loadingtext: ".Length).Trim();
         Assert.Contains(tip, Enumerable.Range(501, 19).Select(Text));
 
