@@ -12,11 +12,10 @@ public class ShopListMgr : Manager<ShopListMgr> {
 	public void SetAllShopList() {
 		ShopListData.Clear();
 		int rank = Manager<UserInfo>.GetInstance().Rank;
-		foreach(string file in Manager<CubeManager>.GetInstance().FacilityDataFiles) {
-			foreach(FacilityData data in new Loader<FacilityData>().Load(file)) {
-				if(data.userlv <= rank + 1) {
-					ShopListData.Add(data.code);
-				}
+		for(int i = 1; i < Manager<CubeManager>.GetInstance().GetBuildingDataCount() + 1; i++) {
+			FacilityData data = Manager<CubeManager>.GetInstance().GetBuildingTypeData(i);
+			if(data != null && data.userlv <= rank + 1) {
+				ShopListData.Add(data.code);
 			}
 		}
 	}
