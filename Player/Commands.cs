@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -50,32 +51,38 @@ public static class Commands
 
     static float Float(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    // A button's or an event trigger's listener: the public method on the n-th active object (0 first)
-    // that carries the component. On an object with a Toggle the tap flips the Toggle first, as Unity's
-    // toggle does before its listener runs. A last string argument takes the rest of the line.
+    // A button's or an event trigger's listener: the public method on the active object that carries the
+    // component (Component:n, the n-th, 0 first; Component:name, the one of that name). On an object with
+    // a Toggle the tap flips the Toggle first, as Unity's toggle does before its listener runs. A last
+    // string argument takes the rest of the line; event data is the event system's.
     static void Call(string component, string method, string[] args)
     {
         string[] parts = component.Split(':');
         Type type = typeof(WorldMgr).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes())
                         .FirstOrDefault(t => t.Name == parts[0] && typeof(Component).IsAssignableFrom(t))
                     ?? throw new ArgumentException("no component " + parts[0]);
-        int index = parts.Length > 1 ? int.Parse(parts[1]) : 0;
-        var target = (Component)(UnityEngine.Object.FindObjectsOfType(type).ElementAtOrDefault(index)
-                     ?? throw new ArgumentException("no active object " + index + " carries " + parts[0]));
+        var found = UnityEngine.Object.FindObjectsOfType(type).Cast<Component>();
+        var target = (parts.Length < 2 ? found.FirstOrDefault()
+                      : int.TryParse(parts[1], out int index) ? found.ElementAtOrDefault(index) : found.FirstOrDefault(c => c.name == parts[1]))
+                     ?? throw new ArgumentException("no active object " + component);
         MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
                            .Where(x => x.Name == method)
-                           .FirstOrDefault(x => x.GetParameters().Length == args.Length
-                               || x.GetParameters().Length > 0 && x.GetParameters().Length < args.Length && x.GetParameters().Last().ParameterType == typeof(string))
+                           .FirstOrDefault(x => Typed(x).Length == args.Length
+                               || Typed(x).Length > 0 && Typed(x).Length < args.Length && Typed(x).Last().ParameterType == typeof(string))
                        ?? throw new MissingMethodException(parts[0], method);
-        var parameters = m.GetParameters();
-        if (args.Length > parameters.Length)
-            args = args.Take(parameters.Length - 1).Append(string.Join(" ", args.Skip(parameters.Length - 1))).ToArray();
-        object[] values = parameters.Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        var typed = Typed(m);
+        if (args.Length > typed.Length)
+            args = args.Take(typed.Length - 1).Append(string.Join(" ", args.Skip(typed.Length - 1))).ToArray();
+        object[] values = m.GetParameters().Select(p => typeof(BaseEventData).IsAssignableFrom(p.ParameterType)
+            ? Activator.CreateInstance(p.ParameterType)
+            : Convert.ChangeType(args[Array.IndexOf(typed, p)], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
         Toggle toggle = target.GetComponent<Toggle>();
         if (toggle != null && !(target is Toggle)) toggle.isOn = !toggle.isOn;
         try { m.Invoke(target, values); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
+
+    static ParameterInfo[] Typed(MethodInfo m) => m.GetParameters().Where(p => !typeof(BaseEventData).IsAssignableFrom(p.ParameterType)).ToArray();
 
     // A finger on the world point (x, y) of the grid plane: the pointer moves there through the camera,
     // and the camera's touch handler gets down, then up, as its event trigger sends them.
