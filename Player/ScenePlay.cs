@@ -273,6 +273,12 @@ public static partial class Scenes
         expand.ConObjEff = conEffect;
         expand.canvas = canvasObj;
         info.Expand = expand.gameObject;
+        LobbyMenu lobby = Add<LobbyMenu>("LobbyMenu", ui, false);
+        lobby.Title = Txt("Title", lobby.transform);
+        lobby.Msg = Txt("Msg", lobby.transform);
+        lobby.ShopImg = Img("ShopImg", lobby.transform).gameObject;
+        lobby.Expand = expand.gameObject;
+        lobby.BGobj = infoBG;
 
         // Options, their language tab and the language menu.
         LanguageMenu langMenu = Add<LanguageMenu>("LanguageMenu", ui, false);
@@ -283,6 +289,8 @@ public static partial class Scenes
         option.bgmvol = option.sfxvol = 1f;
         option.MusicVol = Add<Slider>("MusicVol", ot);
         option.FXVol = Add<Slider>("FXVol", ot);
+        option.MusicVol.onValueChanged.AddListener(v => option.SetVolume());
+        option.FXVol.onValueChanged.AddListener(v => option.SetFX());
         option.CoinPref = coinSound;
         option.CloudSaveString = Txt("CloudSaveString", ot);
         option.CloudUserInfo = Txt("CloudUserInfo", ot);
@@ -392,6 +400,7 @@ public static partial class Scenes
         wake.Add(Mgr("MenuInfo", out menuInfo));
         menuInfo.MenuObj = info.gameObject;
         menuInfo.BGobj = infoBG;
+        menuInfo.LobbyMenu = lobby.gameObject;
 
         MenuString menuString;
         wake.Add(Mgr("MenuString", out menuString));
@@ -516,7 +525,9 @@ public static partial class Scenes
         wake.Add(Mgr<ADManager>("ADManager"));
         wake.Add(Mgr<AdMob>("AdMob"));
         wake.Add(Mgr<Assets.SimpleAndroidNotifications.PauseMenu>("PauseMenu"));
-        wake.Add(Mgr<TestModalWindow>("TestModalWindow"));
+        TestModalWindow testModal;
+        wake.Add(Mgr("TestModalWindow", out testModal));
+        testModal.icon = Sprites(1)[0];
 
         NPCMgr npcMgr;
         wake.Add(Mgr("NPCMgr", out npcMgr));
@@ -599,6 +610,7 @@ public static partial class Scenes
         }
         ShopCtrl shop = b.AddComponent<ShopCtrl>();
         shop.BuildSize = spots;
+        if (fd != null) shop.constMaxTime = fd.buildtime;
         shop.Shutter = Obj("Shutter", b.transform);
 
         GameObject hit = Obj("Hitbox", b.transform);

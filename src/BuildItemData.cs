@@ -63,8 +63,8 @@ public class BuildItemData : MonoBehaviour
         textBuildCost.text = stcost;
 
         textBuildName = Manager<ArabicTextMgr>.GetInstance().SetArabic(textBuildName, 0);
-        textBuildDesc = Manager<ArabicTextMgr>.GetInstance().SetArabic(textBuildName, 0);
-        textBuildCost = Manager<ArabicTextMgr>.GetInstance().SetArabic(textBuildName, 0);
+        textBuildDesc = Manager<ArabicTextMgr>.GetInstance().SetArabic(textBuildDesc, 0);
+        textBuildCost = Manager<ArabicTextMgr>.GetInstance().SetArabic(textBuildCost, 0);
 
         buildCode = code;
 

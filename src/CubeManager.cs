@@ -548,9 +548,9 @@ public class CubeManager : Manager<CubeManager>
 
 	public virtual void DelBuilding(int onlyindex, int index, int getgold=0, int getcash=0, int outgold = 0, int outcash =0)
 	{
-		if(CubeList.ContainsKey(index))
+		if(CubeList.ContainsKey(onlyindex))
 		{
-			CubeList[index].GetComponent<CubeData>().DeleteBuilding( onlyindex,  index,  getgold,  getcash,  outgold,  outcash);
+			CubeList[onlyindex].GetComponent<CubeData>().DeleteBuilding( onlyindex,  index,  getgold,  getcash,  outgold,  outcash);
 		}
 	}
 

@@ -740,9 +740,9 @@ public class NPCCtrl : MonoBehaviour {
                     // The payout is looked up from the facility's type and level. The same costnum
                     // is granted as both gold and experience.
                     FacilityUpgrade data = Manager<WorldMgr>.GetInstance().FatLevel.transform.GetComponent<FacilityLevelData>().GetLevelUpdata(NowDest.transform.gameObject.GetComponent<CubeCtrl>().index);
-                    Manager<UserInfo>.GetInstance().GetGold(data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level].costnum);
-                    Manager<QuestMgr>.GetInstance().QuestGoldGetCheck(3, NowDest.transform.gameObject.GetComponent<CubeCtrl>().index, data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level].costnum);
-                    Manager<UserInfo>.GetInstance().GetExp(data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level].costnum);
+                    Manager<UserInfo>.GetInstance().GetGold(data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level - 1].costnum);
+                    Manager<QuestMgr>.GetInstance().QuestGoldGetCheck(3, NowDest.transform.gameObject.GetComponent<CubeCtrl>().index, data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level - 1].costnum);
+                    Manager<UserInfo>.GetInstance().GetExp(data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level - 1].costnum);
                     // Cleanliness drops by an amount set by the player's rank and is clamped at 0.
                     NowDest.transform.gameObject.GetComponent<CubeCtrl>().NowClean -= Manager<RankMgr>.GetInstance().GetRankTypeData(Manager<UserInfo>.GetInstance().Rank).Minusclean;
                     if (NowDest.transform.gameObject.GetComponent<CubeCtrl>().NowClean < 0)
@@ -959,6 +959,6 @@ public class NPCCtrl : MonoBehaviour {
         }
 
         moveDir.Normalize();
-        transform.Translate((moveDir * moveSpeed * curTime));
+        transform.Translate(moveDir * moveSpeed * curTime, Space.World);
     }
 }

@@ -126,7 +126,7 @@ public class QuestMgr : Manager<QuestMgr>
     /// </summary>
     public void UpdateNowQuestList()
     {
-        foreach (GameObject item in NowQuestList)
+        foreach (GameObject item in NowQuestList.ToList())
         {
             QList.GetComponent<RectTransform>().sizeDelta += new Vector2(0, 91);
 

@@ -38,10 +38,13 @@ public class SelectAlarm : Manager<SelectAlarm> {
 	}
 
 	/// <summary>
-	/// An energised index 2 tile is passed as CanRemove, which hides its sell button.
+	/// An energised index 2 tile is passed as CanRemove, which hides its sell button. At tutorial
+	/// step 19 (an elevator, once the new one is placed) it moves the tutorial on.
 	/// </summary>
 	public void ClickInfo() {
 		FadeAlarm();
 		Manager<MenuInfo>.GetInstance().SetMenuInfo(nIndex, nLevel, nOnlyIndex, bEnergy);
+		if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 19)
+			Manager<TutorialMgr>.GetInstance().SetNext();
 	}
 }

@@ -523,6 +523,8 @@ public class TouchLast : MonoBehaviour
                                 // These tutorial steps advance only when a building is placed.
                                 if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 13)
                                     Manager<TutorialMgr>.GetInstance().SetNext();
+                                else if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 18)
+                                    Manager<TutorialMgr>.GetInstance().SetNext();
                                 else if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 21)
                                     Manager<TutorialMgr>.GetInstance().SetNext();
                                 else if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 28)

@@ -93,11 +93,12 @@ public class TutorialMgr : Manager<TutorialMgr> {
 				Tutoarrow[3].gameObject.SetActive(true);
 			break;
 
-			// Steps 13, 19, 28 and 35 follow a build: they close the build list, unpause time and
-			// return to the world view.
+			// Steps 13, 19, 28 and 35 follow a build: they close the build list (and take its count
+			// off UICount), unpause time and return to the world view.
 			case 13 :
                 WorldMgr.GetInstance().BuildList.SetActive(false);
                 WorldMgr.GetInstance().BlackC.SetActive(false);
+                MenuInfo.GetInstance().UICount--;
                 TimeMgr.GetInstance().SetPause(false);
                WorldMgr.GetInstance().nShowMenu = false;
 				Tutoarrow[3].gameObject.SetActive(false);
@@ -124,6 +125,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 			case 19 :
                 WorldMgr.GetInstance().BuildList.SetActive(false);
                 WorldMgr.GetInstance().BlackC.SetActive(false);
+                MenuInfo.GetInstance().UICount--;
                 TimeMgr.GetInstance().SetPause(false);
                 WorldMgr.GetInstance().nShowMenu = false;
 				Tutoarrow[5].gameObject.SetActive(false);
@@ -182,6 +184,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 			case 28 :
                 WorldMgr.GetInstance().BuildList.SetActive(false);
                 WorldMgr.GetInstance().BlackC.SetActive(false);
+                MenuInfo.GetInstance().UICount--;
                 TimeMgr.GetInstance().SetPause(false);
                 WorldMgr.GetInstance().nShowMenu = false;
 				Tutoarrow[3].gameObject.SetActive(false);
@@ -220,6 +223,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 			case 35 :
                 WorldMgr.GetInstance().BuildList.SetActive(false);
                 WorldMgr.GetInstance().BlackC.SetActive(false);
+                MenuInfo.GetInstance().UICount--;
                 TimeMgr.GetInstance().SetPause(false);
                WorldMgr.GetInstance().nShowMenu = false;
 				

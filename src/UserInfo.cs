@@ -340,6 +340,8 @@ public class UserInfo : Manager<UserInfo> {
 		int tempCleanNow = 0;
 		int tempTotalHappty = 0;
 		TotalRepairCost = 0;
+		TotalSafePrevention = 0;
+		TotalSafeAnswer = 0;
 
 		foreach(GameObject temp in LinkedObj)
 		{
@@ -347,8 +349,6 @@ public class UserInfo : Manager<UserInfo> {
 			tempCleanMax += temp.transform.gameObject.GetComponent<CubeCtrl>().MaxClean;
 			tempCleanNow += temp.transform.gameObject.GetComponent<CubeCtrl>().NowClean;
 			tempTotalHappty += temp.transform.gameObject.GetComponent<CubeCtrl>().Happy;
-			// The safety totals are added to, not reset, so each call adds every building's values
-			// again.
 			TotalSafePrevention += temp.transform.gameObject.GetComponent<CubeCtrl>().Saveper;
 			TotalSafeAnswer += temp.transform.gameObject.GetComponent<CubeCtrl>().SafeAnswer;
 
@@ -559,6 +559,8 @@ public class UserInfo : Manager<UserInfo> {
 		int tempCleanNow = 0;
 		int tempTotalHappty = 0;
 		TotalRepairCost = 0;
+		TotalSafePrevention = 0;
+		TotalSafeAnswer = 0;
 
 		foreach(GameObject temp in LinkedObj)
 		{

@@ -617,6 +617,8 @@ public class WorldMgr : Manager<WorldMgr>
 			if(Manager<CubeManager>.GetInstance().CubeList.ContainsKey(i))
 			{
 				Destroy(Manager<CubeManager>.GetInstance().CubeList[i].GetComponent<CubeData>().BuildingObj);
+				Manager<CubeManager>.GetInstance().CubeList[i].GetComponent<CubeData>().bEmpty = true;
+				Manager<CubeManager>.GetInstance().CubeList[i].GetComponent<CubeData>().nCode = 0;
 			}
 		}
 	}

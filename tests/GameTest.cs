@@ -43,12 +43,57 @@ public abstract class GameTest : IDisposable
     /// <summary>A new game played through to the end of the tutorial (step 43).</summary>
     protected void AfterTutorial()
     {
-        // Interim, until the tutorial's command list lands: the tutorial's own last step.
-        Run("wait 3", "call MainScene ClickStart", "wait 2");
-        var tutorial = Manager<TutorialMgr>.GetInstance();
-        tutorial.nTutorialStep = 42;
-        tutorial.SetNext();
-        Run("wait 0.1");
+        // README's example: the tutorial, command for command.
+        Run(@"
+wait 3
+call MainScene ClickStart
+wait 2
+call TutorialMgr SetNext
+call TutorialMgr SetNext
+call InputField set_text My Tower
+call UserInfo SetBuildingName
+call TutorialMgr SetNext
+call TutorialMgr SetNext
+call TutorialMgr SetNext
+call TutorialMgr SetNext
+call TutorialMgr SetNext
+call WorldMgr OnClickBBtn 2
+call WorldMgr OnClickShopTap 2
+call BuildItemData ClickBtn
+call ShopMgr ClickInstallBtn
+tap 5 2
+call RankUpMenu OnClose
+call TutorialMgr SetNext
+call WorldMgr OnClickBBtn 0
+call BuildItemData ClickBtn
+call ShopMgr ClickInstallBtn
+tap 8 4
+tap 8 0
+call SelectAlarm ClickInfo
+call InfoMenu ClickExpansion
+tap 8 6
+call TutorialMgr SetNext
+call WorldMgr OnClickShopBtn
+call WorldMgr OnClickShopTap 1
+call BuildItemData ClickBtn
+call ShopMgr ClickInstallBtn
+tap 5 4
+call TutorialMgr SetNext
+call TutorialMgr SetNext
+call WorldMgr OnClickShopBtn
+call WorldMgr OnClickShopTap 0
+call BuildItemData ClickBtn
+call ShopMgr ClickInstallBtn
+tap 2 2
+call TutorialMgr SetNext
+call WorldMgr ClickCleanBtn
+call InfoMenu ClickCleaning
+wait 2
+call TutorialMgr SetNext
+call TutorialMgr SetNext
+call WorldMgr ClickQuestBtn
+show
+".Split('\n', StringSplitOptions.RemoveEmptyEntries));
     }
 
     /// <summary>Runs typed commands; returns what they printed.</summary>

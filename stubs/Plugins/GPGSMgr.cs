@@ -22,6 +22,9 @@ public class GPGSMgr : Manager<GPGSMgr>
         return new XmlSerializer(typeof(SaveForm), overrides);
     }
 
+    // The Play Games session outlives scenes, as the platform's does.
+    protected override void Init() { base.Init(); DontDestroyOnLoad(gameObject); }
+
     public void InitializeGPGS() { Debug.Log("GPGS: initialized (local player)"); }
 
     public bool IsLogin() { return bLogin; }
