@@ -44,6 +44,8 @@ public static partial class Scenes
             Add<SpriteRenderer>("Clean", coin.transform).gameObject };
 
         GameObject cloud = GameObject.CreatePrefab("Cloud");
+        // NPCCtrl spawns each cloud at this position: in front of the facades (z -2.5..-1.5), so a tap reaches it.
+        cloud.transform.position = new Vector3(0, 0, -3);
         cloud.AddComponent<Animator>();
         cloud.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 0.2f);
         CloudMsgBig cloudMsg = cloud.AddComponent<CloudMsgBig>();

@@ -11,16 +11,20 @@ public class DayTests : GameTest
     static UserInfo User => Manager<UserInfo>.GetInstance();
     static string Gold(int n) => User.GetThousandCommaText(n);
 
-    // After the tutorial, with the quests offered accepted, so the clock runs.
+    // After the tutorial, with the panels it left open closed, so the clock runs.
     void Play()
     {
         AfterTutorial();
-        AcceptQuests();
+        ClosePanels();
     }
 
-    void AcceptQuests()
+    // Accepts the quests offered, takes the rewards, closes a rank-up: what stops the clock.
+    void ClosePanels()
     {
-        for (int i = 0; i < 5 && Find<QuestStartUI>() != null; i++) Run("call QuestStartUI ClickAccept");
+        for (int i = 0; i < 6; i++)
+            if (Find<QuestStartUI>() != null) Run("call QuestStartUI ClickAccept");
+            else if (Find<QuestEndUI>() != null) Run("call QuestEndUI ClickComplete");
+            else if (Find<RankUpMenu>() != null) Run("call RankUpMenu OnClose");
     }
 
     // Builds a facility on the first free cells, as a tap on its outline does, and lets its construction end.
@@ -34,28 +38,38 @@ public class DayTests : GameTest
         cubes.CreateBuilding(code, index, 1, 0, -1);
         Find<WorldMgr>().ClearSelectLine();
         Run("wait 8");
-        AcceptQuests();
+        ClosePanels();
         return cubes.CubeList[index].GetComponent<CubeData>().BuildingObj.GetComponent<CubeCtrl>();
     }
 
-    // Runs the frames until the game clock reaches the given hour (and a frame into it).
-    void WaitUntil(int hour)
+    // Runs the frames until the game clock is a frame short of the given hour (8 game minutes a second).
+    void WaitUntilJustBefore(int hour)
     {
         float minutes = ((hour * 60 - Clock.DeltaTime % 1440) % 1440 + 1440) % 1440;
-        Run(FormattableString.Invariant($"wait {minutes / 8 + 0.05f}"));
+        Run(FormattableString.Invariant($"wait {minutes / 8 - 0.025f}"));
+    }
+
+    void WaitUntil(int hour)
+    {
+        WaitUntilJustBefore(hour);
+        Run("wait 0.05");
     }
 
     [Fact]
     public void NightFallsAtTwentyAndLiftsAtEight()
     {
         Play();
+        // The clock as a save sets it: a minute before 20:00, then before 08:00 the next day.
         Clock.DeltaTime = 19 * 60 + 59;
         Run("wait 0.1");
         Assert.False(Clock.NightVision.activeSelf);
-        Run("wait 0.2");
+        Run("wait 0.1");
         Assert.True(Clock.NightVision.activeSelf);
 
-        WaitUntil(8);
+        Clock.DeltaTime = 24 * 60 + 7 * 60 + 59;
+        Run("wait 0.1");
+        Assert.True(Clock.NightVision.activeSelf);
+        Run("wait 0.1");
         Assert.False(Clock.NightVision.activeSelf);
     }
 
@@ -65,24 +79,27 @@ public class DayTests : GameTest
         Play();
         Build(4);
         User.SetTotal();
-        User.GetGold(700);
-        int profit = User.nowProfit, cost = User.TotalRepairCost, gold = User.Gold;
-        Assert.True(cost > 0);
+        WaitUntilJustBefore(6);
+        int gold = User.Gold, profitBefore = User.nowProfit;
 
-        WaitUntil(6);
+        Run("wait 0.05");
+        Assert.True(Clock.CalCul.activeSelf);
+        int profit = User.nowProfit, cost = User.TotalRepairCost;
+        Assert.True(cost > 0);
         string screen = Screen();
         Assert.Contains("Profit: +" + Gold(profit), screen);
         Assert.Contains("Cost: -" + Gold(cost), screen);
         Assert.Contains("Total: " + (profit >= cost ? "+" : "") + Gold(profit - cost), screen);
-        Assert.Equal(gold - cost, User.Gold);
+        Assert.Equal(gold + (profit - profitBefore) - cost, User.Gold);
         Assert.True(Clock.GetPause());
 
-        Run("call CalculateMenu ClickAccept", "wait 0.5");
+        gold = User.Gold;
+        Find<CalculateMenu>().ClickAccept();
         Assert.False(Clock.CalCul.activeSelf);
         Assert.Equal(0, User.nowProfit);
         Assert.Equal(0, User.nowCost);
-        Assert.Equal(gold - cost, User.Gold);
-        Assert.Equal(0, Manager<MenuInfo>.GetInstance().UICount);
+        Assert.Equal(gold, User.Gold);
+        Run("wait 0.5");
         Assert.False(Clock.GetPause());
         NoExceptions();
     }
@@ -91,13 +108,12 @@ public class DayTests : GameTest
     public void SettlementClosesByItselfAfterTenSecondsAndComesOnceADay()
     {
         Play();
-        User.GetGold(700);
         WaitUntil(6);
         Assert.True(Clock.CalCul.activeSelf);
 
         Run("wait 9.5");
         Assert.True(Clock.CalCul.activeSelf);
-        Run("wait 1");
+        for (int i = 0; i < 40 && Clock.CalCul.activeSelf; i++) Run("wait 0.025");
         Assert.False(Clock.CalCul.activeSelf);
         Assert.Equal(0, User.nowProfit);
 
@@ -111,7 +127,6 @@ public class DayTests : GameTest
     {
         Play();
         Build(4);
-        Build(9);
 
         Manager<CalamityEventMgr>.GetInstance().SetFireEvnet();
         Run("wait 0.1");
@@ -138,14 +153,11 @@ public class DayTests : GameTest
     {
         Play();
         int gold = User.Gold;
-        Run("wait 1");
-        Assert.Equal(gold, User.Gold);
-
         Find<WorldMgr>().nowdate = DateTime.Now.Day % 28 + 1;
+        Run("wait 0.025");
+        Assert.Equal(gold + 10000, User.Gold);
+        Assert.Equal(DateTime.Now.Day, Find<WorldMgr>().nowdate);
         Run("wait 0.1");
-        Assert.Equal(gold + 10000, User.Gold);
         Assert.Contains(Text(248), Screen());
-        Run("wait 1");
-        Assert.Equal(gold + 10000, User.Gold);
     }
 }

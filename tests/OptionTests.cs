@@ -28,7 +28,10 @@ public class OptionTests : GameTest
     public void LanguageRelabelsTheMenuAndIsKeptAfterARestart()
     {
         AfterTutorial();
-        Run("call WorldMgr OpenOption", "call OptionMenu ClickTab 3", "call OptionMenu ClickLang 2");
+        string page = Run("call WorldMgr OpenOption", "show");
+        Assert.Contains("BuildingName: " + Manager<UserInfo>.GetInstance().BuilingName, page);
+        Assert.Contains("googleName: " + Manager<GPGSMgr>.GetInstance().GetNameGPGS(), page);
+        Run("call OptionMenu ClickTab 3", "call OptionMenu ClickLang 2");
 
         Assert.Equal((int)SystemLanguage.Korean, Manager<StringMgr>.GetInstance().nLangIndex);
         Assert.Contains("MenuText9: 설정", Screen());

@@ -2,42 +2,101 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>Visitors walk in, ride the elevators, use the facilities and pay; clouds; rank-up.</summary>
 public class VisitorTests : GameTest
 {
-    readonly ITestOutputHelper o;
-    public VisitorTests(ITestOutputHelper o) { this.o = o; }
+    static UserInfo User => Manager<UserInfo>.GetInstance();
+    static NPCCtrl[] Visitors() => UnityEngine.Object.FindObjectsOfType<NPCCtrl>().Where(n => n.bStart).ToArray();
 
-    void Dump()
+    // After the tutorial (a convenience store and a cleaning room on floor 2, a hotel room on floor 3),
+    // the two quest offers taken, so that the clock runs.
+    void Play()
     {
-        var cm = Manager<CubeManager>.GetInstance();
-        foreach (var kv in cm.CubeList)
-        {
-            var d = kv.Value.GetComponent<CubeData>();
-            if (!d.bEmpty && d.nCode != 0) o.WriteLine($"cube {kv.Key} code {d.nCode} x {d.x} y {d.y} floor {d.floorCount} const {d.bConst} pos {kv.Value.transform.position}");
-        }
-        var u = Manager<UserInfo>.GetInstance();
-        o.WriteLine($"gold {u.Gold} exp {u.Exp} rank {u.Rank} ui {Manager<MenuInfo>.GetInstance().UICount}");
+        AfterTutorial();
+        Run("call QuestStartUI ClickAccept", "call QuestStartUI ClickAccept");
+        Assert.False(Manager<TimeMgr>.GetInstance().GetPause());
+    }
+
+    // Frames until the condition holds (at most the given seconds).
+    void Until(Func<bool> done, float seconds)
+    {
+        bool ok = false;
+        for (int i = 0; i < seconds * 40 && !(ok = done()); i++) Run("wait 0.025");
+        Assert.True(ok);
     }
 
     [Fact]
-    public void Explore()
+    public void AVisitorRidesUpPaysTheIncomeOfTheFacilitysLevelAndLeavesByTheLeftEdge()
     {
-        o.WriteLine(string.Join("\n", AfterTutorialOut()));
-        Dump();
-        Run("call QuestStartUI ClickAccept", "call QuestStartUI ClickAccept");
-        Dump();
-        int mark = Log.Count;
-        for (int t = 0; t < 12; t++)
+        Play();
+        NPCCtrl payer = null;
+        int gold = 0, exp = 0;
+        Until(() =>
         {
-            Run("wait 10");
-            var npcs = UnityEngine.Object.FindObjectsOfType<NPCCtrl>().Where(n => n.bStart);
-            o.WriteLine($"t={t*10}: " + string.Join(" | ", npcs.Where(n => n.NPCDesire.Count > 0).Select(n => $"{n.nNpcIndex} {n.npcState}/{n.npcMOVState} {n.transform.position} d{n.DestCount}/{n.NPCDesire.Count}")));
-            Dump();
-        }
-        o.WriteLine(string.Join("\n", Log.Skip(mark).Distinct().Take(80)));
-        o.WriteLine(Screen());
+            var charging = Visitors().Where(n => n.npcState == NPCCtrl.NPCState.NPC_CHARGING).ToList();
+            gold = User.Gold; exp = User.Exp;
+            Run("wait 0.025");
+            payer = charging.FirstOrDefault(n => n.npcState == NPCCtrl.NPCState.NPC_CHARGING_COMPLETE);
+            return payer != null;
+        }, 60);
+
+        CubeCtrl facility = payer.NowDest.GetComponent<CubeCtrl>();
+        Assert.True(facility.floor >= 2);   // reached by elevator
+        int income = Manager<WorldMgr>.GetInstance().FatLevel.GetComponent<FacilityLevelData>()
+            .GetLevelUpdata(facility.index).Level[facility.Level - 1].costnum;
+        Assert.True(income > 0);
+        Assert.Equal(gold + income, User.Gold);
+        Assert.Equal(exp + income, User.Exp);
+
+        Until(() => !payer.bStart, 60);
+        Assert.False(payer.gameObject.activeSelf);
+        Assert.True(payer.transform.position.x <= -10f);
+        NoExceptions();
     }
-    string AfterTutorialOut() { AfterTutorial(); return Screen(); }
+
+    [Fact]
+    public void EnoughExperienceRaisesTheRankWithItsUnlockListAndClosingItResumes()
+    {
+        Play();
+        int rank = User.Rank;
+        Until(() => User.Rank > rank, 240);
+
+        RankData data = Manager<RankMgr>.GetInstance().GetRankTypeData(User.Rank);
+        var strings = Manager<StringMgr>.GetInstance();
+        string screen = Screen();
+        Assert.Contains("LvTex: " + User.Rank, screen);
+        Assert.Equal(0, User.Exp);
+        foreach (int unlock in new[] { data.Unlock1, data.Unlock2, data.Unlock3, data.Unlock4 }.Where(u => u != 0))
+            Assert.Contains("textName: " + strings.GetString(unlock), screen);
+        Assert.Contains(Manager<ShopListMgr>.GetInstance().ShopListData,
+            code => Manager<CubeManager>.GetInstance().GetBuildingTypeData(code).userlv == User.Rank + 1);
+
+        // Paused behind the panel: nobody moves.
+        Assert.True(Manager<TimeMgr>.GetInstance().GetPause());
+        NPCCtrl walker = Visitors().First();
+        Vector3 at = walker.transform.position;
+        Run("wait 1");
+        Assert.Equal(at, walker.transform.position);
+
+        Run("call RankUpMenu OnClose", "wait 1");
+        Assert.DoesNotContain("LvTex:", Screen());
+        Assert.False(Manager<TimeMgr>.GetInstance().GetPause());
+        Assert.Contains(Visitors(), n => n.transform.position != at);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ATapOnAVisitorsCloudPaysFiftyGoldPerRank()
+    {
+        Play();
+        Until(() => Find<CloudMsgBig>() != null, 240);
+        CloudMsgBig cloud = Find<CloudMsgBig>();
+        int gold = User.Gold;
+
+        Run(FormattableString.Invariant($"tap {cloud.transform.position.x} {cloud.transform.position.y}"));
+
+        Assert.True(cloud == null);
+        Assert.Equal(gold + 50 * User.Rank, User.Gold);
+    }
 }
