@@ -83,9 +83,7 @@ public class CubeData : MonoBehaviour {
 		}
 
 		/// <summary>
-		/// Rebuilds a facility from saved data. Level indexes updata.Level directly, unlike
-		/// SetBuilding which uses Level-1, so a saved level must already be zero-based and below
-		/// the table length of 5.
+		/// Rebuilds a facility from saved data; the saved level is 1-based, as SetBuilding's.
 		/// </summary>
 		public void SetLoadBuilding(int index, int Level, float passtime, float addtime)
 		{	
@@ -121,21 +119,21 @@ public class CubeData : MonoBehaviour {
 				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().index = nCode;
 				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex = Onlyindex;
 				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().floor = floorCount;
-				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().MaxClean = updata.Level[Level].cleanstorage;
-				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().NowClean = updata.Level[Level].cleanstorage;
+				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().MaxClean = updata.Level[Level-1].cleanstorage;
+				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().NowClean = updata.Level[Level-1].cleanstorage;
 
-				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().Happy = updata.Level[Level].happy;
-				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().RepairCost = updata.Level[Level].repaircost;
-				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().CostNum = updata.Level[Level].costnum;
-				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().CostTime = updata.Level[Level].costtime;
-				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().CostNumNow = updata.Level[Level].costnum;
-				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().CostNumExpNow = updata.Level[Level].costnum;
+				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().Happy = updata.Level[Level-1].happy;
+				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().RepairCost = updata.Level[Level-1].repaircost;
+				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().CostNum = updata.Level[Level-1].costnum;
+				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().CostTime = updata.Level[Level-1].costtime;
+				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().CostNumNow = updata.Level[Level-1].costnum;
+				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().CostNumExpNow = updata.Level[Level-1].costnum;
 				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().Level = Level;
 				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().type = data.type;
 				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().x_size = x_size;
 
-				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().Saveper = updata.Level[Level].safeprevention;
-				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().SafeAnswer = updata.Level[Level].safeanswer;
+				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().Saveper = updata.Level[Level-1].safeprevention;
+				BuildingObj.transform.gameObject.GetComponent<CubeCtrl>().SafeAnswer = updata.Level[Level-1].safeanswer;
 
 
 				// Time already run plus time passed while the game was closed.

@@ -8,8 +8,7 @@ public class FacilityUpgrade
 	public int MaxLevel;
 
 	/// <summary>
-	/// Five level rows; SetBuilding reads row Level-1 and SetLoadBuilding row Level, so any index
-	/// of 5 or more throws.
+	/// Five level rows; SetBuilding and SetLoadBuilding read row Level-1.
 	/// </summary>
 	public LevelUpTable[] Level = new LevelUpTable[5];
 

@@ -75,6 +75,7 @@ public class FacilityPanelTests : GameTest
         Assert.Contains("NowLV: LV 2", Screen());
         Continue();
         Assert.Equal(2, User.GetCubeCtrlFromIndex(CellA).Level);
+        Assert.Equal(Row(9, 2).costnum, User.GetCubeCtrlFromIndex(CellA).CostNum);
         Assert.Equal(gold - Row(9, 1).upgradegold, User.Gold);
     }
 
