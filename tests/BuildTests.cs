@@ -15,17 +15,7 @@ public class BuildTests : GameTest
     void Ready()
     {
         AfterTutorial();
-        Dismiss();
-    }
-
-    void Dismiss()
-    {
-        for (int i = 0; i < 4; i++)
-        {
-            if (Find<QuestEndUI>() != null) Run("call QuestEndUI ClickComplete");
-            if (Find<QuestStartUI>() != null) Run("call QuestStartUI ClickAccept");
-            Run("wait 0.2");
-        }
+        CloseDialogs();
     }
 
     // Opens the shops (type 2) and picks the Convenience Store (code 9: 1,000 gold, 5 of build time).
@@ -55,7 +45,7 @@ public class BuildTests : GameTest
         Assert.Equal(9, Cube(at).nCode);
         Assert.Empty(Outlines());
         GameObject store = Cube(at).BuildingObj;
-        Dismiss();
+        CloseDialogs();
         Run("wait 3.5");
         Assert.True(store.GetComponent<CubeCtrl>().bConst);
         Assert.True(store.GetComponent<ShopCtrl>().Shutter.activeSelf);

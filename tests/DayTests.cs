@@ -15,16 +15,7 @@ public class DayTests : GameTest
     void Play()
     {
         AfterTutorial();
-        ClosePanels();
-    }
-
-    // Accepts the quests offered, takes the rewards, closes a rank-up: what stops the clock.
-    void ClosePanels()
-    {
-        for (int i = 0; i < 6; i++)
-            if (Find<QuestStartUI>() != null) Run("call QuestStartUI ClickAccept");
-            else if (Find<QuestEndUI>() != null) Run("call QuestEndUI ClickComplete");
-            else if (Find<RankUpMenu>() != null) Run("call RankUpMenu OnClose");
+        CloseDialogs();
     }
 
     // Builds a facility on the first free cells, as a tap on its outline does, and lets its construction end.
@@ -38,7 +29,7 @@ public class DayTests : GameTest
         cubes.CreateBuilding(code, index, 1, 0, -1);
         Find<WorldMgr>().ClearSelectLine();
         Run("wait 8");
-        ClosePanels();
+        CloseDialogs();
         return cubes.CubeList[index].GetComponent<CubeData>().BuildingObj.GetComponent<CubeCtrl>();
     }
 

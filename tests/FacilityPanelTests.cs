@@ -23,19 +23,6 @@ public class FacilityPanelTests : GameTest
         CloseDialogs();
     }
 
-    /// <summary>Closes what the visitors' pay brings up meanwhile: rank-ups, quest offers and rewards.</summary>
-    void CloseDialogs()
-    {
-        for (int i = 0; i < 10; i++)
-        {
-            if (Find<RankUpMenu>() != null) Run("call RankUpMenu OnClose");
-            else if (Find<QuestStartUI>() != null) Run("call QuestStartUI ClickAccept");
-            else if (Find<QuestEndUI>() != null) Run("call QuestEndUI ClickComplete");
-            else return;
-            Run("wait 0.5");
-        }
-    }
-
     /// <summary>What a tap on a build outline does once paid: the facility placed and saved; then its construction ends.</summary>
     void Build(int code, int cell, int clean = -1)
     {

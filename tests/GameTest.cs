@@ -96,6 +96,19 @@ show
 ".Split('\n', StringSplitOptions.RemoveEmptyEntries));
     }
 
+    /// <summary>Answers what pauses the game meanwhile, as a player does: a rank-up, quest offers and rewards.</summary>
+    protected void CloseDialogs()
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            if (Find<RankUpMenu>() != null) Run("call RankUpMenu OnClose");
+            else if (Find<QuestStartUI>() != null) Run("call QuestStartUI ClickAccept");
+            else if (Find<QuestEndUI>() != null) Run("call QuestEndUI ClickComplete");
+            else return;
+            Run("wait 0.2");
+        }
+    }
+
     /// <summary>Runs typed commands; returns what they printed.</summary>
     protected string Run(params string[] lines)
     {

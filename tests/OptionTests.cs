@@ -18,7 +18,7 @@ public class OptionTests : GameTest
     void AfterTutorialNoDialog()
     {
         AfterTutorial();
-        for (int i = 0; i < 5 && Find<QuestStartUI>() != null; i++) Run("call QuestStartUI ClickAccept");
+        CloseDialogs();
     }
 
     static Dictionary<int, int> World() => Manager<CubeManager>.GetInstance().CubeList

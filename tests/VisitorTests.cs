@@ -14,7 +14,7 @@ public class VisitorTests : GameTest
     void Play()
     {
         AfterTutorial();
-        Run("call QuestStartUI ClickAccept", "call QuestStartUI ClickAccept");
+        CloseDialogs();
         Assert.False(Manager<TimeMgr>.GetInstance().GetPause());
     }
 
