@@ -9,21 +9,12 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0 }
     public enum Space { World = 0, Self = 1 }
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } public RequireComponent(Type t, Type u) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 
     public class Object
     {
@@ -32,7 +23,6 @@ namespace UnityEngine
         internal bool destroyed;
         string objectName;
         public virtual string name { get => objectName; set => objectName = value; }
-        public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => id;
 
         static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
@@ -50,7 +40,6 @@ namespace UnityEngine
 
         public static void Destroy(Object o) => Destroy(o, 0f);
         public static void Destroy(Object o, float t) { if (Alive(o)) Engine.ScheduleDestroy(o, t); }
-        public static void DestroyImmediate(Object o) { if (Alive(o)) Engine.DestroyNow(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -90,7 +79,6 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad;
         public Transform transform { get; private set; }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
@@ -133,7 +121,6 @@ namespace UnityEngine
             if (activeInHierarchy != was) Engine.ActiveChanged(this, !was);
         }
 
-        public bool CompareTag(string t) => tag == t;
         internal void SetActiveSilently(bool value) => activeField = value;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -182,37 +169,7 @@ namespace UnityEngine
             list.AddRange(t.gameObject.GetComponents<T>());
             foreach (var child in t.children.ToArray()) Collect(child, inactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null && !(c is Object o && !o)) return c;
-            }
-            return default;
-        }
 
-        public void SendMessage(string method) => SendMessage(method, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string method, object value) => SendMessage(method, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string method, object value, SendMessageOptions options)
-        {
-            foreach (var mb in GetComponents<MonoBehaviour>())
-                Engine.Call(mb, method, value == null ? null : new[] { value });
-        }
-
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/'))
-            {
-                var parts = name.Trim('/').Split('/');
-                var root = Engine.Objects.FirstOrDefault(g => g && g.activeInHierarchy && g.transform.parent == null && g.name == parts[0]);
-                if (root == null) return null;
-                var t = root.transform.Find(string.Join("/", parts.Skip(1)));
-                return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
-            }
-            return Engine.Objects.FirstOrDefault(g => g && g.activeInHierarchy && g.name == name);
-        }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.Objects.Where(g => g && g.activeInHierarchy && g.tag == tag).ToArray();
@@ -224,7 +181,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public Component GetComponent(string type) => gameObject.GetComponent(type);
@@ -233,9 +189,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public void SendMessage(string method) => gameObject.SendMessage(method);
-        public void SendMessage(string method, object value) => gameObject.SendMessage(method, value);
         [Obsolete] public Collider collider => GetComponent<Collider>();
         [Obsolete] public Renderer renderer => GetComponent<Renderer>();
     }
@@ -265,9 +218,6 @@ namespace UnityEngine
             set => localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value;
         }
         public Vector3 lossyScale => parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale);
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
 
@@ -299,8 +249,6 @@ namespace UnityEngine
         public void Translate(Vector3 v) => Translate(v, Space.Self);
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
         public void Translate(Vector3 v, Space space) => position += space == Space.Self ? TransformDirection(v) : v;
-        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public Transform Find(string path)
         {
@@ -313,12 +261,8 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string path) => Find(path);
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentField) if (t == p) return true; return false; }
-        public int GetSiblingIndex() => parentField == null ? 0 : parentField.children.IndexOf(this);
-        public void SetSiblingIndex(int i) { if (parentField == null) return; parentField.children.Remove(this); parentField.children.Insert(Math.Min(i, parentField.children.Count), this); }
+        void SetSiblingIndex(int i) { if (parentField == null) return; parentField.children.Remove(this); parentField.children.Insert(Math.Min(i, parentField.children.Count), this); }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
     }
 
     public class Behaviour : Component
@@ -343,7 +287,6 @@ namespace UnityEngine
     {
         internal bool awoken, started;
 
-        public bool useGUILayout { get; set; }
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
@@ -353,13 +296,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.routine == routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
         public void StopCoroutine(string method) => Engine.StopCoroutines(this, c => c.method == method);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
-
-        public void Invoke(string method, float time) => Engine.Invokes.Add(new Engine.Invocation { owner = this, method = method, at = Time.time + time, repeat = -1 });
-        public void InvokeRepeating(string method, float time, float rate) => Engine.Invokes.Add(new Engine.Invocation { owner = this, method = method, at = Time.time + time, repeat = rate });
-        public void CancelInvoke() => Engine.Invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string method) => Engine.Invokes.RemoveAll(i => i.owner == this && i.method == method);
-        public bool IsInvoking(string method) => Engine.Invokes.Any(i => i.owner == this && i.method == method);
     }
 
     public class YieldInstruction { }
@@ -373,16 +309,5 @@ namespace UnityEngine
         internal Coroutine child;
     }
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal readonly float seconds; public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> p; public WaitUntil(Func<bool> p) { this.p = p; } public override bool keepWaiting => !p(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> p; public WaitWhile(Func<bool> p) { this.p = p; } public override bool keepWaiting => p(); }
 }

@@ -31,16 +31,14 @@ namespace UnityEngine
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
-        internal static readonly List<Invocation> Invokes = new List<Invocation>();
         static readonly List<(Object obj, float at)> Doomed = new List<(Object, float)>();
         internal static int FrameCount;
 
-        internal class Invocation { public MonoBehaviour owner; public string method; public float at; public float repeat; }
 
         internal static void Reset()
         {
             foreach (var go in Objects.ToArray()) if (go && go.transform.parent == null) DestroyNow(go);
-            Objects.Clear(); Behaviours.Clear(); Coroutines.Clear(); Invokes.Clear(); Doomed.Clear();
+            Objects.Clear(); Behaviours.Clear(); Coroutines.Clear(); Doomed.Clear();
             Time.Reset(); Input.Reset(); Application.Reset(); SceneManagement.SceneManager.Reset();
         }
 
@@ -137,7 +135,8 @@ namespace UnityEngine
                 if (mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "OnDisable", null);
                 Call(mb, "OnDestroy", null);
             }
-            if (c is MonoBehaviour m) { StopCoroutines(m, co => true); Invokes.RemoveAll(i => i.owner == m); Behaviours.Remove(m); }
+
+            if (c is MonoBehaviour m) { StopCoroutines(m, co => true); Behaviours.Remove(m); }
             c.destroyed = true;
         }
 
@@ -166,7 +165,6 @@ namespace UnityEngine
             object y = co.routine.Current;
             co.child = null;
             if (y is WaitForSeconds w) waits[co] = Time.time + w.seconds;
-            else if (y is WaitForSecondsRealtime r) waits[co] = -(Time.realtimeSinceStartup + r.seconds);
             else if (y is IEnumerator nested) co.child = StartCoroutine(co.owner, nested);
             else if (y is Coroutine c) co.child = c;
         }
@@ -181,7 +179,7 @@ namespace UnityEngine
             if (y is AsyncOperation op) return op.isDone;
             if (waits.TryGetValue(co, out float at))
             {
-                if (at >= 0 ? Time.time < at : Time.realtimeSinceStartup < -at) return false;
+                if (Time.time < at) return false;
                 waits.Remove(co);
             }
             return true;
@@ -210,11 +208,6 @@ namespace UnityEngine
                     if (Call(mb, "Start", null) is IEnumerator routine) StartCoroutine(mb, routine, "Start");
                 }
             foreach (var mb in Live()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "Update", null);
-            foreach (var inv in Invokes.Where(i => i.at <= Time.time).ToArray())
-            {
-                if (inv.repeat > 0) inv.at += inv.repeat; else Invokes.Remove(inv);
-                if (inv.owner && inv.owner.gameObject.activeInHierarchy) Call(inv.owner, inv.method, null);
-            }
             RunCoroutines(false);
             foreach (var mb in Live()) if (mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate", null);
             RunCoroutines(true);
@@ -250,7 +243,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, List<(Component, Component)> copies, bool root)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+            var go = new GameObject(src.name) { tag = src.tag };
             go.SetActiveSilently(false);
             map[src] = go;
             if (src.transform is RectTransform) go.AddComponent<RectTransform>();

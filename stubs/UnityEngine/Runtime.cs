@@ -11,19 +11,16 @@ namespace UnityEngine
     {
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime => EngineLoop.FrameTime;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static int frameCount { get; private set; }
         internal static void Advance()
         {
             deltaTime = EngineLoop.FrameTime * timeScale;
             time += deltaTime;
             unscaledTime += EngineLoop.FrameTime;
-            frameCount++;
         }
-        internal static void Reset() { timeScale = 1f; deltaTime = 0; time = 0; unscaledTime = 0; frameCount = 0; }
+        internal static void Reset() { timeScale = 1f; deltaTime = 0; time = 0; unscaledTime = 0; }
     }
 
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
@@ -37,10 +34,8 @@ namespace UnityEngine
         public static void LogWarning(object message) => Sink(LogType.Warning, message?.ToString() ?? "Null");
         public static void LogError(object message) => Sink(LogType.Error, message?.ToString() ?? "Null");
         public static void LogException(Exception e) => Sink(LogType.Exception, e.ToString());
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 b, Color c) { }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -74,7 +69,6 @@ namespace UnityEngine
             Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE"), out SystemLanguage l) ? l : SystemLanguage.English;
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static int targetFrameRate { get; set; } = 40;
-        public static bool isPlaying => true;
         internal static bool quitRequested;
         /// <summary>Stand-in hook: true once Application.Quit has run.</summary>
         public static bool HasQuit => quitRequested;
@@ -86,7 +80,6 @@ namespace UnityEngine
         }
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
         [Obsolete] public static AsyncOperation LoadLevelAsync(string name) => SceneManagement.SceneManager.LoadSceneAsync(name);
-        [Obsolete] public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
         internal static void Reset() { quitRequested = false; targetFrameRate = 40; }
     }
 
@@ -156,22 +149,13 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Write(key, value);
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string def) => Read().TryGetValue(key, out var v) ? v : def;
-        public static void SetInt(string key, int value) => Write(key, value.ToString());
-        public static int GetInt(string key, int def = 0) => int.TryParse(GetString(key, null), out int v) ? v : def;
-        public static void SetFloat(string key, float value) => Write(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        public static float GetFloat(string key, float def = 0) =>
-            float.TryParse(GetString(key, null), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v) ? v : def;
-        public static bool HasKey(string key) => Read().ContainsKey(key);
-        public static void DeleteKey(string key) { var d = Read(); d.Remove(key); File.WriteAllLines(FilePath, d.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value))); }
         public static void Save() { }
     }
 
     /// <summary>Assets/Resources: Resources/&lt;name&gt;.xml or .txt beside the program as TextAsset; art as blank placeholders.</summary>
     public static class Resources
     {
-        /// <summary>The Resources folder: UNITY_RESOURCES_PATH, else Resources/ beside the program.</summary>
-        public static string Root => Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH") is string p && p != ""
-            ? p : Path.Combine(AppContext.BaseDirectory, "Resources");
+        static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
         public static Object Load(string name)
         {
             foreach (var ext in new[] { ".xml", ".txt", ".bytes" })
@@ -203,11 +187,9 @@ namespace UnityEngine
     }
 
     public class Texture : Object { public int width { get; set; } public int height { get; set; } }
-    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
         public void Apply() { }
     }
     public class RenderTexture : Texture
@@ -226,19 +208,13 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
     }
-    public class Shader : Object { }
-    public class Font : Object { }
 
     public class Renderer : Component
     {
         Material materialField;
         public bool enabled { get; set; } = true;
         public Material material { get => materialField ??= new Material(); set => materialField = value; }
-        public Material sharedMaterial { get => material; set => material = value; }
-        public int sortingOrder { get; set; }
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
     public class MeshRenderer : Renderer { }
     public class SpriteRenderer : Renderer
@@ -247,51 +223,32 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public bool flipX { get; set; }
     }
-    public class LineRenderer : Renderer { }
 
     public class AudioClip : Object { public float length => 1f; }
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
-        public bool loop { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
         public void UnPause() => isPlaying = true;
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volume) { }
     }
 
     /// <summary>The animator holds its parameters; there are no clips to play.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed { get; set; } = 1f;
         public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public void Play(string state) => parameters["state"] = state;
-        public void Play(string state, int layer) => Play(state);
-        public void Play(string state, int layer, float time) => Play(state);
     }
-    public class Animation : Behaviour { public bool Play() => true; public bool Play(string n) => true; public bool isPlaying => false; }
     public class Light : Behaviour
     {
         public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1f;
     }
-    public class ParticleSystem : Component { public void Play() { } public void Stop() { } public bool isPlaying => false; }
-    public class Rigidbody : Component { public bool isKinematic { get; set; } public Vector3 velocity { get; set; } }
-    public class Joint : Component { public Rigidbody connectedBody { get; set; } }
-    public class SpringJoint : Joint { public float spring { get; set; } public float damper { get; set; } }
+
+    public class SpringJoint : Component { public float spring { get; set; } }
 
     public class AsyncOperation : YieldInstruction
     {

@@ -6,33 +6,26 @@ using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
-
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static readonly List<string> order = new List<string>();
         static string pending;
         static AsyncOperation pendingOp;
         static Scene active;
 
-        /// <summary>Stand-in hook for the start: the builder of a scene, in build order.</summary>
+        /// <summary>Stand-in hook for the start: the builder of a scene.</summary>
         public static void RegisterBuilder(string sceneName, Action build)
         {
-            if (!builders.ContainsKey(sceneName)) order.Add(sceneName);
             builders[sceneName] = build;
         }
 
         public static Scene GetActiveScene() => active;
-        public static void LoadScene(int index) => LoadScene(order[index]);
         public static void LoadScene(string name) { pending = name; pendingOp = null; }
-        public static void LoadScene(string name, LoadSceneMode mode) => LoadScene(name);
 
         /// <summary>The load goes on over some frames (progress up to 0.9), then the scene is built.</summary>
         public static AsyncOperation LoadSceneAsync(string name)
@@ -48,7 +41,7 @@ namespace UnityEngine.SceneManagement
             if (!builders.TryGetValue(name, out var build)) throw new ArgumentException("Scene '" + name + "' is not registered.");
             foreach (var go in Engine.Objects.ToArray())
                 if (go && go.transform.parent == null && !go.dontDestroyOnLoad) Engine.DestroyNow(go);
-            active = new Scene { name = name, buildIndex = order.IndexOf(name) };
+            active = new Scene { name = name };
             build();
         }
 

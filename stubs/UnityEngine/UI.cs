@@ -32,7 +32,6 @@ namespace UnityEngine.Events
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
 
     public class RectTransform : Transform
     {
@@ -77,13 +76,6 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public static void ForceUpdateCanvases() { }
-        public int sortingOrder { get; set; }
-    }
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }
 
@@ -93,17 +85,11 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : UIBehaviour
     {
-        public static EventSystem current { get; set; }
         public int pixelDragThreshold { get; set; } = 10;
-        public GameObject currentSelectedGameObject { get; private set; }
-        public bool IsPointerOverGameObject() => false;
-        public bool IsPointerOverGameObject(int pointerId) => false;
-        public void SetSelectedGameObject(GameObject go) => currentSelectedGameObject = go;
-        void Awake() { if (current == null) current = this; }
     }
 
     public class BaseEventData { }
-    public class PointerEventData : BaseEventData { public Vector2 position { get; set; } }
+    public class PointerEventData : BaseEventData { }
 }
 
 namespace UnityEngine.UI
@@ -115,11 +101,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
-        public virtual Material material { get; set; }
-        public RectTransform rectTransform => (RectTransform)transform;
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => color = new Color(color.r, color.g, color.b, alpha);
-        public void SetAllDirty() { }
     }
     public class MaskableGraphic : Graphic { }
 
@@ -127,10 +108,6 @@ namespace UnityEngine.UI
     {
         public virtual string text { get; set; } = "";
         public TextAnchor alignment { get; set; }
-        public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
-        public Font font { get; set; }
-        public bool supportRichText { get; set; } = true;
         /// <summary>Headless layout: no wrapping, a line per line break.</summary>
         public TextGenerator cachedTextGenerator
         {
@@ -141,24 +118,16 @@ namespace UnityEngine.UI
                 return new TextGenerator { lines = lines };
             }
         }
-        public float preferredWidth => text.Length * fontSize * 0.5f;
-        public float preferredHeight => fontSize * 1.2f * (text.Count(ch => ch == '\n') + 1);
     }
 
     public class Image : MaskableGraphic
     {
         public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-        public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get => sprite; set => sprite = value; }
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
         float fill = 1f;
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
-        public bool preserveAspect { get; set; }
-        public void SetNativeSize() { }
     }
-    public class RawImage : MaskableGraphic { public Texture texture { get; set; } }
 
     public class Selectable : UIBehaviour { public bool interactable { get; set; } = true; }
 
@@ -175,7 +144,6 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
         public float minValue { get; set; }
         public float maxValue { get; set; } = 1f;
-        public bool wholeNumbers { get; set; }
         float valueField;
         public float value
         {
@@ -183,20 +151,17 @@ namespace UnityEngine.UI
             set
             {
                 float v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) v = Mathf.Round(v);
                 if (v == valueField) return;
                 valueField = v;
                 onValueChanged.Invoke(v);
             }
         }
-        public float normalizedValue => maxValue == minValue ? 0 : (value - minValue) / (maxValue - minValue);
     }
 
     public class Toggle : Selectable
     {
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public Graphic graphic { get; set; }
         ToggleGroup groupField;
         public ToggleGroup group
         {
@@ -228,19 +193,13 @@ namespace UnityEngine.UI
                 if (t != toggle && t.isOn) { bool keep = allowSwitchOff; allowSwitchOff = true; t.isOn = false; allowSwitchOff = keep; }
         }
         public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn);
-        public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
-        public void SetAllTogglesOff() { bool keep = allowSwitchOff; allowSwitchOff = true; foreach (var t in toggles.ToArray()) t.isOn = false; allowSwitchOff = keep; }
     }
 
     public class InputField : Selectable
     {
-        public class SubmitEvent : UnityEvent<string> { }
         public class OnChangeEvent : UnityEvent<string> { }
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
         public Text textComponent { get; set; }
-        public Graphic placeholder { get; set; }
-        public int characterLimit { get; set; }
         string textField = "";
         public string text
         {
@@ -248,19 +207,10 @@ namespace UnityEngine.UI
             set
             {
                 textField = value ?? "";
-                if (characterLimit > 0 && textField.Length > characterLimit) textField = textField.Substring(0, characterLimit);
                 if (textComponent != null) textComponent.text = textField;
                 onValueChanged.Invoke(textField);
             }
         }
     }
 
-    public class ScrollRect : UIBehaviour
-    {
-        public RectTransform content { get; set; }
-        public float verticalNormalizedPosition { get; set; } = 1f;
-        public float horizontalNormalizedPosition { get; set; }
-    }
-
-    public class Outline : UIBehaviour { public Color effectColor { get; set; } }
 }
