@@ -43,57 +43,17 @@ public abstract class GameTest : IDisposable
     /// <summary>A new game played through to the end of the tutorial (step 43).</summary>
     protected void AfterTutorial()
     {
-        // README's example: the tutorial, command for command.
-        Run(@"
-wait 3
-call MainScene ClickStart
-wait 2
-call TutorialMgr SetNext
-call TutorialMgr SetNext
-call InputField set_text My Tower
-call UserInfo SetBuildingName
-call TutorialMgr SetNext
-call TutorialMgr SetNext
-call TutorialMgr SetNext
-call TutorialMgr SetNext
-call TutorialMgr SetNext
-call WorldMgr OnClickBBtn 2
-call WorldMgr OnClickShopTap 2
-call BuildItemData ClickBtn
-call ShopMgr ClickInstallBtn
-tap 5 2
-call RankUpMenu OnClose
-call TutorialMgr SetNext
-call WorldMgr OnClickBBtn 0
-call BuildItemData ClickBtn
-call ShopMgr ClickInstallBtn
-tap 8 4
-tap 8 0
-call SelectAlarm ClickInfo
-call InfoMenu ClickExpansion
-tap 8 6
-call TutorialMgr SetNext
-call WorldMgr OnClickShopBtn
-call WorldMgr OnClickShopTap 1
-call BuildItemData ClickBtn
-call ShopMgr ClickInstallBtn
-tap 5 4
-call TutorialMgr SetNext
-call TutorialMgr SetNext
-call WorldMgr OnClickShopBtn
-call WorldMgr OnClickShopTap 0
-call BuildItemData ClickBtn
-call ShopMgr ClickInstallBtn
-tap 2 2
-call TutorialMgr SetNext
-call WorldMgr ClickCleanBtn
-call InfoMenu ClickCleaning
-wait 2
-call TutorialMgr SetNext
-call TutorialMgr SetNext
-call WorldMgr ClickQuestBtn
-show
-".Split('\n', StringSplitOptions.RemoveEmptyEntries));
+        Run(TutorialCommands());
+    }
+
+    /// <summary>README's example: the command list that plays the tutorial.</summary>
+    static string[] TutorialCommands()
+    {
+        var dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(dir.FullName, "README.md"))) dir = dir.Parent;
+        var lines = File.ReadAllLines(Path.Combine(dir.FullName, "README.md"))
+            .SkipWhile(l => l != "## Example: the tutorial").SkipWhile(l => l != "```").Skip(1);
+        return lines.TakeWhile(l => l != "```").ToArray();
     }
 
     /// <summary>Answers what pauses the game meanwhile, as a player does: a rank-up, quest offers and rewards.</summary>
