@@ -42,7 +42,7 @@ public static class Commands
                 default: output.WriteLine("unknown command: " + words[0]); break;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMethodException)
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMethodException || e is InvalidCastException)
         {
             output.WriteLine("bad command: " + line.Trim() + " (" + e.Message + ")");
         }

@@ -174,6 +174,7 @@ public class CubeData : MonoBehaviour {
 
 			if(Level ==0)
 				Level =1;
+			this.level = Level;
 
 			if(index == 0)
 			{

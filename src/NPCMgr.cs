@@ -162,7 +162,7 @@ public class NPCMgr : Manager<NPCMgr> {
 			{
 
 				// 랜덤으로 숫자를 뽑은다음 코드값을 얻고 거기에 해당하는 건물이 있나 검사하고 있으면 보냄
-				rtem = UnityEngine.Random.Range(ARRAYSTART, cubenumber);
+				rtem = UnityEngine.Random.Range(ARRAYSTART, cubenumber + 1);
 				temcode = Manager<UserInfo>.GetInstance().GetCubeDataCountFromIndex(rtem);
 
 

@@ -90,6 +90,7 @@ public class QuestMgr : Manager<QuestMgr>
             }
 
         }
+        SaveQuestData();
     }
 
     public bool IsQuestComplete(int index)
@@ -471,6 +472,7 @@ public class QuestMgr : Manager<QuestMgr>
                     item.GetComponent<QuestItem>().nNowNum += bonusCount;
             }
         }
+        SaveQuestData();
     }
 
     /// <summary>
@@ -486,5 +488,6 @@ public class QuestMgr : Manager<QuestMgr>
                     item.GetComponent<QuestItem>().nNowNum += bonusCount;
             }
         }
+        SaveQuestData();
     }
 }

@@ -49,7 +49,7 @@ public class FacilityPanelTests : GameTest
     }
 
     [Fact]
-    public void LevelUpPaysTheUpgradePriceAndLevel2IsKeptAfterRestart()
+    public void LevelUpPaysTheUpgradePriceAndLevel2IsKeptAfterRestartAndCloudSave()
     {
         Ready();
         Build(9, CellA);
@@ -64,6 +64,10 @@ public class FacilityPanelTests : GameTest
         Assert.Equal(2, User.GetCubeCtrlFromIndex(CellA).Level);
         Assert.Equal(Row(9, 2).costnum, User.GetCubeCtrlFromIndex(CellA).CostNum);
         Assert.Equal(gold - Row(9, 1).upgradegold, User.Gold);
+
+        Run("call WorldMgr OpenOption", "call OptionMenu ClickCloudSave", "call OptionMenu Close");
+        Continue();
+        Assert.Equal(2, User.GetCubeCtrlFromIndex(CellA).Level);
     }
 
     [Fact]

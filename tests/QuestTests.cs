@@ -56,7 +56,7 @@ public class QuestTests : GameTest
     }
 
     [Fact]
-    public void AQuestIsKeptAcrossARestartAndOneMetBeforeItCompletesOnLoad()
+    public void AQuestsProgressIsKeptAcrossRestartsAndACompletedOneIsPaidOnce()
     {
         AfterTutorial();
         Accept();
@@ -67,15 +67,19 @@ public class QuestTests : GameTest
         Assert.Contains($"GuageText: {Stores} / 2", Screen());
 
         while (Stores < 2) BuildStore();
+        Run("call QuestEndUI ClickComplete", "wait 0.1");
+        Accept();
+        for (int i = 0; i < 300 && Row(2).nNowNum == 0; i++) Run("wait 0.5");
+        int progress = Row(2).nNowNum, gold = User.Gold;
+        Assert.InRange(progress, 1, 99);
+
         Restart();
         Run("wait 3", "call MainScene ClickStart", "wait 2");
         NoExceptions();
-        Assert.Contains("Msg: " + Manager<StringMgr>.GetInstance().GetString(731), Screen());
+        Assert.Equal(progress, Row(2).nNowNum);
+        Assert.False(Quests.QuestEndUI.activeSelf);
         Assert.Null(Row(1));
-        int gold = User.Gold;
-
-        Run("call QuestEndUI ClickComplete", "wait 0.1");
-        Assert.Equal(gold + 3000, User.Gold);
-        Assert.NotNull(Row(2));
+        Assert.True(Quests.IsQuestComplete(1));
+        Assert.True(User.Gold < gold + 3000);
     }
 }

@@ -56,6 +56,23 @@ public class VisitorTests : GameTest
     }
 
     [Fact]
+    public void TheFacilityBuiltLastIsVisitedAndPaidToo()
+    {
+        Play();
+        Run("call WorldMgr OnClickShopBtn");
+        int n = Array.FindIndex(UnityEngine.Object.FindObjectsOfType<BuildItemData>(), b => b.buildCode == 11);
+        Run($"call BuildItemData:{n} ClickBtn", "call ShopMgr ClickInstallBtn", "wait 0.1");
+        Vector3 p = GameObject.FindGameObjectsWithTag("EVENT_PANEL").First().transform.position;
+        Run(FormattableString.Invariant($"tap {p.x} {p.y}"));
+        CubeCtrl cafe = User.LinkedObj.Last.Value.GetComponent<CubeCtrl>();
+        Assert.Equal(11, cafe.index);
+
+        // Each pay takes the rank's Minusclean off the facility's cleanliness.
+        Until(() => { CloseDialogs(); return cafe.NowClean < cafe.MaxClean; }, 300);
+        NoExceptions();
+    }
+
+    [Fact]
     public void EnoughExperienceRaisesTheRankWithItsUnlockListAndClosingItResumes()
     {
         Play();
