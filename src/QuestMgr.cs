@@ -469,10 +469,12 @@ public class QuestMgr : Manager<QuestMgr>
             if (item != null)
             {
                 if (item.GetComponent<QuestItem>().type == type)
+                {
                     item.GetComponent<QuestItem>().nNowNum += bonusCount;
+                    SaveQuestData();
+                }
             }
         }
-        SaveQuestData();
     }
 
     /// <summary>
@@ -485,9 +487,11 @@ public class QuestMgr : Manager<QuestMgr>
             if (item != null)
             {
                 if (item.GetComponent<QuestItem>().type == type && item.GetComponent<QuestItem>().goalfacility == cubeindex)
+                {
                     item.GetComponent<QuestItem>().nNowNum += bonusCount;
+                    SaveQuestData();
+                }
             }
         }
-        SaveQuestData();
     }
 }
