@@ -99,10 +99,12 @@ public static class Commands
         EngineLoop.Frame();
     }
 
-    // The screen: every active Text with its object's name.
+    // The screen: every active Text with its object's name, then each placement outline with the x y a tap takes.
     static void Show(TextWriter output)
     {
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
             if (!string.IsNullOrEmpty(text.text)) output.WriteLine(text.name + ": " + text.text.Replace("\n", " / "));
+        foreach (GameObject line in GameObject.FindGameObjectsWithTag("EVENT_PANEL"))
+            output.WriteLine(FormattableString.Invariant($"outline: tap {line.transform.position.x} {line.transform.position.y}"));
     }
 }
