@@ -23,11 +23,11 @@ public class ADManager : MonoBehaviour {
 
     private void OnAdsShowResultCallBack(ShowResult _result)
     {
+        // UICount is lowered whatever the result, so a skipped or failed ad releases touches too.
+        Manager<MenuInfo>.GetInstance().UICount--;
+
         if (_result == ShowResult.Finished)
         {
-            // UICount is lowered only on Finished; skipped or failed results leave it raised.
-            Manager<MenuInfo>.GetInstance().UICount--;
-
             if (_type == 0)
             {
                 // _type 0 rewards 1000 gold and _type 1 rewards 1 cash; other values give nothing.

@@ -3,8 +3,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Owns the bottom banner and the interstitial; each interstitial close or load failure lowers
-/// UICount and clears the back-key ad flag.
+/// Owns the bottom banner and the interstitial; each interstitial close lowers UICount and clears
+/// the back-key ad flag, and a load failure clears the flag only, since no ad was up.
 /// </summary>
 public class AdMob : Manager<AdMob>
 {
@@ -32,7 +32,6 @@ public class AdMob : Manager<AdMob>
 
     public void EventAdFail(object sender, EventArgs args)
     {
-        Manager<MenuInfo>.GetInstance().UICount--;
         Manager<BackKeyMgr>.GetInstance().bShowAD = false;
     }
 

@@ -62,11 +62,11 @@ public class ArabicTextMgr : Manager<ArabicTextMgr>
             }
         }
 
-        // Only the first two lines are swapped and output; any third or later line is dropped.
-        line[0] = originalText[1];
-        line[1] = originalText[0];
+        // Every line is kept, in reverse order: the last line comes first.
+        for (int i = 0; i < line.Length; i++)
+            line[i] = originalText[line.Length - 1 - i];
 
-        myStr = line[0] + '\n' + line[1];
+        myStr = string.Join("\n", line);
 
         return myStr;
     }

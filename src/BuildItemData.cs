@@ -74,7 +74,7 @@ public class BuildItemData : MonoBehaviour
         // Example: 150 minutes shows "2 H  30 M", and 45 minutes shows "45 M".
         if (buildTime >= 60)
         {
-            BuildTime.text = (buildTime / 60 % 24) + " H" + "  " + ((buildTime % 60) + " M");                           // 건물건설시간 받아온 것을 시간, 분단위로 포맷해주기 위한 수식 
+            BuildTime.text = (buildTime / 60) + " H" + "  " + ((buildTime % 60) + " M");                           // 건물건설시간 받아온 것을 시간, 분단위로 포맷해주기 위한 수식 
         }
         else
         {

@@ -153,8 +153,10 @@ public class CalamityEventMgr : Manager<CalamityEventMgr>
 
         for (int Cnt = 0; Cnt < MinNum; Cnt++)
         {
-            // Only town or coast tiles that are not already burning get appended. Keys keep
-            // counting across rounds, and the list is never cleared.
+            // Each round lists anew the town or coast tiles that are not already burning, keyed
+            // from 0, so a tile set on fire in an earlier round is not picked again.
+            Link_CubeList.Clear();
+            LinkObj = 0;
             foreach (GameObject link in UserInfo.GetInstance().LinkedObj)
             {
                 //도시또는 해안부락일 떄

@@ -43,9 +43,12 @@ public class CalculateMenu : Manager<CalculateMenu>
         if (Random.Range(1, 100) <= 30)
         {
             Manager<AdMob>.GetInstance().ShowFrontAD();
-            // UICount is raised again while the ad is up; OnAdsShowResultCallBack lowers it.
-            Manager<MenuInfo>.GetInstance().UICount++;
-            Manager<BackKeyMgr>.GetInstance().bShowAD = true;
+            // UICount is raised again only while an ad is really up; AdMob.EventAdClose lowers it.
+            if (Manager<AdMob>.GetInstance().bShow)
+            {
+                Manager<MenuInfo>.GetInstance().UICount++;
+                Manager<BackKeyMgr>.GetInstance().bShowAD = true;
+            }
         }
     }
 

@@ -64,17 +64,19 @@ public class CloudMsgBig : MonoBehaviour
         }
     }
 
+    // Both restart the clock at 5, so the close or burst animation plays until Update destroys the
+    // cloud at 6.2.
     public void SetClose()
     {
         bClose = true;
-        delta = 6.2f;
+        delta = 5.0f;
         gameObject.GetComponent<Animator>().SetBool("Close", true);
     }
 
     public void SetExplo()
     {
         bClose = true;
-        delta = 6.2f;
+        delta = 5.0f;
         gameObject.GetComponent<Animator>().SetBool("Explo", true);
     }
 
@@ -85,8 +87,7 @@ public class CloudMsgBig : MonoBehaviour
             return;
 
         bTouch = true;
-        // SetExplo sets delta to 6.2, so Update pays the reward and destroys the cloud in the same
-        // frame.
+        // Update pays the reward; the cloud bursts and is gone 1.2 game seconds later.
         SetExplo();
     }
 

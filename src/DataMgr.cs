@@ -193,7 +193,8 @@ public class DataMgr : Manager<DataMgr>
         SaveFile.WorldLevel = Manager<UserInfo>.GetInstance().WorldLv;
         // This is the timestamp read on load for the offline-time credit and the daily bonus. It
         // goes to PlayerPrefs, not to the ES2 file, so it lives apart from the rest of the save.
-        PlayerPrefs.SetString("SaveLastTime", System.DateTime.Now.ToString());
+        // It is written in the invariant culture, so a change of the device's locale can still read it.
+        PlayerPrefs.SetString("SaveLastTime", System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
         // This uses the 12-hour "hh" format with no AM/PM marker, so it is only display text and
         // is never parsed back.
         SaveFile.SaveTime = System.DateTime.Now.ToString("LAST SAVE yyyy / MM / dd   hh:mm:ss");
@@ -447,11 +448,13 @@ public class DataMgr : Manager<DataMgr>
         Manager<UserInfo>.GetInstance().depression = SaveFile.depress;
         Manager<UserInfo>.GetInstance().totalcleannum = SaveFile.totalcleannum;
 
-        // SaveLastTime is written by SaveUserState using DateTime.Now.ToString(), which follows
-        // the current culture. DateTime.Parse here throws if the key is missing, which returns an
-        // empty string, or if the culture changed between save and load.
+        // SaveLastTime is written by SaveUserState in the invariant culture; a save from before
+        // that is in the device's own culture. Parse throws if the key is missing, which returns
+        // an empty string.
         string tmpStr = PlayerPrefs.GetString("SaveLastTime");
-        System.DateTime tmpSaveTime = System.DateTime.Parse(tmpStr);
+        System.DateTime tmpSaveTime;
+        if (!System.DateTime.TryParse(tmpStr, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out tmpSaveTime))
+            tmpSaveTime = System.DateTime.Parse(tmpStr);
         // The wall-clock time since the last save is added to the world clock. For example, a save
         // at 10:00:00 loaded at 10:30:00 adds 1800 seconds to DeltaTime and sets PassedTime to
         // 1800. A clock moved backwards gives a negative span.
@@ -545,7 +548,9 @@ public class DataMgr : Manager<DataMgr>
         Manager<UserInfo>.GetInstance().totalcleannum = SaveFile.totalcleannum;
 
         string tmpStr = PlayerPrefs.GetString("SaveLastTime");
-        System.DateTime tmpSaveTime = System.DateTime.Parse(tmpStr);
+        System.DateTime tmpSaveTime;
+        if (!System.DateTime.TryParse(tmpStr, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out tmpSaveTime))
+            tmpSaveTime = System.DateTime.Parse(tmpStr);
         System.TimeSpan abc = System.DateTime.Now - tmpSaveTime;
         Manager<TimeMgr>.GetInstance().DeltaTime += (float)abc.TotalSeconds;
         Manager<TimeMgr>.GetInstance().PassedTime = (float)abc.TotalSeconds;

@@ -47,16 +47,16 @@ public class ElevatorCtrl : MonoBehaviour
         timedelta = Time.deltaTime * Manager<TimeMgr>.GetInstance().GameSpeed;
         if(mElvState == ElvState.ELEV_OPEN)
         {
-            StopCoroutine(CloseElevator());
-            StartCoroutine(OpenElevator());
+            StopCoroutine("CloseElevator");
+            StartCoroutine("OpenElevator");
             // Reset while opening so the WAIT timer starts from zero.
             timedelta_tmp = 0;
         }
 
         if (mElvState == ElvState.ELEV_CLOSE)
         {
-            StopCoroutine(OpenElevator());
-            StartCoroutine(CloseElevator());
+            StopCoroutine("OpenElevator");
+            StartCoroutine("CloseElevator");
             timedelta_tmp = 0;
             bFull = true;
         }
@@ -64,14 +64,14 @@ public class ElevatorCtrl : MonoBehaviour
 
         if (mElvState == ElvState.ELEV_STOP)
         {
-            StopCoroutine(OpenElevator());
-            StopCoroutine(CloseElevator());
+            StopCoroutine("OpenElevator");
+            StopCoroutine("CloseElevator");
         }
 
         if (mElvState == ElvState.ELEV_WAIT)
         {
-            StopCoroutine(OpenElevator());
-            StopCoroutine(CloseElevator());
+            StopCoroutine("OpenElevator");
+            StopCoroutine("CloseElevator");
 
             // At GameSpeed 2 the 0.5 threshold is reached after 0.25 real seconds.
             timedelta_tmp += Time.deltaTime * Manager<TimeMgr>.GetInstance().GameSpeed;
@@ -84,8 +84,8 @@ public class ElevatorCtrl : MonoBehaviour
 
         if (mElvState == ElvState.ELEV_TRANS)
         {
-            StopCoroutine(OpenElevator());
-            StopCoroutine(CloseElevator());
+            StopCoroutine("OpenElevator");
+            StopCoroutine("CloseElevator");
             // TRANS lasts a single frame: the READY check below clears bFull in the same Update.
             mElvState = ElvState.ELEV_READY;
         }

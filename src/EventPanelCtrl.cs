@@ -48,6 +48,7 @@ public class EventPanelCtrl : MonoBehaviour
         if(index == 0)
         {
             ShutOffCube();
+            bEmpty = true;
         }
         else
         {

@@ -43,8 +43,8 @@ public class LoadingPage : MonoBehaviour {
         SliderBar.fillAmount = async_operation.progress;
         Loadingtext.text = Manager<StringMgr>.GetInstance().GetString(rand);
 
-        // With allowSceneActivation false Unity stops progress at 0.9. Here it is never set false,
-        // so the scene may activate on its own before this delay ends.
+        // With allowSceneActivation false Unity stops progress at 0.9, so the scene waits for this
+        // delay.
         if (async_operation.progress >= 0.9f)
         {
             fTime +=Time.deltaTime;
@@ -76,6 +76,7 @@ public class LoadingPage : MonoBehaviour {
         
 	
         async_operation = Application.LoadLevelAsync(strSceneName);
+        async_operation.allowSceneActivation = false;
         yield return true;
 	}
 }

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Queues message boxes and shows one at a time, cloning each into the UI.
+/// Queues message boxes, each a hidden copy of the template, and shows one at a time in the UI.
 /// </summary>
 public class MsgBoxAlarm : Manager<MsgBoxAlarm> {
 
@@ -31,7 +31,7 @@ public class MsgBoxAlarm : Manager<MsgBoxAlarm> {
 		// A new box appears only after the previous clone is destroyed, which makes tmpRp null
 		// again.
 		if(tmpRp == null && MsgStack.Count != 0) {
-			tmpRp = Instantiate(MsgStack.Pop()) as GameObject;
+			tmpRp = MsgStack.Pop();
 			tmpRp.transform.SetParent(UI.transform);
 			tmpRp.gameObject.SetActive(true);
 
@@ -74,10 +74,11 @@ public class MsgBoxAlarm : Manager<MsgBoxAlarm> {
             notext = Manager<StringMgr>.GetInstance().GetString(3);
         }
 
-        MsgBox.GetComponent<MsgBox>().SetMsg(code, msg, type, yestext, oktext, notext);
-        // The same template object is pushed every time. A later push changes it before an earlier
-        // entry is cloned, so queued entries all show the last settings.
-        MsgStack.Push(MsgBox);
+        // Each entry is its own hidden copy of the template, so a later push leaves earlier ones as set.
+        GameObject box = Instantiate(MsgBox) as GameObject;
+        box.SetActive(false);
+        box.GetComponent<MsgBox>().SetMsg(code, msg, type, yestext, oktext, notext);
+        MsgStack.Push(box);
     }
 
     public void PushAlarm(int code, string msg, int type, int param1 = 0, int param2 = 0, int param3 = 0, string yestext = "", string oktext = "", string notext = "") {
@@ -93,8 +94,10 @@ public class MsgBoxAlarm : Manager<MsgBoxAlarm> {
 			notext = Manager<StringMgr>.GetInstance().GetString(3);
 		}
 
-		MsgBox.GetComponent<MsgBox>().SetMegParam(param1, param2, param3);
-		MsgBox.GetComponent<MsgBox>().SetMsg(code, msg, type, yestext, oktext, notext);
-		MsgStack.Push(MsgBox);
+		GameObject box = Instantiate(MsgBox) as GameObject;
+		box.SetActive(false);
+		box.GetComponent<MsgBox>().SetMegParam(param1, param2, param3);
+		box.GetComponent<MsgBox>().SetMsg(code, msg, type, yestext, oktext, notext);
+		MsgStack.Push(box);
 	}
 }

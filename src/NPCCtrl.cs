@@ -283,7 +283,12 @@ public class NPCCtrl : MonoBehaviour {
         int nPelvis = Random.Range(0, 10);
 
         nNpcIndex = index;
-        SetNPCAppear(nNpcIndex, 1, 1, nAge, nFace, nHair, nPelvis);
+        SetNPCAppear(nNpcIndex, 1, nAge, nHair, nFace, 1, nPelvis);
+        // A restarted visitor begins a fresh visit, as StartNPC does.
+        npcState = NPCState.NPC_WAITING;
+        DestCount = 0;
+        bExit = false;
+        coinCount = 0;
         bStart = true;
         Manager<NPCMgr>.GetInstance().SetNPCDest(index);
     }
@@ -429,10 +434,13 @@ public class NPCCtrl : MonoBehaviour {
                     NowDest = GetDest(DestCount);
                     if (NowDest != null)
                     {
-                        // Plain cubes are not destinations, so nothing is set up this frame and
-                        // the state stays NPC_MOVING.
+                        // Plain cubes are not destinations, so the visitor skips to the next one.
                         if (NowDest.name == "Cube(Clone)")
+                        {
+                            DestCount++;
+                            npcState = NPCState.NPC_PATHFINDING;
                             break;
+                        }
 
                         destFloor = NowDest.transform.gameObject.GetComponent<CubeCtrl>().floor;
 

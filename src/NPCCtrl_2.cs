@@ -272,7 +272,12 @@ public class NPCCtrl_2 : MonoBehaviour
 
 
 		nNpcIndex = index;
-		SetNPCAppear (nNpcIndex, 1, 1, nSexIndex, nHairIndex, nAgeIndex, nFaceIndex);
+		SetNPCAppear (nNpcIndex, nSexIndex, nAgeIndex, nHairIndex, nFaceIndex, 1, 1);
+		// A restarted visitor begins a fresh visit, as StartNPC does.
+		npcState = NPCState.NPC_WAITING;
+		DestCount = 0;
+		bExit = false;
+		coinCount = 0;
 		bStart = true;
 		Manager<NPCMgr>.GetInstance ().SetNPCDest (index);
 	}
@@ -412,8 +417,11 @@ public class NPCCtrl_2 : MonoBehaviour
                 if (NowDest != null)
                 {
 
+					// Plain cubes are not destinations, so the visitor skips to the next one.
 					if(NowDest.name == "Cube(Clone)")
 					{
+						DestCount++;
+						npcState = NPCState.NPC_PATHFINDING;
 						break;
 					}
                     destFloor = NowDest.transform.gameObject.GetComponent<CubeCtrl>().floor;
@@ -922,8 +930,8 @@ public class NPCCtrl_2 : MonoBehaviour
 
         moveDir.Normalize();
         
-        // Only moveDir, speed and the time step move the visitor. The curMovementPoint computed
-        // above never reaches the transform.
-        transform.Translate(moveDir * moveSpeed * curTime);
+        // Only moveDir, speed and the time step move the visitor, in world space whatever its
+        // rotation. The curMovementPoint computed above never reaches the transform.
+        transform.Translate(moveDir * moveSpeed * curTime, Space.World);
     }
 }

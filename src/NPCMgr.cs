@@ -111,11 +111,11 @@ public class NPCMgr : Manager<NPCMgr> {
 	}
 
 	/// <summary>
-	/// Starts the visitor at nNowNPCIndex unless it is already moving. Once the index reaches the
-	/// list size it wraps back to 0.
+	/// Starts the visitor at nNowNPCIndex unless it is already moving. Keys run from 1 to the list
+	/// size; once the index passes it, it wraps back to 0.
 	/// </summary>
 	public virtual void NPCGO(){		// NPC 트리거용
-		if (nNowNPCIndex < NPCList.Count) {
+		if (nNowNPCIndex <= NPCList.Count) {
 			if( NPCList.ContainsKey( nNowNPCIndex ) ) {
 				// A visitor that is already moving keeps its current route.
 				if(NPCList[nNowNPCIndex].GetComponent<NPCCtrl>().bStart )		//NPC가 움직이고 있으면 리턴
@@ -293,7 +293,7 @@ public class NPCMgr : Manager<NPCMgr> {
 			if (fmf != null) {
 				NPCList [npcindex].GetComponent<NPCCtrl> ().PushDest (destarrayindex, fmf, floorcount); 
 				destarrayindex++;
-				NPCList [npcindex].GetComponent<NPCCtrl> ().PushDest (destarrayindex + 1, fmt, 1);
+				NPCList [npcindex].GetComponent<NPCCtrl> ().PushDest (destarrayindex, fmt, 1);
 			}
 		}
 		
@@ -465,12 +465,9 @@ public class NPCMgr : Manager<NPCMgr> {
 			break;
 		}
 
-		// FindGameObjectsWithTag returns no defined order, so which shop decides the result can
-		// vary between calls.
+		// Full only when every shop of the type is full; one with room is enough to go.
 		foreach (GameObject r in release) {
 			if (!r.gameObject.transform.GetComponent<ShopCtrl> ().GetFull()) {
-				return true;
-			} else {
 				return false;
 			}
 		}

@@ -24,6 +24,12 @@ public class ParticleCamera : MonoBehaviour {
         gameObject.SetActive(false);
     }
 
+    // The texture's memory is freed with the camera, not left behind on every scene load.
+    void OnDestroy()
+    {
+        _renderTexture.Release();
+    }
+
     IEnumerator RenderParticles()
     {
         while (true)

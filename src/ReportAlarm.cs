@@ -31,7 +31,8 @@ public class ReportAlarm : Manager<ReportAlarm>
         {
             if (ReportStack.Count != 0)
             {
-                tmpRp = (GameObject)Instantiate(ReportStack.Pop());
+                tmpRp = ReportStack.Pop();
+                tmpRp.SetActive(true);
                 tmpRp.transform.SetParent(UI.transform);
                 tmpRp.GetComponent<RectTransform>().transform.Translate(Happy.transform.position + tmpvec);
                 delta = 0f;
@@ -43,9 +44,10 @@ public class ReportAlarm : Manager<ReportAlarm>
 
     public void PushAlarm(int code, string msg)
     {
-        Report.GetComponent<Report>().SetReport(code, msg);
-        // This pushes the same Report template every time, and SetReport changes its text. Copies
-        // are made only when shown, so all pending entries show the latest message.
-        ReportStack.Push(Report);
+        // Each entry is its own hidden copy of the Report template, holding its own message.
+        GameObject rp = (GameObject)Instantiate(Report);
+        rp.SetActive(false);
+        rp.GetComponent<Report>().SetReport(code, msg);
+        ReportStack.Push(rp);
     }
 }

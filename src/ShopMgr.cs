@@ -169,22 +169,22 @@ public class ShopMgr : Manager<ShopMgr>
             if (Manager<TutorialMgr>.GetInstance().nTutorialStep <= Manager<TutorialMgr>.GetInstance().GetTutorialDataCount())
             {
                 //성전들어오면~!
-                if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 12)
+                if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 12 && buildcode == 9)
                 {
                     // These are separate ifs, but each SetNext moves the step off its own value,
-                    // so at most one advance happens per click.
+                    // so at most one advance happens per click, and only for the step's building.
                     Manager<TutorialMgr>.GetInstance().SetNext();
                 
                 }//어도비 들어오면~!
-                if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 17)
+                if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 17 && buildcode == 2)
                 {
                     Manager<TutorialMgr>.GetInstance().SetNext();
                 }//dragon툼들어오면~!
-                if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 27)
+                if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 27 && buildcode == 4)
                 {
                     Manager<TutorialMgr>.GetInstance().SetNext();                  
                 }
-                if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 34)
+                if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 34 && buildcode == 35)
                 {
                     Manager<TutorialMgr>.GetInstance().SetNext();
                 }

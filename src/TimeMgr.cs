@@ -89,15 +89,16 @@ public class TimeMgr : Manager < TimeMgr > {
 						CallCalcul();
 						UserInfo.GetInstance().CalculHappy();
 						DataMgr.GetInstance().SaveUserState();
-					}
 
-					// Range(1,100) gives 1 to 99, so 80 of 99 rolls start a fire.
-					if(	UnityEngine.Random.Range(1,100)<= 80){ // 화재
-						bEventCall = true;
-						// 7 to 26 mod 24 puts the fire between 7:00 and 23:00, or 0:00 to 2:00 of
-						// the next day.
-						int tmpEvnetTime = UnityEngine.Random.Range(7,27);
-						EventCallTime = tmpEvnetTime % 24;
+						// Rolled once with the settlement. Range(1,100) gives 1 to 99, so 80 of 99
+						// rolls start a fire.
+						if(	UnityEngine.Random.Range(1,100)<= 80){ // 화재
+							bEventCall = true;
+							// 7 to 26 mod 24 puts the fire between 7:00 and 23:00, or 0:00 to 2:00 of
+							// the next day.
+							int tmpEvnetTime = UnityEngine.Random.Range(7,27);
+							EventCallTime = tmpEvnetTime % 24;
+						}
 					}
 
 					if(!bShowJansori){
@@ -107,7 +108,8 @@ public class TimeMgr : Manager < TimeMgr > {
 						int tmpJansoriTime = UnityEngine.Random.Range(7,29);
 						JansoriTime = tmpJansoriTime % 24;
 						//컴퓨터가 있는 건물을 무작위로 골라서
-						int tmpCmpNum = UnityEngine.Random.Range(1,UserInfo.GetInstance().LinkedObj.Count); // 기지동은 무조건 있으니까
+						// 2 to Count picks one of the buildings after the first, the last one included.
+						int tmpCmpNum = UnityEngine.Random.Range(2,UserInfo.GetInstance().LinkedObj.Count + 1); // 기지동은 무조건 있으니까
 						int getCubeNum = 1;
 						foreach(var obj in UserInfo.GetInstance().LinkedObj){
 							tmpCmpNum--;

@@ -90,28 +90,32 @@ public class TouchCtrl2 : MonoBehaviour {
         float umax = 0.3636f * mainCamera.transform.position.z + 66.909f;
 
         
-        if (mainCamera.transform.position.x < max) //Right
+        if (mainCamera.transform.position.x > max) //Right
         {
             Vector3 temp = mainCamera.transform.position;
             temp.Set(max, mainCamera.transform.position.y, mainCamera. transform.position.z);
+            mainCamera.transform.position = temp;
         }
 
-        if (mainCamera.transform.position.x > min) //Left
+        if (mainCamera.transform.position.x < min) //Left
         {
             Vector3 temp = mainCamera.transform.position;
             temp.Set(min, mainCamera.transform.position.y, mainCamera.transform.position.z);
+            mainCamera.transform.position = temp;
         }
 
-        if (mainCamera.transform.position.y < umax) //Up
+        if (mainCamera.transform.position.y > umax) //Up
         {
             Vector3 temp = mainCamera.transform.position;
             temp.Set(mainCamera.transform.position.x, umax, mainCamera.transform.position.z);
+            mainCamera.transform.position = temp;
         }
 
-        if (mainCamera.transform.position.y > umin) //Down
+        if (mainCamera.transform.position.y < umin) //Down
         {
             Vector3 temp = mainCamera.transform.position;
             temp.Set(mainCamera.transform.position.x, umin, mainCamera.transform.position.z);
+            mainCamera.transform.position = temp;
         }
     }
 
@@ -247,19 +251,25 @@ public class TouchCtrl2 : MonoBehaviour {
                         }
                         else
                         {
-                            Manager<MenuInfo>.GetInstance().SetMenuInfo(seekIndex.gameObject.GetComponent<CubeCtrl>().index, CubeInform.level, CubeInform.Onlyindex, false);
+                            Manager<MenuInfo>.GetInstance().SetMenuInfo(seekIndex.gameObject.GetComponent<CubeCtrl>().index, seekIndex.gameObject.GetComponent<CubeCtrl>().Level, seekIndex.gameObject.GetComponent<CubeCtrl>().OnlyIndex, false);
                             alreadyClick = false;
                         }
                         break;
 
                         
                     case WorldMgr.BtnState.BTN_CONST: //건설대 버튼이 눌려져 있을 때
+                        // A hitbox alone carries no outline to build on.
+                        if (BuildInform == null)
+                            break;
 
                         Manager<CubeManager>.GetInstance().CreateBuilding(3, BuildInform.GetOnlyindex(), 1, 0, -1);
                         Manager<CubeManager>.GetInstance().CheckBuilding(BuildInform.GetOnlyindex());
                         break;
 
                     case WorldMgr.BtnState.BTN_BUILD: //건설 버튼이 눌려져 있을 때
+                        // Checked before any payment, so nothing is charged when there is no outline.
+                        if (BuildInform == null)
+                            break;
                         FacilityData entireData = Manager<CubeManager>.GetInstance().GetBuildingTypeData(Manager<WorldMgr>.GetInstance().GetSelectCode());
 
                         // An unknown selection code cancels the selection instead of building.

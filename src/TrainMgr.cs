@@ -35,10 +35,9 @@ public class TrainMgr : MonoBehaviour
 
         cooldown_auto = 15;
         cooldown = 20;
-        // position returns a copy, so Set here changes nothing; the trains start from their scene
-        // positions.
-        Train[0].gameObject.GetComponent<Transform>().position.Set(TrainStartPos.x, TrainStartPos.y, TrainStartPos.z);
-        Train[1].gameObject.GetComponent<Transform>().position.Set(AutoTrainStartPos.x, AutoTrainEndPos.y, AutoTrainEndPos.z);
+        // position returns a copy, so each train is given a new position rather than Set.
+        Train[0].gameObject.GetComponent<Transform>().position = new Vector3(TrainStartPos.x, TrainStartPos.y, TrainStartPos.z);
+        Train[1].gameObject.GetComponent<Transform>().position = new Vector3(AutoTrainStartPos.x, AutoTrainEndPos.y, AutoTrainEndPos.z);
     }
 
     void Update()
@@ -66,7 +65,7 @@ public class TrainMgr : MonoBehaviour
         }
         else
         {
-            cooldown_auto -= Time.deltaTime * Time.timeScale;
+            cooldown_auto -= Time.deltaTime;
 
             if (cooldown_auto < 0)
             {
@@ -94,7 +93,7 @@ public class TrainMgr : MonoBehaviour
         }
         else
         {
-            cooldown -= Time.deltaTime * Time.timeScale;
+            cooldown -= Time.deltaTime;
 
             if (cooldown < 0)
             {

@@ -227,9 +227,9 @@ public class UserInfo : Manager<UserInfo> {
             Manager<GPGSMgr>.GetInstance().UnlockAchieve(7);
         }
 
-        // Ranks below 28 accumulate experience against the current rank's threshold; rank 28 falls
-        // to the final branch.
-        if (Rank < 28)
+        // Ranks below 29 accumulate experience against the current rank's threshold; rank 29 goes
+        // to 30, the last rank.
+        if (Rank < 29)
         {
             RankData rankData = Manager<RankMgr>.GetInstance().GetRankTypeData(Rank);
             if (rankData == null)
@@ -243,11 +243,11 @@ public class UserInfo : Manager<UserInfo> {
             {
                 Rank++;
                 Exp = 0;
+                // The gauge measures against the new rank's threshold.
+                rankData = Manager<RankMgr>.GetInstance().GetRankTypeData(Rank);
                 LevelUpStart();
                 Manager<ShopListMgr>.GetInstance().SetAllShopList();
             }
-            // The gauge uses the old rank's threshold even after a rank-up, so it shows 0 over
-            // that value until the next call.
             SetUpdateExp(rankData.Exp, Exp);
             Manager<DataMgr>.GetInstance().SaveUserState();
         }

@@ -985,6 +985,9 @@ public class WorldMgr : Manager<WorldMgr>
 
 
 		int nCount = 1;
+		// The step as the tab opened: it filters the whole list, and it advances once, not once
+		// per listed facility.
+		int nStep = Manager<TutorialMgr>.GetInstance().nTutorialStep;
 		for(int i = 0; i < Manager<ShopListMgr>.GetInstance().ShopListData.Count; i++)
 		{
 			FacilityData facdata = Manager<CubeManager>.GetInstance().GetBuildingTypeData(Manager<ShopListMgr>.GetInstance().ShopListData[i]);
@@ -997,45 +1000,51 @@ public class WorldMgr : Manager<WorldMgr>
 
 			// Tutorial steps 9/10, 24/25, 31/32 and 33/34 limit the list to one facility code.
 			// Most of them also advance the step.
-			if (Manager<TutorialMgr>.GetInstance().nTutorialStep <= Manager<TutorialMgr>.GetInstance().GetTutorialDataCount()) {
-				if(Manager<TutorialMgr>.GetInstance().nTutorialStep == 9)
+			if (nStep <= Manager<TutorialMgr>.GetInstance().GetTutorialDataCount()) {
+				if(nStep == 9)
 				{
-					Manager<TutorialMgr>.GetInstance().SetNext();
+					if(Manager<TutorialMgr>.GetInstance().nTutorialStep == nStep)
+						Manager<TutorialMgr>.GetInstance().SetNext();
 					if(facdata.code != 9)
 						continue;
 				}
-				else if(Manager<TutorialMgr>.GetInstance().nTutorialStep == 10)
+				else if(nStep == 10)
 				{
-					Manager<TutorialMgr>.GetInstance().SetNext();
+					if(Manager<TutorialMgr>.GetInstance().nTutorialStep == nStep)
+						Manager<TutorialMgr>.GetInstance().SetNext();
 					if(facdata.code != 9)
 						continue;
 				}
 				//튜토리얼 허점.
-				else if(Manager<TutorialMgr>.GetInstance().nTutorialStep == 24)
+				else if(nStep == 24)
 				{
-					Manager<TutorialMgr>.GetInstance().SetNext();
+					if(Manager<TutorialMgr>.GetInstance().nTutorialStep == nStep)
+						Manager<TutorialMgr>.GetInstance().SetNext();
 					if(facdata.code != 4)
 						continue;
 				}
-				else if(Manager<TutorialMgr>.GetInstance().nTutorialStep == 25 && type == 1)
+				else if(nStep == 25 && type == 1)
 				{
-					Manager<TutorialMgr>.GetInstance().SetNext();
+					if(Manager<TutorialMgr>.GetInstance().nTutorialStep == nStep)
+						Manager<TutorialMgr>.GetInstance().SetNext();
 					if(facdata.code != 4)
 						continue;
 				}
-				else if(Manager<TutorialMgr>.GetInstance().nTutorialStep == 31)
+				else if(nStep == 31)
 				{
-					Manager<TutorialMgr>.GetInstance().SetNext();
+					if(Manager<TutorialMgr>.GetInstance().nTutorialStep == nStep)
+						Manager<TutorialMgr>.GetInstance().SetNext();
 					if(facdata.code != 35)
 						continue;
 				}
-				else if(Manager<TutorialMgr>.GetInstance().nTutorialStep == 32 && type == 0)
+				else if(nStep == 32 && type == 0)
 				{
-					Manager<TutorialMgr>.GetInstance().SetNext();
+					if(Manager<TutorialMgr>.GetInstance().nTutorialStep == nStep)
+						Manager<TutorialMgr>.GetInstance().SetNext();
 					if(facdata.code != 35)
 						continue;
 				}
-				else if((Manager<TutorialMgr>.GetInstance().nTutorialStep == 33 || Manager<TutorialMgr>.GetInstance().nTutorialStep == 34 ))
+				else if((nStep == 33 || nStep == 34 ))
 				{
 					if(facdata.code != 35)
 						continue;

@@ -113,7 +113,8 @@ public class VisitorTests : GameTest
 
         Run(FormattableString.Invariant($"tap {cloud.transform.position.x} {cloud.transform.position.y}"));
 
-        Assert.True(cloud == null);
         Assert.Equal(gold + 50 * User.Rank, User.Gold);
+        Run("wait 1.5");    // it bursts, then goes
+        Assert.True(cloud == null);
     }
 }
