@@ -140,6 +140,29 @@ public class DayTests : GameTest
     }
 
     [Fact]
+    public void MessagesAndReportsQueuedInOneFrameEachKeepTheirOwnText()
+    {
+        Play();
+        var alarms = Manager<MsgBoxAlarm>.GetInstance();
+        alarms.PushAlarm(0, Text(248), 0, string.Empty);
+        alarms.PushAlarm(0, Text(60), 0, string.Empty);
+        Run("wait 0.1");
+        Assert.Contains("Textmsg: " + Text(60), Screen());     // the newest first
+        Run("call MsgBox ClickYesBtn", "wait 0.1");
+        Assert.Contains("Textmsg: " + Text(248), Screen());
+        Run("call MsgBox ClickYesBtn", "wait 0.1");
+
+        var reports = Manager<ReportAlarm>.GetInstance();
+        reports.PushAlarm(0, Text(3503));
+        reports.PushAlarm(0, Text(248));
+        Run("wait 0.1");
+        Assert.Contains("Textmsg: " + Text(248), Screen());
+        Run("wait 3.5");
+        Assert.Contains("Textmsg: " + Text(3503), Screen());
+        NoExceptions();
+    }
+
+    [Fact]
     public void DailyBonusPaysTenThousandWhenTheCalendarDayChanges()
     {
         Play();

@@ -55,6 +55,11 @@ public class OptionTests : GameTest
         BuildItemData item = Find<BuildItemData>();
         Assert.Equal(new string(item.buildName.Reverse().ToArray()), item.textBuildName.text);
         Assert.Equal(new string(item.buildDesc.Reverse().ToArray()), item.textBuildDesc.text);
+
+        // A text of three lines keeps all three, the last line first.
+        item.textBuildDesc.text = "one\ntwo\nthree";
+        Manager<ArabicTextMgr>.GetInstance().SetArabic(item.textBuildDesc);
+        Assert.Equal(new[] { "eno", "owt", "eerht" }, item.textBuildDesc.text.Split('\n').Where(l => l != "").ToArray());
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -42,6 +43,16 @@ public class PlaySceneTests : GameTest
         Assert.Contains("GoldText: 12,345", Screen());
         Assert.InRange(Manager<TimeMgr>.GetInstance().PassedTime, 3590, 3700);
         Assert.NotEmpty(Manager<NPCMgr>.GetInstance().NPCList);
+
+        // A save made while the device used another locale is read back all the same.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Manager<DataMgr>.GetInstance().SaveUserState(); }
+        finally { CultureInfo.CurrentCulture = culture; }
+        Restart();
+        ClickStart();
+        Assert.InRange(Manager<TimeMgr>.GetInstance().PassedTime, 0, 60);
+        NoExceptions();
     }
 
     [Fact]

@@ -66,6 +66,38 @@ public class TutorialTests : GameTest
         Assert.False(TalkUI.GetInstance().TalkPanel.activeSelf || Tutorial.TutoBG.activeSelf);
     }
 
+    // Plays the table's lines from the current step up to the given one.
+    void PlayTo(int step)
+    {
+        foreach (var (commands, next) in Play.Where(p => p.Item2 > Tutorial.nTutorialStep && p.Item2 <= step))
+            Run(commands.Split('|'));
+        Assert.Equal(step, Tutorial.nTutorialStep);
+    }
+
+    static int[] Listed() => Object.FindObjectsOfType<BuildItemData>().Select(b => b.buildCode).ToArray();
+
+    [Fact]
+    public void ATabMovesTheTutorialOneStepAndOnlyTheAskedBuildingMovesItOn()
+    {
+        // At step 9 the shop button, in place of the Shops build button, moves one step and lists the store alone.
+        Run(Play[0].Item1.Split('|'));
+        PlayTo(9);
+        Run("call WorldMgr OnClickShopBtn");
+        Assert.Equal(10, Tutorial.nTutorialStep);
+        Assert.Equal(new[] { 9 }, Listed());
+
+        // Installing another building at step 12 builds nothing and keeps the step.
+        PlayTo(12);
+        Run("call WorldMgr OnClickShopTap 0");
+        Run($"call BuildItemData:{System.Array.IndexOf(Listed(), 2)} ClickBtn", "call ShopMgr ClickInstallBtn");
+        Assert.Equal(12, Tutorial.nTutorialStep);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("EVENT_PANEL"));
+        Run("call WorldMgr OnClickShopTap 2");
+        Run($"call BuildItemData:{System.Array.IndexOf(Listed(), 9)} ClickBtn", "call ShopMgr ClickInstallBtn");
+        Assert.Equal(13, Tutorial.nTutorialStep);
+        NoExceptions();
+    }
+
     [Fact]
     public void AnEmptyNameIsRefusedAndAGivenOneIsKeptWhenTheTutorialResumes()
     {

@@ -100,7 +100,43 @@ public class VisitorTests : GameTest
         Assert.DoesNotContain("LvTex:", Screen());
         Assert.False(Manager<TimeMgr>.GetInstance().GetPause());
         Assert.Contains(Visitors(), n => n.transform.position != at);
+
+        // Rank 28 rises to 29 by its threshold too, with the panel.
+        User.Rank = 28;
+        User.GetExp(Manager<RankMgr>.GetInstance().GetRankTypeData(28).Exp);
+        Assert.Equal(29, User.Rank);
+        Assert.Contains("LvTex: 29", Screen());
         NoExceptions();
+    }
+
+    [Fact]
+    public void EveryVisitorIsSentOutInTurnTheLastOneToo()
+    {
+        Play();
+        var npcs = Manager<NPCMgr>.GetInstance();
+        NPCCtrl last = npcs.NPCList[npcs.NPCCount].GetComponent<NPCCtrl>();
+        Assert.False(last.bStart);
+        npcs.nNowNPCIndex = npcs.NPCCount - 1;
+        Until(() => last.bStart, 10);
+
+        // Sent back from floor 2, a visitor's next stop after that floor's elevator is the floor 1 one.
+        var world = Manager<WorldMgr>.GetInstance();
+        npcs.GotoTheEnd(npcs.NPCCount - 1, 2, world.GetElv_Floor(2));
+        NPCCtrl back = npcs.NPCList[npcs.NPCCount - 1].GetComponent<NPCCtrl>();
+        Assert.Equal(2, back.GetDest(0).GetComponent<CubeCtrl>().floor);
+        Assert.Equal(1, back.GetDest(1)?.GetComponent<CubeCtrl>().floor);
+    }
+
+    [Fact]
+    public void ElevatorDoorsCalledOpenWhileClosingOpenAndShutAgain()
+    {
+        Play();
+        ElevatorCtrl elevator = Manager<WorldMgr>.GetInstance().GetElv_Floor(3).GetComponent<ElevatorCtrl>();
+        elevator.SetElvState(ElevatorCtrl.ElvState.ELEV_CLOSE);
+        Run("wait 0.025");
+        elevator.SetElvState(ElevatorCtrl.ElvState.ELEV_OPEN);
+        Until(() => elevator.mElvState == ElevatorCtrl.ElvState.ELEV_WAIT, 2);
+        Until(() => elevator.mElvState == ElevatorCtrl.ElvState.ELEV_READY, 2);
     }
 
     [Fact]
