@@ -284,13 +284,14 @@ public class NPCCtrl : MonoBehaviour {
 
         nNpcIndex = index;
         SetNPCAppear(nNpcIndex, 1, nAge, nHair, nFace, 1, nPelvis);
-        // A restarted visitor begins a fresh visit, as StartNPC does.
+        // A restarted visitor begins a fresh visit, as StartNPC does: its route is set before it
+        // counts as started, since SetNPCDest leaves a started visitor's route alone.
         npcState = NPCState.NPC_WAITING;
         DestCount = 0;
         bExit = false;
         coinCount = 0;
-        bStart = true;
         Manager<NPCMgr>.GetInstance().SetNPCDest(index);
+        bStart = true;
     }
 
     IEnumerator NPCExitCoroutine()
@@ -751,8 +752,9 @@ public class NPCCtrl : MonoBehaviour {
                     Manager<UserInfo>.GetInstance().GetGold(data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level - 1].costnum);
                     Manager<QuestMgr>.GetInstance().QuestGoldGetCheck(3, NowDest.transform.gameObject.GetComponent<CubeCtrl>().index, data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level - 1].costnum);
                     Manager<UserInfo>.GetInstance().GetExp(data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level - 1].costnum);
-                    // Cleanliness drops by an amount set by the player's rank and is clamped at 0.
-                    NowDest.transform.gameObject.GetComponent<CubeCtrl>().NowClean -= Manager<RankMgr>.GetInstance().GetRankTypeData(Manager<UserInfo>.GetInstance().Rank).Minusclean;
+                    // Cleanliness drops by an amount set by the player's rank and is clamped at 0. Rank 30,
+                    // the last, has no row of its own and takes rank 29's, as UserInfo does.
+                    NowDest.transform.gameObject.GetComponent<CubeCtrl>().NowClean -= Manager<RankMgr>.GetInstance().GetRankTypeData(Mathf.Min(Manager<UserInfo>.GetInstance().Rank, 29)).Minusclean;
                     if (NowDest.transform.gameObject.GetComponent<CubeCtrl>().NowClean < 0)
                         NowDest.transform.gameObject.GetComponent<CubeCtrl>().NowClean = 0;
 

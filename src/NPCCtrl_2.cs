@@ -273,13 +273,14 @@ public class NPCCtrl_2 : MonoBehaviour
 
 		nNpcIndex = index;
 		SetNPCAppear (nNpcIndex, nSexIndex, nAgeIndex, nHairIndex, nFaceIndex, 1, 1);
-		// A restarted visitor begins a fresh visit, as StartNPC does.
+		// A restarted visitor begins a fresh visit, as StartNPC does: its route is set before it
+		// counts as started.
 		npcState = NPCState.NPC_WAITING;
 		DestCount = 0;
 		bExit = false;
 		coinCount = 0;
-		bStart = true;
 		Manager<NPCMgr>.GetInstance ().SetNPCDest (index);
+		bStart = true;
 	}
 
 	IEnumerator NPCExitCoroutine()
@@ -734,7 +735,7 @@ public class NPCCtrl_2 : MonoBehaviour
 					{
 						Manager<UserInfo>.GetInstance ().GetGold (NowDest.transform.gameObject.GetComponent<CubeCtrl>().CostNum);
 						Manager<UserInfo>.GetInstance().GetExp(NowDest.transform.gameObject.GetComponent<CubeCtrl>().CostNum);
-						NowDest.transform.gameObject.GetComponent<CubeCtrl>().NowClean -= Manager<RankMgr>.GetInstance().GetRankTypeData(Manager<UserInfo>.GetInstance().Rank).Minusclean;
+						NowDest.transform.gameObject.GetComponent<CubeCtrl>().NowClean -= Manager<RankMgr>.GetInstance().GetRankTypeData(Mathf.Min(Manager<UserInfo>.GetInstance().Rank, 29)).Minusclean;
 						if(Manager<CubeManager>.GetInstance().CubeList.ContainsKey(NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex))
 						{
 								// Cleanliness is only saved for cubes still registered in

@@ -106,6 +106,14 @@ public class VisitorTests : GameTest
         User.GetExp(Manager<RankMgr>.GetInstance().GetRankTypeData(28).Exp);
         Assert.Equal(29, User.Rank);
         Assert.Contains("LvTex: 29", Screen());
+
+        // At rank 30, the last, visitors still pay once a visit.
+        Run("call RankUpMenu OnClose");
+        User.GetExp(1);
+        Assert.Equal(30, User.Rank);
+        Run("call RankUpMenu OnClose");
+        int gold = User.Gold;
+        Until(() => { CloseDialogs(); return User.Gold > gold; }, 120);
         NoExceptions();
     }
 

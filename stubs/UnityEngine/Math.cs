@@ -190,6 +190,7 @@ namespace UnityEngine
         public static float Floor(float f) => (float)Math.Floor(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
+        public static int Min(int a, int b) => Math.Min(a, b);
     }
 
     public static class Random
