@@ -3,7 +3,8 @@ using UnityEngine.UI;
 using ArabicSupport;
 
 /// <summary>
-/// Shapes Arabic text and swaps its lines; this only applies when language index 1 is active.
+/// Shapes Arabic text and reverses the order of its lines; this only applies when language index 1
+/// is active.
 /// </summary>
 public class ArabicTextMgr : Manager<ArabicTextMgr>
 {

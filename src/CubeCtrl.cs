@@ -222,11 +222,11 @@ public class CubeCtrl : MonoBehaviour {
             }
             else
             {
-                // Cleanliness changes only when a clean buff expires, and only by percents summed
-                // so far this frame; flat clean totals are never applied.
+                // Cleanliness changes only when a clean buff expires: the flat clean changes summed
+                // so far this frame are added, then the summed percent applies, as for the cost.
                 if (Define.Buff_Clean == bufflit.type)
                 {
-                    NowClean = GetValueFromValueType(Define.ValueType_Rat, tmp_CleanM, tmp_NowClean + tmp_CleanM);
+                    NowClean = GetValueFromValueType(Define.ValueType_Rat, tmp_CleanM, tmp_NowClean + tmp_CleanW);
                 }
                 if(bufflit.type == Define.Buff_Stop)
                 {

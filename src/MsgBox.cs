@@ -134,8 +134,8 @@ public class MsgBox : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sets up the template before it is queued. UICount rises here, at queue time, not when the
-	/// box appears.
+	/// Sets up the box before it is queued. UICount rises here, at queue time, not when the box
+	/// appears.
 	/// </summary>
 	public void SetMsg(int msgtype, string msg, int type, string yestext, string oktext, string notext) {
 		Textmsg.text = msg;
