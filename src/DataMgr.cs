@@ -402,6 +402,20 @@ public class DataMgr : Manager<DataMgr>
         Manager<UserInfo>.GetInstance().Initialize();
     }
     
+    /// <summary>
+    /// SaveLastTime is written by SaveUserState in the invariant culture; a save from before that
+    /// is in the device's own culture. Parse throws if the key is missing, which returns an empty
+    /// string.
+    /// </summary>
+    System.DateTime LoadSaveLastTime()
+    {
+        string tmpStr = PlayerPrefs.GetString("SaveLastTime");
+        System.DateTime tmpSaveTime;
+        if (!System.DateTime.TryParse(tmpStr, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out tmpSaveTime))
+            tmpSaveTime = System.DateTime.Parse(tmpStr);
+        return tmpSaveTime;
+    }
+
     public void LoadUserState()
     {
         Elsptime = Time.realtimeSinceStartup;
@@ -448,13 +462,7 @@ public class DataMgr : Manager<DataMgr>
         Manager<UserInfo>.GetInstance().depression = SaveFile.depress;
         Manager<UserInfo>.GetInstance().totalcleannum = SaveFile.totalcleannum;
 
-        // SaveLastTime is written by SaveUserState in the invariant culture; a save from before
-        // that is in the device's own culture. Parse throws if the key is missing, which returns
-        // an empty string.
-        string tmpStr = PlayerPrefs.GetString("SaveLastTime");
-        System.DateTime tmpSaveTime;
-        if (!System.DateTime.TryParse(tmpStr, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out tmpSaveTime))
-            tmpSaveTime = System.DateTime.Parse(tmpStr);
+        System.DateTime tmpSaveTime = LoadSaveLastTime();
         // The wall-clock time since the last save is added to the world clock. For example, a save
         // at 10:00:00 loaded at 10:30:00 adds 1800 seconds to DeltaTime and sets PassedTime to
         // 1800. A clock moved backwards gives a negative span.
@@ -547,10 +555,7 @@ public class DataMgr : Manager<DataMgr>
         Manager<UserInfo>.GetInstance().depression = SaveFile.depress;
         Manager<UserInfo>.GetInstance().totalcleannum = SaveFile.totalcleannum;
 
-        string tmpStr = PlayerPrefs.GetString("SaveLastTime");
-        System.DateTime tmpSaveTime;
-        if (!System.DateTime.TryParse(tmpStr, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out tmpSaveTime))
-            tmpSaveTime = System.DateTime.Parse(tmpStr);
+        System.DateTime tmpSaveTime = LoadSaveLastTime();
         System.TimeSpan abc = System.DateTime.Now - tmpSaveTime;
         Manager<TimeMgr>.GetInstance().DeltaTime += (float)abc.TotalSeconds;
         Manager<TimeMgr>.GetInstance().PassedTime = (float)abc.TotalSeconds;
