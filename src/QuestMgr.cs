@@ -108,15 +108,15 @@ public class QuestMgr : Manager<QuestMgr>
 
     public bool IsAlreadyAccept(int index)
     {
-        bool bIsComplete = false;
+        bool bIsAccepted = false;
 
         foreach (GameObject item in NowQuestList)
         {
             if (item != null)
-                if (item.GetComponent<QuestItem>().nQuestCode == index) bIsComplete = true;
+                if (item.GetComponent<QuestItem>().nQuestCode == index) bIsAccepted = true;
         }
 
-        return bIsComplete;
+        return bIsAccepted;
     }
 
 
@@ -147,8 +147,8 @@ public class QuestMgr : Manager<QuestMgr>
 
         for (int i = 0; i < Num; ++i)
         {
-            GameObject buff = QList.transform.GetChild(i).gameObject;
-            Destroy(buff);
+            GameObject row = QList.transform.GetChild(i).gameObject;
+            Destroy(row);
         }
     }
 
@@ -163,9 +163,9 @@ public class QuestMgr : Manager<QuestMgr>
 
         for (int i = 0; i < Num; ++i)
         {
-            GameObject buff = QList.transform.GetChild(i).gameObject;
+            GameObject row = QList.transform.GetChild(i).gameObject;
 
-            if (buff.GetComponent<QuestItem>().nQuestCode == index)
+            if (row.GetComponent<QuestItem>().nQuestCode == index)
             {
                 QList.GetComponent<RectTransform>().sizeDelta -= new Vector2(0, 91);
 
@@ -173,7 +173,7 @@ public class QuestMgr : Manager<QuestMgr>
 
                 value.x *= -1.0f;
                 QList.GetComponent<RectTransform>().transform.Translate(value);
-                Destroy(buff);
+                Destroy(row);
             }
         }
     }
@@ -213,7 +213,7 @@ public class QuestMgr : Manager<QuestMgr>
             }
             // ADD
 
-            GameObject newQuestItem = Instantiate(QuestItemPre) as GameObject;
+            GameObject newQuestItem = Instantiate(QuestItemPre);
 
             newQuestItem.transform.SetParent(QList.transform, false);
 
@@ -278,9 +278,9 @@ public class QuestMgr : Manager<QuestMgr>
         cnt = 0;
         foreach (GameObject item in NowQuestList)
         {
-            QuestItem t = item.transform.gameObject.GetComponent<QuestItem>();
-            ES2.Save(t.nQuestCode, Application.persistentDataPath + "/Save/Texture" + 3 + ".txt?tag=" + cnt + "INDEX");
-            ES2.Save(t.nNowNum, Application.persistentDataPath + "/Save/Texture" + 3 + ".txt?tag=" + cnt + "INDEX_NOW");
+            QuestItem quest = item.transform.gameObject.GetComponent<QuestItem>();
+            ES2.Save(quest.nQuestCode, Application.persistentDataPath + "/Save/Texture" + 3 + ".txt?tag=" + cnt + "INDEX");
+            ES2.Save(quest.nNowNum, Application.persistentDataPath + "/Save/Texture" + 3 + ".txt?tag=" + cnt + "INDEX_NOW");
             cnt++;
         }
         ES2.Save(cnt, Application.persistentDataPath + "/Save/Texture" + 3 + ".txt?tag=INDEX_MAXCOUNT");
@@ -304,11 +304,11 @@ public class QuestMgr : Manager<QuestMgr>
 
         for (int i = 0; i < nCount; ++i)
         {
-            int t = ES2.Load<int>(Application.persistentDataPath + "/Save/Texture" + 3 + ".txt?tag=" + i + "INDEX");
-            int t2 = ES2.Load<int>(Application.persistentDataPath + "/Save/Texture" + 3 + ".txt?tag=" + i + "INDEX_NOW");
+            int code = ES2.Load<int>(Application.persistentDataPath + "/Save/Texture" + 3 + ".txt?tag=" + i + "INDEX");
+            int nowNum = ES2.Load<int>(Application.persistentDataPath + "/Save/Texture" + 3 + ".txt?tag=" + i + "INDEX_NOW");
 
-            GameObject questItem = Instantiate(QuestItemPre, QuestItemPre.gameObject.transform.position, Quaternion.identity) as GameObject;
-            questItem.GetComponent<QuestItem>().SetQuestItem(t, t2);
+            GameObject questItem = Instantiate(QuestItemPre, QuestItemPre.gameObject.transform.position, Quaternion.identity);
+            questItem.GetComponent<QuestItem>().SetQuestItem(code, nowNum);
             NowQuestList.AddLast(questItem);
         }
 
@@ -365,16 +365,16 @@ public class QuestMgr : Manager<QuestMgr>
         }
 
 
-        List<QuestData> aBuildingScheme = loader.Load(dataFile);
+        List<QuestData> quests = loader.Load(dataFile);
 
 
-        foreach (QuestData buildingScheme in aBuildingScheme)
+        foreach (QuestData quest in quests)
         {
 
             try
             {
 
-                types.Add(buildingScheme.Code, buildingScheme);
+                types.Add(quest.Code, quest);
 
             }
             catch (System.Exception e)
