@@ -243,28 +243,28 @@ public class TouchLast : MonoBehaviour
             if (HitObj != null)
                 SelectObj = HitObj.GetParObj();
 
-            // tmp can be null if SelectObj has no CubeCtrl; the lookup below assumes it exists.
+            // cube can be null if SelectObj has no CubeCtrl; the lookup below assumes it exists.
             if (SelectObj == null) return;
 
-            CubeCtrl tmp = SelectObj.gameObject.GetComponent<CubeCtrl>();
-            BuildingCtrl tmp0 = hit.collider.gameObject.GetComponent<BuildingCtrl>();
+            CubeCtrl cube = SelectObj.gameObject.GetComponent<CubeCtrl>();
+            BuildingCtrl building = hit.collider.gameObject.GetComponent<BuildingCtrl>();
 
-            if (tmp0 == null && HitObj == null)
+            if (building == null && HitObj == null)
             {
                 OffHitbox();
                 Manager<SelectAlarm>.GetInstance().FadeAlarm();
                 return;
             }
 
-            CubeData data = Manager<CubeManager>.GetInstance().CubeList[tmp.OnlyIndex].GetComponent<CubeData>();
+            CubeData data = Manager<CubeManager>.GetInstance().CubeList[cube.OnlyIndex].GetComponent<CubeData>();
 
             if (Manager<TutorialMgr>.GetInstance().nTutorialStep <= Manager<TutorialMgr>.GetInstance().GetTutorialDataCount())
             {
                 // At tutorial step 18 only index 2 objects react to taps.
-                if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 18 && tmp.index != 2)
+                if (Manager<TutorialMgr>.GetInstance().nTutorialStep == 18 && cube.index != 2)
                     return;
 
-                Manager<SelectAlarm>.GetInstance().PopUpAlarm(false, tmp.index, tmp.OnlyIndex, tmp.bConst, tmp.Level, tmp.stName, hit.transform.position);
+                Manager<SelectAlarm>.GetInstance().PopUpAlarm(false, cube.index, cube.OnlyIndex, cube.bConst, cube.Level, cube.stName, hit.transform.position);
             }
             else
             {
@@ -276,7 +276,7 @@ public class TouchLast : MonoBehaviour
 
                     // An index 2 tile counts as energised when both link slots are filled, or a
                     // building exists at OnlyIndex ± 22, or it is tile 90.
-                    if (tmp.index == 2)
+                    if (cube.index == 2)
                     {
                         int iCount = 0;
 
@@ -284,7 +284,7 @@ public class TouchLast : MonoBehaviour
                         // second slot counts.
                         for (int i = 0; i < 2; ++i)
                         {
-                            if (tmp.LinkObj[i] != null)
+                            if (cube.LinkObj[i] != null)
                                 iCount++;
                             if (iCount == 2)
                             {
@@ -301,19 +301,19 @@ public class TouchLast : MonoBehaviour
                             iCount = 0;
                             // The ±22 offset is the neighbour one grid row away; for example
                             // OnlyIndex 50 checks 72 and 28.
-                            if (Manager<UserInfo>.GetInstance().GetIsThereBuilding(tmp.OnlyIndex + 22))
+                            if (Manager<UserInfo>.GetInstance().GetIsThereBuilding(cube.OnlyIndex + 22))
                                 ++iCount;
-                            if (Manager<UserInfo>.GetInstance().GetIsThereBuilding(tmp.OnlyIndex - 22))
+                            if (Manager<UserInfo>.GetInstance().GetIsThereBuilding(cube.OnlyIndex - 22))
                                 ++iCount;
                             if (iCount != 0)
                                 bIsThereEnergy = true;
                         }
 
-                        if (tmp.OnlyIndex == 90)
+                        if (cube.OnlyIndex == 90)
                             bIsThereEnergy = true;
                     }
 
-                    Manager<SelectAlarm>.GetInstance().PopUpAlarm(bIsThereEnergy, tmp.index, tmp.OnlyIndex, tmp.bConst, tmp.Level, tmp.stName, hit.transform.position);
+                    Manager<SelectAlarm>.GetInstance().PopUpAlarm(bIsThereEnergy, cube.index, cube.OnlyIndex, cube.bConst, cube.Level, cube.stName, hit.transform.position);
 
                     // The highlighted hitbox is remembered so the next selection can turn its
                     // blink off.
@@ -355,7 +355,7 @@ public class TouchLast : MonoBehaviour
 
         if (hit.collider != null)
         {
-            CubeData tmp = hit.collider.gameObject.GetComponent<CubeData>();
+            CubeData cube = hit.collider.gameObject.GetComponent<CubeData>();
             CloudMsgBig cloud = hit.collider.gameObject.GetComponent<CloudMsgBig>();
             Hitbox hitbox = hit.collider.gameObject.GetComponent<Hitbox>();
 
@@ -369,9 +369,9 @@ public class TouchLast : MonoBehaviour
             if (hitbox != null)
                 obj = hitbox.GetParObj();
 
-            if (tmp != null)
+            if (cube != null)
             {
-                if (tmp.IsEmpty())
+                if (cube.IsEmpty())
                 {
 
                     // The action for a tapped cube depends on the tool button currently chosen in
@@ -379,17 +379,17 @@ public class TouchLast : MonoBehaviour
                     switch (Manager<WorldMgr>.GetInstance().nSelectBtnType)
                     {
                         case WorldMgr.BtnState.BTN_NONE:
-                            tmp.SetBuilding(0, 1, 0, -1);
+                            cube.SetBuilding(0, 1, 0, -1);
                             break;
 
                         case WorldMgr.BtnState.BTN_CONST:
-                            Manager<CubeManager>.GetInstance().CreateBuilding(3, tmp.Onlyindex, 1, 0, -1);
-                            Manager<CubeManager>.GetInstance().CheckBuilding(tmp.Onlyindex);
+                            Manager<CubeManager>.GetInstance().CreateBuilding(3, cube.Onlyindex, 1, 0, -1);
+                            Manager<CubeManager>.GetInstance().CheckBuilding(cube.Onlyindex);
                             break;
 
                         case WorldMgr.BtnState.BTN_BUILD:
-                            Manager<CubeManager>.GetInstance().CreateBuilding(Manager<WorldMgr>.GetInstance().GetSelectCode(), tmp.Onlyindex, 1, 0, -1);
-                            Manager<CubeManager>.GetInstance().CheckBuilding(tmp.Onlyindex);
+                            Manager<CubeManager>.GetInstance().CreateBuilding(Manager<WorldMgr>.GetInstance().GetSelectCode(), cube.Onlyindex, 1, 0, -1);
+                            Manager<CubeManager>.GetInstance().CheckBuilding(cube.Onlyindex);
                             break;
 
                         case WorldMgr.BtnState.BTN_REMOVE:
@@ -402,11 +402,11 @@ public class TouchLast : MonoBehaviour
                     switch (Manager<WorldMgr>.GetInstance().nSelectBtnType)
                     {
                         case WorldMgr.BtnState.BTN_NONE:
-                            tmp.RemoveBuilding();
+                            cube.RemoveBuilding();
                             break;
 
                         case WorldMgr.BtnState.BTN_BUILD:
-                            Manager<CubeManager>.GetInstance().CreateBuilding(Manager<WorldMgr>.GetInstance().GetSelectCode(), tmp.Onlyindex, 1, 0, -1);
+                            Manager<CubeManager>.GetInstance().CreateBuilding(Manager<WorldMgr>.GetInstance().GetSelectCode(), cube.Onlyindex, 1, 0, -1);
                             break;
 
                         case WorldMgr.BtnState.BTN_REMOVE:
@@ -416,9 +416,9 @@ public class TouchLast : MonoBehaviour
             }
             else
             {
-                BuildingCtrl tmp2 = hit.collider.gameObject.GetComponent<BuildingCtrl>();
+                BuildingCtrl building = hit.collider.gameObject.GetComponent<BuildingCtrl>();
 
-                if (tmp2 == null)
+                if (building == null)
                     return;
 
                 switch (Manager<WorldMgr>.GetInstance().nSelectBtnType)
@@ -427,8 +427,8 @@ public class TouchLast : MonoBehaviour
                         break;
 
                     case WorldMgr.BtnState.BTN_CONST:
-                        Manager<CubeManager>.GetInstance().CreateBuilding(3, tmp2.GetOnlyindex(), 1, 0, -1);
-                        Manager<CubeManager>.GetInstance().CheckBuilding(tmp2.GetOnlyindex());
+                        Manager<CubeManager>.GetInstance().CreateBuilding(3, building.GetOnlyindex(), 1, 0, -1);
+                        Manager<CubeManager>.GetInstance().CheckBuilding(building.GetOnlyindex());
                         break;
 
                     case WorldMgr.BtnState.BTN_BUILD:
@@ -437,9 +437,9 @@ public class TouchLast : MonoBehaviour
                             // also leaves build mode.
                             Manager<WorldMgr>.GetInstance().nSelectBtnType = WorldMgr.BtnState.BTN_NONE;
 
-                            FacilityData tmp3 = Manager<CubeManager>.GetInstance().GetBuildingTypeData(Manager<WorldMgr>.GetInstance().GetSelectCode());
+                            FacilityData facility = Manager<CubeManager>.GetInstance().GetBuildingTypeData(Manager<WorldMgr>.GetInstance().GetSelectCode());
 
-                            if(tmp3 == null)
+                            if(facility == null)
                             {
                                 Manager<WorldMgr>.GetInstance().ClearSelectLine();
                                 break;
@@ -447,11 +447,11 @@ public class TouchLast : MonoBehaviour
 
                             // buildType 0 is paid in gold and any other value in cash, using the
                             // same buildgold amount.
-                            if (tmp3.buildType == 0)
+                            if (facility.buildType == 0)
                             {
                                 // The currency is spent before the building is created; when
                                 // spending fails the method returns without creating anything.
-                                if(!Manager<UserInfo>.GetInstance().UseGold(tmp3.buildgold))
+                                if(!Manager<UserInfo>.GetInstance().UseGold(facility.buildgold))
                                 {
                                     Manager<MsgBoxAlarm>.GetInstance().PushAlarm(2, Manager<StringMgr>.GetInstance().GetString(125), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
                                     Manager<WorldMgr>.GetInstance().ClearSelectLine();
@@ -460,7 +460,7 @@ public class TouchLast : MonoBehaviour
                             }
                             else
                             {
-                                if (!Manager<UserInfo>.GetInstance().UseCash(tmp3.buildgold))
+                                if (!Manager<UserInfo>.GetInstance().UseCash(facility.buildgold))
                                 {
                                     Manager<MsgBoxAlarm>.GetInstance().PushAlarm(2, Manager<StringMgr>.GetInstance().GetString(126), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
                                     Manager<WorldMgr>.GetInstance().ClearSelectLine();
@@ -468,7 +468,7 @@ public class TouchLast : MonoBehaviour
                                 }
                             }
 
-                            Manager<CubeManager>.GetInstance().CreateBuilding(Manager<WorldMgr>.GetInstance().GetSelectCode(), tmp2.GetOnlyindex(), 1, 0, -1);
+                            Manager<CubeManager>.GetInstance().CreateBuilding(Manager<WorldMgr>.GetInstance().GetSelectCode(), building.GetOnlyindex(), 1, 0, -1);
 
                             if (Manager<UserInfo>.GetInstance().GetBuildingCountFromIndex(11) >= 1)
                                 Manager<GPGSMgr>.GetInstance().UnlockAchieve(21);
@@ -534,7 +534,7 @@ public class TouchLast : MonoBehaviour
                             }
                             // The construction is saved after creation and before the build tool
                             // is cancelled.
-                            Manager<DataMgr>.GetInstance().SaveConst(tmp2.GetOnlyindex());
+                            Manager<DataMgr>.GetInstance().SaveConst(building.GetOnlyindex());
                             Manager<WorldMgr>.GetInstance().ClickCancelBtn();
                         }
                             break;
