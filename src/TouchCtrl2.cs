@@ -160,12 +160,12 @@ public class TouchCtrl2 : MonoBehaviour {
             Hitbox HitBoxInform = hit.collider.gameObject.GetComponent<Hitbox>(); // 
 
 
-            GameObject seekIndex = null;
+            GameObject hitParent = null;
 
-            // seekIndex is only set for hitbox colliders. The info branch below reads it.
+            // hitParent is only set for hitbox colliders. The info branch below reads it.
             if (HitBoxInform != null)
             {
-                seekIndex = HitBoxInform.GetParObj();
+                hitParent = HitBoxInform.GetParObj();
             } 
 
 
@@ -251,7 +251,7 @@ public class TouchCtrl2 : MonoBehaviour {
                         }
                         else
                         {
-                            Manager<MenuInfo>.GetInstance().SetMenuInfo(seekIndex.gameObject.GetComponent<CubeCtrl>().index, seekIndex.gameObject.GetComponent<CubeCtrl>().Level, seekIndex.gameObject.GetComponent<CubeCtrl>().OnlyIndex, false);
+                            Manager<MenuInfo>.GetInstance().SetMenuInfo(hitParent.gameObject.GetComponent<CubeCtrl>().index, hitParent.gameObject.GetComponent<CubeCtrl>().Level, hitParent.gameObject.GetComponent<CubeCtrl>().OnlyIndex, false);
                             alreadyClick = false;
                         }
                         break;
@@ -270,21 +270,21 @@ public class TouchCtrl2 : MonoBehaviour {
                         // Checked before any payment, so nothing is charged when there is no outline.
                         if (BuildInform == null)
                             break;
-                        FacilityData entireData = Manager<CubeManager>.GetInstance().GetBuildingTypeData(Manager<WorldMgr>.GetInstance().GetSelectCode());
+                        FacilityData facility = Manager<CubeManager>.GetInstance().GetBuildingTypeData(Manager<WorldMgr>.GetInstance().GetSelectCode());
 
                         // An unknown selection code cancels the selection instead of building.
-                        if (entireData == null)
+                        if (facility == null)
                         {
                             Manager<WorldMgr>.GetInstance().ClickCancelBtn();
                             break;
                         }
 
                         //골드결제
-                        if (entireData.buildType == 0)
+                        if (facility.buildType == 0)
                         {
                             // On failure an alarm is shown and the selection is cleared. The break
                             // skips CreateBuilding, so nothing is built.
-                            if(!Manager<UserInfo>.GetInstance().UseGold(entireData.buildgold))
+                            if(!Manager<UserInfo>.GetInstance().UseGold(facility.buildgold))
                             {
                                 Manager<MsgBoxAlarm>.GetInstance().PushAlarm(2
                                                                            , Manager<StringMgr>.GetInstance().GetString(125)
@@ -298,7 +298,7 @@ public class TouchCtrl2 : MonoBehaviour {
                         }
                         else //캐시 결제
                         {
-                            if(!Manager<UserInfo>.GetInstance().UseCash(entireData.buildgold))
+                            if(!Manager<UserInfo>.GetInstance().UseCash(facility.buildgold))
                             {
                                 Manager<MsgBoxAlarm>.GetInstance().PushAlarm(2
                                                                            , Manager<StringMgr>.GetInstance().GetString(126)
