@@ -66,9 +66,9 @@ public class CubeManager : Manager<CubeManager>
 	}
 
 
-	public virtual void AddCube(int index, GameObject tmp)
+	public virtual void AddCube(int index, GameObject cube)
 	{
-		CubeList.Add(index,tmp);
+		CubeList.Add(index,cube);
 	}
 
 	public virtual void ShutoffAllCube()
@@ -103,7 +103,7 @@ public class CubeManager : Manager<CubeManager>
 	/// </summary>
 	public virtual void CreateBuilding(int CubeCode, int index, int Level, float passtime, int nowclean)
 	{
-		bool bool_size = false;
+		bool bBlocked = false;
 
 		if(CubeList.ContainsKey(index))
 		{		
@@ -116,18 +116,18 @@ public class CubeManager : Manager<CubeManager>
 					{
 						if(!CubeList[index + i * 22].GetComponent<CubeData>().bEmpty)
 						{
-							bool_size = true;
+							bBlocked = true;
 							return;
 						}
 					}
 					else
 					{
-						bool_size = true;
+						bBlocked = true;
 						return;
 					}
 				}
 
-				if(!bool_size)
+				if(!bBlocked)
 				{
 					CubeNowCount++;
 					CubeList[index].GetComponent<CubeData>().SetBuilding(CubeCode, Level, passtime, nowclean);
@@ -147,7 +147,7 @@ public class CubeManager : Manager<CubeManager>
 	/// </summary>
 	public virtual void LoadBuilding(int CubeCode, int index, int Level, float passtime, float addtime)
 	{
-		bool bool_size = false;
+		bool bBlocked = false;
 		
 		if(CubeList.ContainsKey(index))
 		{		
@@ -160,19 +160,19 @@ public class CubeManager : Manager<CubeManager>
 					{
 						if(!CubeList[index + i * 22].GetComponent<CubeData>().bEmpty)
 						{
-							bool_size = true;
+							bBlocked = true;
 							return;
 						}
 					}
 					else
 					{
-						bool_size = true;
+						bBlocked = true;
 
 						return;
 					}
 				}
 				
-				if(!bool_size)
+				if(!bBlocked)
 				{
 					CubeNowCount++;
 					CubeList[index].GetComponent<CubeData>().SetLoadBuilding(CubeCode, Level, passtime, addtime);
@@ -417,7 +417,7 @@ public class CubeManager : Manager<CubeManager>
 
 	public virtual void CreateAndLoadCube(FacilityData data)
 	{
-		GameObject obj = (GameObject) GameObject.Instantiate(cubePrefab);
+		GameObject obj = GameObject.Instantiate(cubePrefab);
 		
 		CubeData cube = obj.GetComponent<CubeData>();
 		
@@ -439,9 +439,9 @@ public class CubeManager : Manager<CubeManager>
 		if (loader == null)
 			loader = new Loader<FacilityData>();
 
-		List<FacilityData> ty = loader.Load(dataFile);
+		List<FacilityData> facilities = loader.Load(dataFile);
 
-		foreach (FacilityData item in ty)
+		foreach (FacilityData item in facilities)
 		{
 			try
 			{
@@ -511,16 +511,16 @@ public class CubeManager : Manager<CubeManager>
 	/// </summary>
 	public virtual void DeleteBuildingSize(int onlyindex, int index , int getgold=0, int getcash=0, int outgold = 0, int outcash =0)
 	{
-		int x_index=0;
-		int y_index=0;
+		int sizeX=0;
+		int sizeY=0;
 		Debug.Log("onlyindex : "+ onlyindex + "  index : " + index + "  1");
 		if(CubeList.ContainsKey(onlyindex))
 		{
 			FacilityData data = Manager<CubeManager>.GetInstance().GetBuildingTypeData(index);
 			Debug.Log("onlyindex : "+ onlyindex + "  index : " + index + "  2");
-			x_index = data.sizeX;
-			y_index = data.sizeY;
-			for(int i=0; i<x_index; i++)			
+			sizeX = data.sizeX;
+			sizeY = data.sizeY;
+			for(int i=0; i<sizeX; i++)			
 			{
 				if(i ==0)
 				{
@@ -528,7 +528,7 @@ public class CubeManager : Manager<CubeManager>
 				}
 			Debug.Log("onlyindex : "+ onlyindex + "  index : " + index + "  3");
 
-				CubeList[onlyindex + i * 22 + (y_index-1)].GetComponent<CubeData>().bEmpty = true;
+				CubeList[onlyindex + i * 22 + (sizeY-1)].GetComponent<CubeData>().bEmpty = true;
 				Debug.Log("onlyindex : "+ onlyindex + "  index : " + index + "  4");
 				CubeList[onlyindex + i * 22].GetComponent<CubeData>().bEmpty = true;
 				Debug.Log("onlyindex : "+ onlyindex + "  index : " + index + "  5");
@@ -536,7 +536,7 @@ public class CubeManager : Manager<CubeManager>
 				Manager<UnderMgr>.GetInstance().SetUnderPlay(true, onlyindex + i * 22);
 				Debug.Log("onlyindex : "+ onlyindex + "  index : " + index + "  6");
 
-				Manager<UnderMgr>.GetInstance().SetUnderPlay(true, onlyindex + i * 22 + (y_index-1));
+				Manager<UnderMgr>.GetInstance().SetUnderPlay(true, onlyindex + i * 22 + (sizeY-1));
 				Debug.Log("onlyindex : "+ onlyindex + "  index : " + index + "  7");
 
 
@@ -566,7 +566,6 @@ public class CubeManager : Manager<CubeManager>
 	{
 		float minDist = Mathf.Infinity;
 
-		Transform t = null; 
 
 		GameObject selobj = null;
 
@@ -598,7 +597,6 @@ public class CubeManager : Manager<CubeManager>
 	{
 		float minDist = Mathf.Infinity;
 		
-		Transform t = null; 
 		
 		GameObject selobj = null;
 
