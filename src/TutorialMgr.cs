@@ -37,11 +37,11 @@ public class TutorialMgr : Manager<TutorialMgr> {
 	}
 
 	/// <summary>
-	/// Cases that show talk read nTmpData, so those steps must exist in the loaded data;
+	/// Cases that show talk read stepData, so those steps must exist in the loaded data;
 	/// GetTutorialStep returns null for an unknown step.
 	/// </summary>
 	public void SetTutorialSteping(int nStep){
-		TutorialData nTmpData = GetTutorialStep(nStep);
+		TutorialData stepData = GetTutorialStep(nStep);
 		nTutorialStep = nStep;
 		// Both back panels are shown first on every step. Cases that need one hidden switch it off
 		// afterwards.
@@ -51,7 +51,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 		switch(nStep){
 			case 1 :
 				TutoBG.gameObject.SetActive(true);
-				TalkUI.GetInstance().SetTalk(1, nTmpData.Img, StringMgr.GetInstance().GetString(nTmpData.talkNum));
+				TalkUI.GetInstance().SetTalk(1, stepData.Img, StringMgr.GetInstance().GetString(stepData.talkNum));
 			break;
 
 			case 3 :
@@ -65,7 +65,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 				DataMgr.GetInstance().SaveUserState();
 				TutoBG.gameObject.SetActive(false);
 				NickEnter.gameObject.SetActive(false);
-				TalkUI.GetInstance().SetTalk(1, nTmpData.Img,StringMgr.GetInstance().GetString(nTmpData.talkNum));
+				TalkUI.GetInstance().SetTalk(1, stepData.Img,StringMgr.GetInstance().GetString(stepData.talkNum));
 			break;
 
 			case 9 :
@@ -114,7 +114,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 
 			case 15 :
 				DataMgr.GetInstance().SaveUserState();
-				TalkUI.GetInstance().SetTalk(1, nTmpData.Img,StringMgr.GetInstance().GetString(nTmpData.talkNum));
+				TalkUI.GetInstance().SetTalk(1, stepData.Img,StringMgr.GetInstance().GetString(stepData.talkNum));
 			break;
 
 			case 18 :
@@ -152,7 +152,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 
 			case 23 :
 				DataMgr.GetInstance().SaveUserState();
-				TalkUI.GetInstance().SetTalk(1, nTmpData.Img,StringMgr.GetInstance().GetString(nTmpData.talkNum));
+				TalkUI.GetInstance().SetTalk(1, stepData.Img,StringMgr.GetInstance().GetString(stepData.talkNum));
 			break;
 
 			case 24 :
@@ -192,7 +192,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 
 			case 29 :
 				DataMgr.GetInstance().SaveUserState();
-				TalkUI.GetInstance().SetTalk(1, nTmpData.Img,StringMgr.GetInstance().GetString(nTmpData.talkNum));
+				TalkUI.GetInstance().SetTalk(1, stepData.Img,StringMgr.GetInstance().GetString(stepData.talkNum));
 			break;
 
 			case 31 :
@@ -232,7 +232,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 
 			case 36 :
                 DataMgr.GetInstance().SaveUserState();
-				TalkUI.GetInstance().SetTalk(1, nTmpData.Img,StringMgr.GetInstance().GetString(nTmpData.talkNum));
+				TalkUI.GetInstance().SetTalk(1, stepData.Img,StringMgr.GetInstance().GetString(stepData.talkNum));
 			break;
 			case 37 : 
 				DataMgr.GetInstance().SaveUserState();
@@ -251,12 +251,12 @@ public class TutorialMgr : Manager<TutorialMgr> {
 
 			case 40 :
 				DataMgr.GetInstance().SaveUserState();
-				TalkUI.GetInstance().SetTalk(1, nTmpData.Img,StringMgr.GetInstance().GetString(nTmpData.talkNum));
+				TalkUI.GetInstance().SetTalk(1, stepData.Img,StringMgr.GetInstance().GetString(stepData.talkNum));
 			break;
 
 			case 41 :
 				MenuInfo.GetInstance().ClickClose();
-				TalkUI.GetInstance().SetTalk(1, nTmpData.Img,StringMgr.GetInstance().GetString(nTmpData.talkNum));
+				TalkUI.GetInstance().SetTalk(1, stepData.Img,StringMgr.GetInstance().GetString(stepData.talkNum));
 			break;
 
 			// The last scripted step; SetNext handles leaving it.
@@ -269,7 +269,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 			break;
 
 			default:
-				TalkUI.GetInstance().SetTalk(1, nTmpData.Img,StringMgr.GetInstance().GetString(nTmpData.talkNum));
+				TalkUI.GetInstance().SetTalk(1, stepData.Img,StringMgr.GetInstance().GetString(stepData.talkNum));
 			break;
 
 		}
