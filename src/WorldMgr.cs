@@ -1279,7 +1279,7 @@ public class WorldMgr : Manager<WorldMgr>
 		// 330 is the number of grid cubes, so pos above it is past the last column.
 		int nCheckIndex = 330;
 
-		bool bAvlEnable = false;
+		bool bBlocked = false;
 		if(Manager<UserInfo>.GetInstance().WorldLv == 0)
 		{
 			for(int i = 0; i < x_size; i++)
@@ -1291,31 +1291,31 @@ public class WorldMgr : Manager<WorldMgr>
 				// and so is everything from index 100 on.
 				if(pos >= 12 && pos < 22)
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 
 				if(pos >= 34 && pos < 44)
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 
 				if(pos >= 56 && pos < 66)
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 
 				if(pos >= 78 && pos < 88)
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 				if(pos >= 100 )
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 
 				if(pos > nCheckIndex)
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 			}
 		}
@@ -1326,11 +1326,11 @@ public class WorldMgr : Manager<WorldMgr>
 				int pos = onlyindex+(22*i);
 				if(pos >= 110 )
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 				if(pos+(22*i+1) > nCheckIndex)
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 			}
 		}
@@ -1341,11 +1341,11 @@ public class WorldMgr : Manager<WorldMgr>
 				int pos = onlyindex+(22*i);
 				if(pos > 176 )
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 				if(pos+(22*i+1) > nCheckIndex)
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 			}
 		}
@@ -1356,11 +1356,11 @@ public class WorldMgr : Manager<WorldMgr>
 				int pos = onlyindex+(22*i);
 				if(pos > 242 )
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 				if(pos+(22*i+1) > nCheckIndex)
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 			}
 		}
@@ -1371,11 +1371,11 @@ public class WorldMgr : Manager<WorldMgr>
 				int pos = onlyindex+(22*i);
 				if(pos > 308 )
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 				if(pos > nCheckIndex)
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 			}
 		}
@@ -1386,12 +1386,12 @@ public class WorldMgr : Manager<WorldMgr>
 				int pos = onlyindex+(22*i);
 				if(pos > 370 )
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 
 				if(pos+(22*i+1) > nCheckIndex)
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 			}
 		}
@@ -1401,13 +1401,13 @@ public class WorldMgr : Manager<WorldMgr>
 				int pos = onlyindex+(22*i);
 				if(pos > nCheckIndex)
 				{
-					bAvlEnable = true;
+					bBlocked = true;
 				}
 			}
 		}
 
 		// Any blocked column cancels the outline completely, so no partial footprint is drawn.
-		if(bAvlEnable == true)
+		if(bBlocked == true)
 		{
 			return;
 		}
