@@ -1546,10 +1546,10 @@ public class WorldMgr : Manager<WorldMgr>
 
 	public void ClickCleanBtn()
 	{
-		GameObject createData = Manager<UserInfo>.GetInstance().GetCleanBuilding();
+		GameObject cleanBuilding = Manager<UserInfo>.GetInstance().GetCleanBuilding();
 		
 		// With no building to clean, an alarm is shown instead.
-		if(createData != null)
+		if(cleanBuilding != null)
 		{	
 			//튜토리얼.
 			if(Manager<TutorialMgr>.GetInstance().nTutorialStep <= Manager<TutorialMgr>.GetInstance().GetTutorialDataCount())
@@ -1560,12 +1560,12 @@ public class WorldMgr : Manager<WorldMgr>
 				{
 					Manager<TutorialMgr>.GetInstance().SetNext();
 					
-					Manager<MenuInfo>.GetInstance().SetMenuInfo(createData.GetComponent<CubeCtrl>().index, createData.GetComponent<CubeCtrl>().Level, createData.GetComponent<CubeCtrl>().OnlyIndex, false);
+					Manager<MenuInfo>.GetInstance().SetMenuInfo(cleanBuilding.GetComponent<CubeCtrl>().index, cleanBuilding.GetComponent<CubeCtrl>().Level, cleanBuilding.GetComponent<CubeCtrl>().OnlyIndex, false);
 				}
 			}
 			else
 			{
-				Manager<MenuInfo>.GetInstance().SetMenuInfo(createData.GetComponent<CubeCtrl>().index, createData.GetComponent<CubeCtrl>().Level, createData.GetComponent<CubeCtrl>().OnlyIndex, false);	
+				Manager<MenuInfo>.GetInstance().SetMenuInfo(cleanBuilding.GetComponent<CubeCtrl>().index, cleanBuilding.GetComponent<CubeCtrl>().Level, cleanBuilding.GetComponent<CubeCtrl>().OnlyIndex, false);	
 			}
 		}
 		else
