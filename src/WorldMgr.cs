@@ -98,7 +98,7 @@ public class WorldMgr : Manager<WorldMgr>
 			if(facdata == null)
 				continue;
 
-			GameObject list = GameObject.Instantiate(ListItem) as GameObject;
+			GameObject list = GameObject.Instantiate(ListItem);
 			list.transform.SetParent(scrollContents.transform, false);
 
 			BuildItemData item = list.GetComponent<BuildItemData>();
@@ -140,19 +140,18 @@ public class WorldMgr : Manager<WorldMgr>
 			{
 				// Each cell is 2 world units, so column i sits at x = 2i and row j at y = 2j.
 				m_pos.Set( (i*2), (j*2), -2 );
-                int tempIndex = index;
-                GameObject cube = Instantiate(CubeObj, m_pos, Quaternion.identity) as GameObject;
+                GameObject cube = Instantiate(CubeObj, m_pos, Quaternion.identity);
                 cube.GetComponentInChildren<CubeData>().x = i;
                 cube.GetComponentInChildren<CubeData>().y = j;
                 // floorCount is j+1, so the two lowest rows (j = -2 and -1) have floorCount <= 0
                 // and are marked underground below.
                 cube.GetComponentInChildren<CubeData>().floorCount = j+1;
-                cube.GetComponentInChildren<CubeData>().Onlyindex = tempIndex;
+                cube.GetComponentInChildren<CubeData>().Onlyindex = index;
 
                 if (j + 1 <= 0)
                     cube.GetComponentInChildren<CubeData>().SetUnderground();
 
-				Manager<CubeManager>.GetInstance().AddCube(tempIndex, cube);
+				Manager<CubeManager>.GetInstance().AddCube(index, cube);
 				index++;
 			}
 		}
@@ -387,7 +386,7 @@ public class WorldMgr : Manager<WorldMgr>
 			if(facdata == null)
 				continue;
 
-			GameObject list = GameObject.Instantiate(ListItem) as GameObject;
+			GameObject list = GameObject.Instantiate(ListItem);
 			list.transform.SetParent(scrollContents.transform, false);
 
 			BuildItemData item = list.GetComponent<BuildItemData>();
@@ -424,17 +423,16 @@ public class WorldMgr : Manager<WorldMgr>
 			for(int j = -2; j < 20; j++)
 			{
 				m_pos.Set( (i*2), (j*2), -2 );
-                int tempIndex = index;
-                GameObject cube = Instantiate(CubeObj, m_pos, Quaternion.identity) as GameObject;
+                GameObject cube = Instantiate(CubeObj, m_pos, Quaternion.identity);
                 cube.GetComponentInChildren<CubeData>().x = i;
                 cube.GetComponentInChildren<CubeData>().y = j;
                 cube.GetComponentInChildren<CubeData>().floorCount = j+1;
-                cube.GetComponentInChildren<CubeData>().Onlyindex = tempIndex;
+                cube.GetComponentInChildren<CubeData>().Onlyindex = index;
 
                 if (j + 1 <= 0)
                     cube.GetComponentInChildren<CubeData>().SetUnderground();
 
-				Manager<CubeManager>.GetInstance().AddCube(tempIndex, cube);
+				Manager<CubeManager>.GetInstance().AddCube(index, cube);
 				index++;
 			}
 		}
@@ -824,7 +822,7 @@ public class WorldMgr : Manager<WorldMgr>
 				}
 			}
 
-			GameObject list = GameObject.Instantiate(ListItem) as GameObject;
+			GameObject list = GameObject.Instantiate(ListItem);
 			list.transform.SetParent(scrollContents.transform, false);
 
 			BuildItemData item = list.GetComponent<BuildItemData>();
@@ -1050,7 +1048,7 @@ public class WorldMgr : Manager<WorldMgr>
 						continue;
 				}
 			}
-			GameObject list = GameObject.Instantiate(ListItem) as GameObject;
+			GameObject list = GameObject.Instantiate(ListItem);
 			list.transform.SetParent(scrollContents.transform, false);
 
 			BuildItemData item = list.GetComponent<BuildItemData>();
@@ -1411,7 +1409,7 @@ public class WorldMgr : Manager<WorldMgr>
 		{
 			return;
 		}
-		GameObject line = GameObject.Instantiate(SeletLinePref, v, Quaternion.identity) as GameObject;
+		GameObject line = GameObject.Instantiate(SeletLinePref, v, Quaternion.identity);
 		line.gameObject.SetActive(true);
 		line.gameObject.GetComponent<BuildingCtrl>().SetOnlyindex(onlyindex);
 		// The size passed is x_size plus the y offset from above, together with the stored
