@@ -105,27 +105,27 @@ public class InfoMenu : MonoBehaviour {
         }
         else if (infoindex == 2)
         {
-            FacilityData temp;
-            temp = Manager<CubeManager>.GetInstance().GetBuildingTypeData(2);
+            FacilityData facdata;
+            facdata = Manager<CubeManager>.GetInstance().GetBuildingTypeData(2);
 
             // With no type data for index 2 there is no build limit to check. The build starts at
             // once and the panel stays open, because of the early return.
-            if (temp == null)
+            if (facdata == null)
             {
                 Manager<WorldMgr>.GetInstance().OnClickBuildBtn(2);
                 return;
             }
             else
             {
-                int nNum = Manager<UserInfo>.GetInstance().GetBuildingCountFromIndex(2);
+                int builtCount = Manager<UserInfo>.GetInstance().GetBuildingCountFromIndex(2);
                 int currRank = Manager<UserInfo>.GetInstance().Rank;
                 // Build limit rises one step per Addlv ranks above userlv, starting from StartNum.
                 // For example, rank 12, userlv 4, Addlv 3 and StartNum 1 give floor(8 / 3) + 1 =
                 // 3. The float casts make FloorToInt round downward below userlv: rank 2 gives
                 // floor(-2 / 3) + 1 = 0.
-                int maxNum = (Mathf.FloorToInt(((float)currRank - (float)temp.userlv) / temp.Addlv) + temp.StartNum);
+                int maxNum = (Mathf.FloorToInt(((float)currRank - (float)facdata.userlv) / facdata.Addlv) + facdata.StartNum);
                 
-                if (nNum < maxNum)
+                if (builtCount < maxNum)
                 {
                     Manager<WorldMgr>.GetInstance().OnClickBuildBtn(2);
                 }
@@ -275,22 +275,22 @@ public class InfoMenu : MonoBehaviour {
             return;
         }
         //판매하기
-        FacilityData temp;
-        temp = Manager<CubeManager>.GetInstance().GetBuildingTypeData(infoindex);
+        FacilityData facdata;
+        facdata = Manager<CubeManager>.GetInstance().GetBuildingTypeData(infoindex);
 
         // For buildType 0 the refund is a fifth of the build price, so buildgold 500 gives 100.
         // This amount is both shown and passed on.
-        if (temp.buildType == 0)
+        if (facdata.buildType == 0)
         {
 
-            Manager<MsgBoxAlarm>.GetInstance().PushAlarm(3, string.Format(Manager<StringMgr>.GetInstance().GetString(209), temp.buildgold / 5), 2, 
-                Onlyindex, infoindex, temp.buildgold / 5);
+            Manager<MsgBoxAlarm>.GetInstance().PushAlarm(3, string.Format(Manager<StringMgr>.GetInstance().GetString(209), facdata.buildgold / 5), 2, 
+                Onlyindex, infoindex, facdata.buildgold / 5);
         }
         else
         {
             // For other build types the message shows buildgold * 10 and buildgold, and buildgold
             // is the value passed on.
-            Manager<MsgBoxAlarm>.GetInstance().PushAlarm(4, string.Format(Manager<StringMgr>.GetInstance().GetString(210), temp.buildgold * 10, temp.buildgold), 2, Onlyindex, infoindex, temp.buildgold);
+            Manager<MsgBoxAlarm>.GetInstance().PushAlarm(4, string.Format(Manager<StringMgr>.GetInstance().GetString(210), facdata.buildgold * 10, facdata.buildgold), 2, Onlyindex, infoindex, facdata.buildgold);
         }
     }
 
@@ -304,13 +304,13 @@ public class InfoMenu : MonoBehaviour {
 
     public void ClickLevelUp()
     {
-        FacilityUpgrade temp;
-        temp = Manager<WorldMgr>.GetInstance().FatLevel.transform.GetComponent<FacilityLevelData>().GetLevelUpdata(infoindex);
+        FacilityUpgrade upgrade;
+        upgrade = Manager<WorldMgr>.GetInstance().FatLevel.transform.GetComponent<FacilityLevelData>().GetLevelUpdata(infoindex);
 
 
         // UseGold is both the check and the charge. When it returns false, nothing else changes.
         // The upgrade price is read from the entry for the current level: level 1 uses Level[0].
-        if (!Manager<UserInfo>.GetInstance().UseGold(temp.Level[ConstLevel - 1].upgradegold))
+        if (!Manager<UserInfo>.GetInstance().UseGold(upgrade.Level[ConstLevel - 1].upgradegold))
         {
             Manager<MsgBoxAlarm>.GetInstance().PushAlarm(2, Manager<StringMgr>.GetInstance().GetString(125), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
             return;
@@ -325,8 +325,8 @@ public class InfoMenu : MonoBehaviour {
             ConstLevel++;
 
             Manager<CubeManager>.GetInstance().CubeList[Onlyindex].GetComponent<CubeData>().level = ConstLevel;
-            CubeCtrl temp11 = Manager<UserInfo>.GetInstance().GetCubeCtrlFromIndex(Onlyindex);
-            temp11.Level = ConstLevel;
+            CubeCtrl cubeCtrl = Manager<UserInfo>.GetInstance().GetCubeCtrlFromIndex(Onlyindex);
+            cubeCtrl.Level = ConstLevel;
 
             Manager<DataMgr>.GetInstance().SaveConst(Onlyindex);
         }
@@ -344,10 +344,10 @@ public class InfoMenu : MonoBehaviour {
     /// </summary>
     void RefreshInfo()
     {
-        FacilityUpgrade temp;
-        temp = Manager<WorldMgr>.GetInstance().FatLevel.transform.GetComponent<FacilityLevelData>().GetLevelUpdata(infoindex);
-        FacilityData temp2;
-        temp2 = Manager<CubeManager>.GetInstance().GetBuildingTypeData(infoindex);
+        FacilityUpgrade upgrade;
+        upgrade = Manager<WorldMgr>.GetInstance().FatLevel.transform.GetComponent<FacilityLevelData>().GetLevelUpdata(infoindex);
+        FacilityData facdata;
+        facdata = Manager<CubeManager>.GetInstance().GetBuildingTypeData(infoindex);
 
         CleanGauge.gameObject.SetActive(false);
         LevelUpMaxImg.gameObject.SetActive(true);
@@ -357,7 +357,7 @@ public class InfoMenu : MonoBehaviour {
         RemoveBtn.gameObject.SetActive(true);
 
         //유틸
-        switch (temp2.type)
+        switch (facdata.type)
         {
             case 2:
                 //유지비
@@ -377,8 +377,8 @@ public class InfoMenu : MonoBehaviour {
                 InfoSlot_icon[1].gameObject.GetComponent<Image>().sprite = Manager<ReturnShopImg>.GetInstance().GetInfoIcon(1);
 
                 //숫자쪽
-                InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].costnum).ToString();
-                InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].repaircost).ToString();
+                InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].costnum).ToString();
+                InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].repaircost).ToString();
                 break;
             case 1:
                 //유지비
@@ -399,9 +399,9 @@ public class InfoMenu : MonoBehaviour {
                 InfoSlot_icon[2].gameObject.GetComponent<Image>().sprite = Manager<ReturnShopImg>.GetInstance().GetInfoIcon(2);
 
                 //숫자쪽
-                InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].costnum).ToString();
-                InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].repaircost).ToString();
-                InfoSlot_text[2].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp2.Addperson).ToString();
+                InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].costnum).ToString();
+                InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].repaircost).ToString();
+                InfoSlot_text[2].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(facdata.Addperson).ToString();
                 break;
             case 3:
                 //유지비
@@ -422,9 +422,9 @@ public class InfoMenu : MonoBehaviour {
                 InfoSlot_icon[2].gameObject.GetComponent<Image>().sprite = Manager<ReturnShopImg>.GetInstance().GetInfoIcon(4);
 
                 //숫자쪽
-                InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].costnum).ToString();
-                InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].repaircost).ToString();
-                InfoSlot_text[2].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].happy).ToString();
+                InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].costnum).ToString();
+                InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].repaircost).ToString();
+                InfoSlot_text[2].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].happy).ToString();
                 break;
             case 0:
 
@@ -451,7 +451,7 @@ public class InfoMenu : MonoBehaviour {
                     InfoSlot_icon[0].gameObject.GetComponent<Image>().sprite = Manager<ReturnShopImg>.GetInstance().GetInfoIcon(1);
 
                     //숫자쪽
-                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].repaircost).ToString();
+                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].repaircost).ToString();
 
                     ExpenBtn.gameObject.SetActive(true);
 
@@ -491,8 +491,8 @@ public class InfoMenu : MonoBehaviour {
                     InfoSlot_icon[1].gameObject.GetComponent<Image>().sprite = Manager<ReturnShopImg>.GetInstance().GetInfoIcon(2);
 
                     //숫자쪽
-                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].repaircost).ToString();
-                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp2.Addperson).ToString();
+                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].repaircost).ToString();
+                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(facdata.Addperson).ToString();
 
                 }
                 else if (infoindex == 31 || infoindex == 32 || infoindex == 33 || infoindex == 34)
@@ -512,8 +512,8 @@ public class InfoMenu : MonoBehaviour {
                     InfoSlot_icon[1].gameObject.GetComponent<Image>().sprite = Manager<ReturnShopImg>.GetInstance().GetInfoIcon(5);
 
                     //숫자쪽
-                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].repaircost).ToString();
-                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].cleanstorage).ToString();
+                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].repaircost).ToString();
+                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].cleanstorage).ToString();
                 }
                 else if (infoindex == 35 || infoindex == 36 || infoindex == 37 || infoindex == 38)
                 {
@@ -533,8 +533,8 @@ public class InfoMenu : MonoBehaviour {
                     InfoSlot_icon[1].gameObject.GetComponent<Image>().sprite = Manager<ReturnShopImg>.GetInstance().GetInfoIcon(4);
 
                     //숫자쪽
-                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].repaircost).ToString();
-                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].cleannum).ToString();
+                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].repaircost).ToString();
+                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].cleannum).ToString();
 
                     // SetInfoClean hides LevelUpBtn. In ClickLevelUp, however, SetLevel runs
                     // afterward and sets the buttons again from level and rank.
@@ -558,9 +558,9 @@ public class InfoMenu : MonoBehaviour {
                     InfoSlot_icon[2].gameObject.GetComponent<Image>().sprite = Manager<ReturnShopImg>.GetInstance().GetInfoIcon(9);
 
                     //숫자쪽
-                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].repaircost).ToString();
-                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].safeprevention).ToString();
-                    InfoSlot_text[2].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].safeanswer).ToString();
+                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].repaircost).ToString();
+                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].safeprevention).ToString();
+                    InfoSlot_text[2].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].safeanswer).ToString();
                 }
                 else if (infoindex == 47)
                 {
@@ -579,8 +579,8 @@ public class InfoMenu : MonoBehaviour {
                     InfoSlot_icon[1].gameObject.GetComponent<Image>().sprite = Manager<ReturnShopImg>.GetInstance().GetInfoIcon(7);
 
                     //숫자쪽
-                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].repaircost).ToString();
-                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].safeprevention).ToString();
+                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].repaircost).ToString();
+                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].safeprevention).ToString();
                 }
                 else if (infoindex == 44 || infoindex == 45)
                 {
@@ -600,9 +600,9 @@ public class InfoMenu : MonoBehaviour {
                     InfoSlot_icon[2].gameObject.GetComponent<Image>().sprite = Manager<ReturnShopImg>.GetInstance().GetInfoIcon(4);
 
                     //숫자쪽
-                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].costnum).ToString();
-                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].repaircost).ToString();
-                    InfoSlot_text[2].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].happy).ToString();
+                    InfoSlot_text[0].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].costnum).ToString();
+                    InfoSlot_text[1].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].repaircost).ToString();
+                    InfoSlot_text[2].text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].happy).ToString();
                 }
                 break;
 
@@ -645,14 +645,14 @@ public class InfoMenu : MonoBehaviour {
     /// </summary>
     public void SetLevel()
     {
-        FacilityUpgrade temp;
-        temp = Manager<WorldMgr>.GetInstance().FatLevel.transform.GetComponent<FacilityLevelData>().GetLevelUpdata(infoindex);
+        FacilityUpgrade upgrade;
+        upgrade = Manager<WorldMgr>.GetInstance().FatLevel.transform.GetComponent<FacilityLevelData>().GetLevelUpdata(infoindex);
 
         LevelUpNoIMG.gameObject.SetActive(false);
         bool lvUpMax=false;
         //상위 랭크 달성 전에 버튼 봉인해두기
         //억지로 맥스 업 거시기 달성 시에 숨기기
-        if (temp.MaxLevel == ConstLevel)
+        if (upgrade.MaxLevel == ConstLevel)
         {
             lvUpMax = true;
         }
@@ -674,7 +674,7 @@ public class InfoMenu : MonoBehaviour {
                 LevelUpNoBtn.gameObject.SetActive(true);
 
                 RankReqNo.text = "RANK 1";
-                LvUpGold_no.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].upgradegold);
+                LvUpGold_no.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].upgradegold);
             }
             else
             {
@@ -682,7 +682,7 @@ public class InfoMenu : MonoBehaviour {
                 LevelUpBtn.gameObject.SetActive(true);
 
                 RankReq.text = "RANK 1";
-                LvUpGold.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].upgradegold);
+                LvUpGold.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].upgradegold);
             }
             
         }
@@ -695,7 +695,7 @@ public class InfoMenu : MonoBehaviour {
                 LevelUpBtn.gameObject.SetActive(false);
 
                 RankReqNo.text = "RANK 5";
-                LvUpGold_no.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].upgradegold);
+                LvUpGold_no.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].upgradegold);
             }
             else
             {
@@ -704,7 +704,7 @@ public class InfoMenu : MonoBehaviour {
                 LevelUpBtn.gameObject.SetActive(true);
 
                 RankReq.text = "RANK 5";
-                LvUpGold.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].upgradegold);
+                LvUpGold.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].upgradegold);
             }
 
             
@@ -718,7 +718,7 @@ public class InfoMenu : MonoBehaviour {
                 LevelUpBtn.gameObject.SetActive(false);
 
                 RankReqNo.text = "RANK 15";
-                LvUpGold_no.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].upgradegold);
+                LvUpGold_no.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].upgradegold);
             }
             else
             {
@@ -727,7 +727,7 @@ public class InfoMenu : MonoBehaviour {
                 LevelUpBtn.gameObject.SetActive(true);
 
                 RankReq.text = "RANK 15";
-                LvUpGold.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].upgradegold);
+                LvUpGold.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].upgradegold);
             }
         }
         else if (ConstLevel == 4)
@@ -739,7 +739,7 @@ public class InfoMenu : MonoBehaviour {
                 LevelUpBtn.gameObject.SetActive(false);
 
                 RankReqNo.text = "RANK 25";
-                LvUpGold_no.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].upgradegold);
+                LvUpGold_no.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].upgradegold);
             }
             else
             {
@@ -748,7 +748,7 @@ public class InfoMenu : MonoBehaviour {
                 LevelUpBtn.gameObject.SetActive(true);
 
                 RankReq.text = "RANK 25";
-                LvUpGold.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(temp.Level[ConstLevel - 1].upgradegold);
+                LvUpGold.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(upgrade.Level[ConstLevel - 1].upgradegold);
             }
         }
     }
