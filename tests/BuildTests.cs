@@ -22,8 +22,8 @@ public class BuildTests : GameTest
     string PickConvenienceStore()
     {
         Run("call WorldMgr OnClickBBtn 2");
-        int item = Array.FindIndex(UnityEngine.Object.FindObjectsOfType<BuildItemData>(), i => i.buildCode == 9);
-        return Run($"call BuildItemData:{item} ClickBtn", "show");
+        int n = Array.FindIndex(UnityEngine.Object.FindObjectsOfType<BuildItemData>(), b => b.buildCode == 9);
+        return Run($"call BuildItemData:{n} ClickBtn", "show");
     }
 
     [Fact]

@@ -99,7 +99,7 @@ public class FacilityPanelTests : GameTest
     {
         Ready();
         Build(4, CellB);
-        bool codeCell = Cell(4).bEmpty; // the cell whose number is the facility's code
+        bool codeCellEmpty = Cell(4).bEmpty; // the cell whose number is the facility's code
         int refund = Manager<CubeManager>.GetInstance().GetBuildingTypeData(4).buildgold / 5;
 
         OpenInfo(CellB);
@@ -110,7 +110,7 @@ public class FacilityPanelTests : GameTest
 
         Assert.Equal(gold + refund, User.Gold);
         Assert.True(Cell(CellB).bEmpty && Cell(CellB + 22).bEmpty);
-        Assert.Equal(codeCell, Cell(4).bEmpty);
+        Assert.Equal(codeCellEmpty, Cell(4).bEmpty);
         Assert.Null(Find<InfoMenu>());
         Continue();
         Assert.True(Cell(CellB).bEmpty);

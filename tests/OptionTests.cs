@@ -90,8 +90,8 @@ public class OptionTests : GameTest
 
         // A floor, through the build list and a tap on its outline.
         Run("call WorldMgr OnClickBBtn 0", "call BuildItemData:2 ClickBtn", "call ShopMgr ClickInstallBtn");
-        Vector3 line = GameObject.FindGameObjectsWithTag("EVENT_PANEL")[0].transform.position;
-        Run($"tap {line.x} {line.y}", "wait 6");
+        Vector3 spot = GameObject.FindGameObjectsWithTag("EVENT_PANEL")[0].transform.position;
+        Run($"tap {spot.x} {spot.y}", "wait 6");
         Assert.NotEqual(saved, World());
         Assert.NotEqual(gold, Manager<UserInfo>.GetInstance().Gold);
 
