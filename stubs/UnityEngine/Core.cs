@@ -1,6 +1,6 @@
 // Stand-in for Unity's object model: Object (with its fake null), GameObject, Component, Transform,
 // Behaviour and MonoBehaviour, and the frame loop that runs Awake, Start, Update, coroutines,
-// invokes, LateUpdate and the end-of-frame destroys as the engine does.
+// LateUpdate and the end-of-frame destroys as the engine does.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the engine's player loop: object registry, lifecycle messages, coroutines, invokes,
+// Stand-in for the engine's player loop: object registry, lifecycle messages, coroutines,
 // destroys, Instantiate's copy of a hierarchy, and the frame that the start (Player) runs.
 using System;
 using System.Collections;
@@ -12,7 +12,7 @@ namespace UnityEngine
     public static class EngineLoop
     {
         public const float FrameTime = 1f / 40f;
-        /// <summary>Runs one frame: Start, Update, invokes, coroutines, LateUpdate, end of frame, destroys, scene loads.</summary>
+        /// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, end of frame, destroys, scene loads.</summary>
         public static void Frame() => Engine.Frame();
         /// <summary>Runs the frames of that much time (seconds / FrameTime of them); a scene load asked for in
         /// the last of them completes with one more frame, the one that loads it.</summary>
