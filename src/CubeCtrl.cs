@@ -241,12 +241,9 @@ public class CubeCtrl : MonoBehaviour {
             }
         }
 
-        // With CostNum 100, a flat +20 and a summed +10 percent, NowCost becomes 120 + 12 = 132.
-        int NowCost = GetValueFromValueType(Define.ValueType_Rat, tmp_CostM, tmp_NowCost + tmp_CostW);
-        int tmp_ExpCost = GetValueFromValueType(Define.ValueType_Rat, tmp_EXPCostM, tmp_NowExCost + tmp_ECostW);
-
-        CostNumNow = NowCost;
-        CostNumExpNow = tmp_ExpCost;
+        // With CostNum 100, a flat +20 and a summed +10 percent, CostNumNow becomes 120 + 12 = 132.
+        CostNumNow = GetValueFromValueType(Define.ValueType_Rat, tmp_CostM, tmp_NowCost + tmp_CostW);
+        CostNumExpNow = GetValueFromValueType(Define.ValueType_Rat, tmp_EXPCostM, tmp_NowExCost + tmp_ECostW);
     }
    
     /// <summary>
@@ -279,17 +276,17 @@ public class CubeCtrl : MonoBehaviour {
         {
             case 0:
                 break;
-            case 1:
+            case Define.ValueType_Plus:
                 ori_value += value;
                 break;
-            case 2:
+            case Define.ValueType_Minus:
                 ori_value -= value;
                 break;
-            case 3:
+            case Define.ValueType_Rat:
                 ori_value += (ori_value * value / 100);
              break;
 
-            case 4:
+            case Define.ValueType_AntRat:
                 ori_value -= (ori_value * value / 100);
                
                 break;
