@@ -109,7 +109,7 @@ public class CubeData : MonoBehaviour {
 				// for x=3, x_size=2 the result is 7.
 				Vector3 vec = new Vector3 (x * 2+(x_size-1), y * 2, -2f);
 				
-				BuildingObj = Instantiate(BuildingCube[index-1], vec, Quaternion.identity) as GameObject;
+				BuildingObj = Instantiate(BuildingCube[index-1], vec, Quaternion.identity);
 
 				bEmpty = false;
 				bConst = true;
@@ -184,7 +184,7 @@ public class CubeData : MonoBehaviour {
 			{
 				Vector3 vec = new Vector3 (x * 2+(x_size-1), y * 2, -2f);
 				
-				BuildingObj = Instantiate(BuildingCube[index-1], vec, Quaternion.identity) as GameObject;
+				BuildingObj = Instantiate(BuildingCube[index-1], vec, Quaternion.identity);
 
 				bEmpty = false;
 				bConst = true;
