@@ -1,3 +1,4 @@
+using ProtocolEnum;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -69,7 +70,7 @@ public class ExpansionMenu : Manager<ExpansionMenu>
         ConBG.gameObject.SetActive(true);
         // ConObjEff's local position is used as a world position here, and then the object is
         // parented under the canvas.
-        ConObj = Instantiate(ConObjEff, ConObjEff.transform.localPosition, Quaternion.identity) as GameObject;
+        ConObj = Instantiate(ConObjEff, ConObjEff.transform.localPosition, Quaternion.identity);
         ConObj.transform.SetParent(canvas.transform);
         bAnimGo = true;
     }
@@ -92,7 +93,7 @@ public class ExpansionMenu : Manager<ExpansionMenu>
             }
             else
             {
-                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(2, Manager<StringMgr>.GetInstance().GetString(125), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
+                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(BOXALARM_TYPE.CASH, Manager<StringMgr>.GetInstance().GetString(125), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
             }
         }
         else if (wlv == 1)
@@ -105,7 +106,7 @@ public class ExpansionMenu : Manager<ExpansionMenu>
             }
             else
             {
-                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(2, Manager<StringMgr>.GetInstance().GetString(125), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
+                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(BOXALARM_TYPE.CASH, Manager<StringMgr>.GetInstance().GetString(125), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
             }
         }
 
@@ -142,7 +143,7 @@ public class ExpansionMenu : Manager<ExpansionMenu>
             }
             else
             {
-                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(2, Manager<StringMgr>.GetInstance().GetString(126), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
+                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(BOXALARM_TYPE.CASH, Manager<StringMgr>.GetInstance().GetString(126), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
             }
         }
         else if (wlv == 1)
@@ -155,7 +156,7 @@ public class ExpansionMenu : Manager<ExpansionMenu>
             }
             else
             {
-                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(2, Manager<StringMgr>.GetInstance().GetString(126), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
+                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(BOXALARM_TYPE.CASH, Manager<StringMgr>.GetInstance().GetString(126), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
             }
         }
         else if (wlv == 2)
@@ -168,7 +169,7 @@ public class ExpansionMenu : Manager<ExpansionMenu>
             }
             else
             {
-                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(2, Manager<StringMgr>.GetInstance().GetString(126), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
+                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(BOXALARM_TYPE.CASH, Manager<StringMgr>.GetInstance().GetString(126), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
             }
         }
         else if (wlv == 3)
@@ -181,7 +182,7 @@ public class ExpansionMenu : Manager<ExpansionMenu>
             }
             else
             {
-                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(2, Manager<StringMgr>.GetInstance().GetString(126), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
+                Manager<MsgBoxAlarm>.GetInstance().PushAlarm(BOXALARM_TYPE.CASH, Manager<StringMgr>.GetInstance().GetString(126), 2, Manager<StringMgr>.GetInstance().GetString(127), string.Empty, Manager<StringMgr>.GetInstance().GetString(92));
             }
         }
 
