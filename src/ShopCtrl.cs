@@ -25,7 +25,7 @@ public class ShopCtrl : MonoBehaviour {
     public GameObject ElevatorObj;
     public float constTime;
     Vector3 tmpp = new Vector3(0,1,1.02f);
-    Vector3 tmpp_ = new Vector3(0.5f,0.5f,0);
+    Vector3 shutterEndScale = new Vector3(0.5f,0.5f,0);
 
     public GameObject Shutter,Shutter2;
     public float passtime;
@@ -268,7 +268,7 @@ public class ShopCtrl : MonoBehaviour {
 
 
 
-            // The shutter scale slerps toward tmpp_, whose z is 0, at a factor of
+            // The shutter scale slerps toward shutterEndScale, whose z is 0, at a factor of
             // deltaTime*GameSpeed*6. That is 0.1 per frame at 60 fps and speed 1. Below 0.01 the
             // shutter hides and bConst is cleared on both CubeData and CubeCtrl, which ends this
             // block.
@@ -278,7 +278,7 @@ public class ShopCtrl : MonoBehaviour {
                 {
                     if (Shutter.transform.localScale.z > 0.01f)
                     {
-                        Shutter.transform.localScale = Vector3.Slerp(Shutter.transform.localScale, tmpp_, Time.deltaTime * Manager<TimeMgr>.GetInstance().GameSpeed * 6);
+                        Shutter.transform.localScale = Vector3.Slerp(Shutter.transform.localScale, shutterEndScale, Time.deltaTime * Manager<TimeMgr>.GetInstance().GameSpeed * 6);
 
                     }
 
@@ -301,7 +301,7 @@ public class ShopCtrl : MonoBehaviour {
                 {
                     if (Shutter2.transform.localScale.z > 0.01f)
                     {
-                        Shutter2.transform.localScale = Vector3.Slerp(Shutter2.transform.localScale, tmpp_, Time.deltaTime * Manager<TimeMgr>.GetInstance().GameSpeed * 6);
+                        Shutter2.transform.localScale = Vector3.Slerp(Shutter2.transform.localScale, shutterEndScale, Time.deltaTime * Manager<TimeMgr>.GetInstance().GameSpeed * 6);
 
                     }
                     else
