@@ -102,9 +102,9 @@ public class CalamityEventMgr : Manager<CalamityEventMgr>
     public virtual void OffFireEvent()
     {
         // Removes every object tagged FIRE in the scene, not only the fires this manager created.
-        GameObject[] Temp = GameObject.FindGameObjectsWithTag("FIRE");
-        foreach (GameObject jem in Temp)
-        { Destroy(jem); };
+        GameObject[] fires = GameObject.FindGameObjectsWithTag("FIRE");
+        foreach (GameObject fire in fires)
+        { Destroy(fire); };
     }
 
 
@@ -120,12 +120,12 @@ public class CalamityEventMgr : Manager<CalamityEventMgr>
     {
 
         //건물 리스트 건물 적용 조건
-        int LinkObj = 0;
-        int NextObj = 0;
-        int TempCnt = 0;
-        int MinNum = 0;
+        int nextKey = 0;
+        int firstKey = 0;
+        int candidateCount = 0;
+        int fireCount = 0;
 
-        bool Deburf = false;
+        bool debuffAdded = false;
 
         Dictionary<int, GameObject> Link_CubeList = new Dictionary<int, GameObject>();
 
@@ -136,27 +136,27 @@ public class CalamityEventMgr : Manager<CalamityEventMgr>
 
         if (UserInfo.GetInstance().LinkedObj.Count < 11)
         {
-            MinNum = 1;
+            fireCount = 1;
         }
         else if (UserInfo.GetInstance().LinkedObj.Count >= 11 && UserInfo.GetInstance().LinkedObj.Count < 21)
         {
-            MinNum = 2;
+            fireCount = 2;
         }
         else if (UserInfo.GetInstance().LinkedObj.Count >= 21)
         {
-            MinNum = 3;
+            fireCount = 3;
         }
         else
         {
-            MinNum = 4;
+            fireCount = 4;
         }
 
-        for (int Cnt = 0; Cnt < MinNum; Cnt++)
+        for (int Cnt = 0; Cnt < fireCount; Cnt++)
         {
             // Each round lists anew the town or coast tiles that are not already burning, keyed
             // from 0, so a tile set on fire in an earlier round is not picked again.
             Link_CubeList.Clear();
-            LinkObj = 0;
+            nextKey = 0;
             foreach (GameObject link in UserInfo.GetInstance().LinkedObj)
             {
                 //도시또는 해안부락일 떄
@@ -166,8 +166,8 @@ public class CalamityEventMgr : Manager<CalamityEventMgr>
                 {
                     if (!link.transform.gameObject.GetComponent<CubeCtrl>().bFire)
                     {
-                        Link_CubeList.Add(LinkObj, link.gameObject);
-                        LinkObj++;
+                        Link_CubeList.Add(nextKey, link.gameObject);
+                        nextKey++;
                     }
                 }
             }
@@ -176,10 +176,10 @@ public class CalamityEventMgr : Manager<CalamityEventMgr>
             Vector3 CalamityPos;
             CalamityPos = new Vector3();
 
-            TempCnt = Link_CubeList.Count;
+            candidateCount = Link_CubeList.Count;
             // The integer Range excludes the top value, so keys run from 0 to Count-1. With an
             // empty list it returns 0, the key check fails, and the round does nothing.
-            Rndvalue = UnityEngine.Random.Range(NextObj, TempCnt);
+            Rndvalue = UnityEngine.Random.Range(firstKey, candidateCount);
 
             if (Link_CubeList.ContainsKey(Rndvalue))
             {
@@ -196,7 +196,7 @@ public class CalamityEventMgr : Manager<CalamityEventMgr>
                     {
                         if (UserInfo.GetInstance().Rank >= types[i].GetLvMIn && UserInfo.GetInstance().Rank <= types[i].GetLvMax)   // 유저의 랭크가 재난 발동범위 안에 있는지
                         {
-                            if (types[i].Effect == 2)                                                // 재난 이벤트 타입이 화재인지 <Effect:재난 건물 효과>
+                            if (types[i].Effect == Define.Event_Fire)                                                // 재난 이벤트 타입이 화재인지 <Effect:재난 건물 효과>
                             {
                                 int BuildSize = Link_CubeList[Rndvalue].GetComponent<CubeCtrl>().x_size;                                //건물사이즈
                                 Link_CubeList[Rndvalue].GetComponent<CubeCtrl>().bFire = true;
@@ -208,21 +208,21 @@ public class CalamityEventMgr : Manager<CalamityEventMgr>
                                 // 재난 데이타 안에 debuff 있으면, Link_CubeList[Rndvalue] cube에 버프 추가
                                 if (types[i].DeBuff1 != 0)
                                 {
-                                    BuffData Menager = BuffMgr.GetInstance().GetRankTypeData(types[i].DeBuff1);
-                                    Link_CubeList[Rndvalue].gameObject.GetComponent<CubeCtrl>().AddBuff(types[i].Effect, Menager.BuffType, Menager.ValueType, Menager.ValueNum, types[i].EventEnergy);
-                                    Deburf = true;
+                                    BuffData debuff = BuffMgr.GetInstance().GetRankTypeData(types[i].DeBuff1);
+                                    Link_CubeList[Rndvalue].gameObject.GetComponent<CubeCtrl>().AddBuff(types[i].Effect, debuff.BuffType, debuff.ValueType, debuff.ValueNum, types[i].EventEnergy);
+                                    debuffAdded = true;
                                 }
                                 if (types[i].DeBuff2 != 0)
                                 {
-                                    BuffData Menager = BuffMgr.GetInstance().GetRankTypeData(types[i].DeBuff2);
-                                    Link_CubeList[Rndvalue].gameObject.GetComponent<CubeCtrl>().AddBuff(types[i].Effect, Menager.BuffType, Menager.ValueType, Menager.ValueNum, types[i].EventEnergy);
-                                    Deburf = true;
+                                    BuffData debuff = BuffMgr.GetInstance().GetRankTypeData(types[i].DeBuff2);
+                                    Link_CubeList[Rndvalue].gameObject.GetComponent<CubeCtrl>().AddBuff(types[i].Effect, debuff.BuffType, debuff.ValueType, debuff.ValueNum, types[i].EventEnergy);
+                                    debuffAdded = true;
                                 }
                                 if (types[i].DeBuff3 != 0)
                                 {
-                                    BuffData Menager = BuffMgr.GetInstance().GetRankTypeData(types[i].DeBuff3);
-                                    Link_CubeList[Rndvalue].gameObject.GetComponent<CubeCtrl>().AddBuff(types[i].Effect, Menager.BuffType, Menager.ValueType, Menager.ValueNum, types[i].EventEnergy);
-                                    Deburf = true;
+                                    BuffData debuff = BuffMgr.GetInstance().GetRankTypeData(types[i].DeBuff3);
+                                    Link_CubeList[Rndvalue].gameObject.GetComponent<CubeCtrl>().AddBuff(types[i].Effect, debuff.BuffType, debuff.ValueType, debuff.ValueNum, types[i].EventEnergy);
+                                    debuffAdded = true;
                                 }
                             }
                         }
@@ -232,10 +232,9 @@ public class CalamityEventMgr : Manager<CalamityEventMgr>
         }
 
         // The alarm is sent once after all rounds, and only if at least one debuff was added.
-        if (Deburf == true)
+        if (debuffAdded == true)
         {
-            ReportAlarm CA_Menager = Manager<ReportAlarm>.GetInstance();
-            CA_Menager.PushAlarm(0, Manager<StringMgr>.GetInstance().GetString(3503));
+            Manager<ReportAlarm>.GetInstance().PushAlarm(0, Manager<StringMgr>.GetInstance().GetString(3503));
         }
     }
 
