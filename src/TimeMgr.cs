@@ -96,8 +96,7 @@ public class TimeMgr : Manager < TimeMgr > {
 							bEventCall = true;
 							// 7 to 26 mod 24 puts the fire between 7:00 and 23:00, or 0:00 to 2:00 of
 							// the next day.
-							int tmpEvnetTime = UnityEngine.Random.Range(7,27);
-							EventCallTime = tmpEvnetTime % 24;
+							EventCallTime = UnityEngine.Random.Range(7,27) % 24;
 						}
 					}
 
@@ -105,16 +104,15 @@ public class TimeMgr : Manager < TimeMgr > {
 						bShowJansori = true;
 						// 7 to 28 mod 24 gives 7:00 to 23:00 or 0:00 to 4:00. No new message is
 						// picked until that hour clears bShowJansori.
-						int tmpJansoriTime = UnityEngine.Random.Range(7,29);
-						JansoriTime = tmpJansoriTime % 24;
+						JansoriTime = UnityEngine.Random.Range(7,29) % 24;
 						//컴퓨터가 있는 건물을 무작위로 골라서
 						// 2 to Count picks one of the buildings after the first, the last one included.
-						int tmpCmpNum = UnityEngine.Random.Range(2,UserInfo.GetInstance().LinkedObj.Count + 1); // 기지동은 무조건 있으니까
-						int getCubeNum = 1;
+						int pickPosition = UnityEngine.Random.Range(2,UserInfo.GetInstance().LinkedObj.Count + 1); // 기지동은 무조건 있으니까
+						int pickedCode = 1;
 						foreach(var obj in UserInfo.GetInstance().LinkedObj){
-							tmpCmpNum--;
-							if(tmpCmpNum == 0){
-                                getCubeNum = obj.transform.gameObject.GetComponent<CubeCtrl>().index;
+							pickPosition--;
+							if(pickPosition == 0){
+                                pickedCode = obj.transform.gameObject.GetComponent<CubeCtrl>().index;
 								break;
 							}
 						}
@@ -123,7 +121,7 @@ public class TimeMgr : Manager < TimeMgr > {
                         // chosen building with a nonzero FacilityNum shows its message.
                         for(int i = 1; i < EventMgr.GetInstance().GetCount()+1;i++){
                             NewsData dataEvent = EventMgr.GetInstance().GetData(i);
-                            if(dataEvent.FacilityNum == getCubeNum){//틈만나면 잔소리를해요
+                            if(dataEvent.FacilityNum == pickedCode){//틈만나면 잔소리를해요
                                 JansoriIndex = dataEvent.FacilityNum;
                                 if (JansoriIndex != 0){
                                     JansoriTmp.gameObject.SetActive(true);
