@@ -93,21 +93,17 @@ public class QuestItem : MonoBehaviour
 
         Title.text = Manager<StringMgr>.GetInstance().GetString(data.QuestTitle);
 
-        string temp = string.Empty;
         if (data.QuestType == (int)QUESTTYPE.BUILDING)
         {
-            temp = Manager<StringMgr>.GetInstance().GetString(701) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
-            Msg.text = temp;
+            Msg.text = Manager<StringMgr>.GetInstance().GetString(701) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
         }
         else if (data.QuestType == (int)QUESTTYPE.CUBE)
         {
-            temp = Manager<StringMgr>.GetInstance().GetString(702) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
-            Msg.text = temp;
+            Msg.text = Manager<StringMgr>.GetInstance().GetString(702) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
         }
         else if (data.QuestType == (int)QUESTTYPE.GET_CHIP)
         {
-            temp = Manager<StringMgr>.GetInstance().GetString(703) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
-            Msg.text = temp;
+            Msg.text = Manager<StringMgr>.GetInstance().GetString(703) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
         }
         else if (data.QuestType == (int)QUESTTYPE.RANK)
         {
@@ -132,7 +128,6 @@ public class QuestItem : MonoBehaviour
 
         Title.text = Manager<StringMgr>.GetInstance().GetString(data.QuestTitle);
        
-        string temp = string.Empty;
         type = data.QuestType;
         goal = data.QuestNum;
         goalfacility = data.QuestFacility;
@@ -140,18 +135,15 @@ public class QuestItem : MonoBehaviour
         nMaxNum = data.Num;
         if (data.QuestType == (int)QUESTTYPE.BUILDING)
         {
-            temp = Manager<StringMgr>.GetInstance().GetString(701) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
-            Msg.text = temp;
+            Msg.text = Manager<StringMgr>.GetInstance().GetString(701) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
         }
         else if (data.QuestType == (int)QUESTTYPE.CUBE)
         {
-            temp = Manager<StringMgr>.GetInstance().GetString(702) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
-            Msg.text = temp;
+            Msg.text = Manager<StringMgr>.GetInstance().GetString(702) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
         }
         else if (data.QuestType == (int)QUESTTYPE.GET_CHIP)
         {
-            temp = Manager<StringMgr>.GetInstance().GetString(703) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
-            Msg.text = temp;
+            Msg.text = Manager<StringMgr>.GetInstance().GetString(703) + " " + Manager<StringMgr>.GetInstance().GetFString(data.QuestFacility);
         }
         else if (data.QuestType == (int)QUESTTYPE.RANK)
         {
