@@ -53,14 +53,11 @@ public class OptionMenu : MonoBehaviour {
 		nowTab = 0;
 		localLangindex = 0;
 
-		float vol = bgmvol;
-
 		// Startup volumes come from the serialized fields, not saved user data, unless the fields
 		// were set through SaveVol or SaveFX first.
-		Manager<MusicMgr>.GetInstance().GetComponent<AudioSource>().volume = MusicVol.value = vol;
-		vol = sfxvol;
+		Manager<MusicMgr>.GetInstance().GetComponent<AudioSource>().volume = MusicVol.value = bgmvol;
 		
-		CoinPref.GetComponent<AudioSource>().volume = FXVol.value = vol;
+		CoinPref.GetComponent<AudioSource>().volume = FXVol.value = sfxvol;
 	}
 
 	public void SetCloudSave(int SaveTime, int Lv, int gold) {
