@@ -62,9 +62,9 @@ public class BuildItemData : MonoBehaviour
         textBuildDesc.text = buildDesc;
         textBuildCost.text = stcost;
 
-        textBuildName = Manager<ArabicTextMgr>.GetInstance().SetArabic(textBuildName, 0);
-        textBuildDesc = Manager<ArabicTextMgr>.GetInstance().SetArabic(textBuildDesc, 0);
-        textBuildCost = Manager<ArabicTextMgr>.GetInstance().SetArabic(textBuildCost, 0);
+        textBuildName = Manager<ArabicTextMgr>.GetInstance().SetArabic(textBuildName, ARABIC_TEXT_TYPE.MSG);
+        textBuildDesc = Manager<ArabicTextMgr>.GetInstance().SetArabic(textBuildDesc, ARABIC_TEXT_TYPE.MSG);
+        textBuildCost = Manager<ArabicTextMgr>.GetInstance().SetArabic(textBuildCost, ARABIC_TEXT_TYPE.MSG);
 
         buildCode = code;
 
