@@ -79,8 +79,8 @@ public class NPCMgr : Manager<NPCMgr> {
 	/// Dictionary.Add throws if index is already a key. InstantNPC avoids that by raising NPCCount
 	/// before adding.
 	/// </summary>
-	public virtual void AddNPC(int index, GameObject tmp){
-		NPCList.Add (index, tmp);
+	public virtual void AddNPC(int index, GameObject npc){
+		NPCList.Add (index, npc);
 	}
 
 	/// <summary>
@@ -134,8 +134,8 @@ public class NPCMgr : Manager<NPCMgr> {
 	/// </summary>
 	public virtual void InstantNPC(int NPCindex){
 		NPCCount++;
-		GameObject tmp = Instantiate ( NPCPrefab, m_pos, Quaternion.identity ) as GameObject;
-		AddNPC (NPCCount, tmp); 
+		GameObject npc = Instantiate ( NPCPrefab, m_pos, Quaternion.identity );
+		AddNPC (NPCCount, npc); 
 	}
 
 	/// <summary>
@@ -147,7 +147,7 @@ public class NPCMgr : Manager<NPCMgr> {
 		int ARRAYSTART = 1;
 		int ARRAYMAX = 48;
 		if (NPCList.ContainsKey ( NPCindex )) {
-			int temcode, rtem, getcount =0, destarrayindex = 0;
+			int facilityCode, pick, getcount =0, destarrayindex = 0;
 			if (NPCList [NPCindex].GetComponent<NPCCtrl> ().bStart)					//NPC가 움직이고 있으면 리턴
 				return;
 			NPCList [NPCindex].GetComponent<NPCCtrl> ().ClearNPCDesire ();		//NPC가 갈곳이 정해져 있는지 clear 시킴
@@ -162,22 +162,22 @@ public class NPCMgr : Manager<NPCMgr> {
 			{
 
 				// 랜덤으로 숫자를 뽑은다음 코드값을 얻고 거기에 해당하는 건물이 있나 검사하고 있으면 보냄
-				rtem = UnityEngine.Random.Range(ARRAYSTART, cubenumber + 1);
-				temcode = Manager<UserInfo>.GetInstance().GetCubeDataCountFromIndex(rtem);
+				pick = UnityEngine.Random.Range(ARRAYSTART, cubenumber + 1);
+				facilityCode = Manager<UserInfo>.GetInstance().GetCubeDataCountFromIndex(pick);
 
 
 				//lobby 엘레베이터 대기실 계단 목욕탕 원형계단 공조실 청소실 유리병 쓰레기장 보안프라이싱관련실 라운지
 
-				if( temcode == 1	|| temcode == 2	|| temcode == 30	|| temcode == 35	|| temcode == 36	|| temcode == 37	
-					|| temcode == 38	|| temcode == 39	|| temcode == 40	|| temcode == 41	|| temcode == 42	|| temcode == 47 ){
+				if( facilityCode == 1	|| facilityCode == 2	|| facilityCode == 30	|| facilityCode == 35	|| facilityCode == 36	|| facilityCode == 37	
+					|| facilityCode == 38	|| facilityCode == 39	|| facilityCode == 40	|| facilityCode == 41	|| facilityCode == 42	|| facilityCode == 47 ){
 					getcount = getcount;
 					break;
 				}
 
 
-				// Returns a random building with the tag for temcode, or null if none is placed.
-				// temcode must be 1 to 51 to map to a tag.
-				GameObject releasecube= ResearchNPCDest ( temcode );		//더이상 건물이 없거나 건물이 없다면 NULL건물이 있다면 그 건물을 가지고 옴
+				// Returns a random building with the tag for facilityCode, or null if none is placed.
+				// facilityCode must be 1 to 51 to map to a tag.
+				GameObject releasecube= ResearchNPCDest ( facilityCode );		//더이상 건물이 없거나 건물이 없다면 NULL건물이 있다면 그 건물을 가지고 옴
 
 				// A pick with no building still uses up one of the six tries.
 				if(releasecube == null ){
@@ -212,17 +212,17 @@ public class NPCMgr : Manager<NPCMgr> {
 				}
 				// 일반층으로 올라감
 				if( releasecube.transform.gameObject.GetComponent<CubeCtrl> ().floor > lastfloor) {
-					GameObject fmf = Manager<CubeManager>.GetInstance().GetNearElv(releasecube.transform.position, lastfloor);
+					GameObject fromElv = Manager<CubeManager>.GetInstance().GetNearElv(releasecube.transform.position, lastfloor);
 					if( lastfloor == 1 ){
-						fmf = GetElevator(lastfloor);
+						fromElv = GetElevator(lastfloor);
 					}
 
-					GameObject fmtof = Manager<CubeManager>.GetInstance().GetNearElv(releasecube.transform.position, releasecube.transform.gameObject.GetComponent<CubeCtrl> ().floor);
+					GameObject toElv = Manager<CubeManager>.GetInstance().GetNearElv(releasecube.transform.position, releasecube.transform.gameObject.GetComponent<CubeCtrl> ().floor);
 
 					// With no elevator on the current floor, nothing is queued and lastfloor
 					// stays, so the pick is dropped.
-					if(fmf != null) {
-						NPCList[NPCindex].GetComponent<NPCCtrl>().PushDest(destarrayindex, fmf, lastfloor);
+					if(fromElv != null) {
+						NPCList[NPCindex].GetComponent<NPCCtrl>().PushDest(destarrayindex, fromElv, lastfloor);
 						NPCList[NPCindex].GetComponent<NPCCtrl>().PushDest(destarrayindex+1, releasecube, releasecube.transform.gameObject.GetComponent<CubeCtrl> ().floor);
 						destarrayindex += 2;
 						// Once lastfloor matches the new floor, the downward check below cannot
@@ -236,14 +236,14 @@ public class NPCMgr : Manager<NPCMgr> {
 						
 				// 지하층으로 내려감
 				if( releasecube.transform.gameObject.GetComponent<CubeCtrl> ().floor < lastfloor) {
-					GameObject fmf = Manager<CubeManager>.GetInstance().GetNearElv(releasecube.transform.position, lastfloor);
+					GameObject fromElv = Manager<CubeManager>.GetInstance().GetNearElv(releasecube.transform.position, lastfloor);
 					if( lastfloor == 1 ){
-						fmf = GetElevator(lastfloor);
+						fromElv = GetElevator(lastfloor);
 					}
-					GameObject fmtof = Manager<CubeManager>.GetInstance().GetNearElv(releasecube.transform.position, releasecube.transform.gameObject.GetComponent<CubeCtrl> ().floor);
+					GameObject toElv = Manager<CubeManager>.GetInstance().GetNearElv(releasecube.transform.position, releasecube.transform.gameObject.GetComponent<CubeCtrl> ().floor);
 						
-					if(fmf != null) {
-						NPCList[NPCindex].GetComponent<NPCCtrl>().PushDest(destarrayindex, fmf, lastfloor);
+					if(fromElv != null) {
+						NPCList[NPCindex].GetComponent<NPCCtrl>().PushDest(destarrayindex, fromElv, lastfloor);
 						NPCList[NPCindex].GetComponent<NPCCtrl>().PushDest(destarrayindex+1, releasecube, releasecube.transform.gameObject.GetComponent<CubeCtrl> ().floor);
 						destarrayindex += 2;
 						lastfloor = releasecube.transform.gameObject.GetComponent<CubeCtrl> ().floor;
@@ -255,11 +255,11 @@ public class NPCMgr : Manager<NPCMgr> {
 
 			// 1층이 아닐때....그 층의 엘리베이터에서 1층에 내림...
 			if(lastfloor != 1) { 
-				GameObject fmf = Manager<NPCMgr>.GetInstance ().GetElevator (lastfloor);
-				GameObject fmt = Manager<NPCMgr>.GetInstance ().GetElevator (1);
+				GameObject fromElv = Manager<NPCMgr>.GetInstance ().GetElevator (lastfloor);
+				GameObject groundElv = Manager<NPCMgr>.GetInstance ().GetElevator (1);
 
-				if (fmf != null) {
-					NPCList [NPCindex].GetComponent<NPCCtrl> ().PushDest (destarrayindex, fmf, lastfloor); 
+				if (fromElv != null) {
+					NPCList [NPCindex].GetComponent<NPCCtrl> ().PushDest (destarrayindex, fromElv, lastfloor); 
 					destarrayindex++;
 				}
 				// Passes the final destination count to the visitor, even when no elevator was
@@ -279,21 +279,20 @@ public class NPCMgr : Manager<NPCMgr> {
 		int destarrayindex = 0;
 
 		NPCList[npcindex].GetComponent<NPCCtrl>().ClearNPCDesire ();
-		GameObject[] hero = GameObject.FindGameObjectsWithTag ("ELEV_TAG");	
+		GameObject[] elevators = GameObject.FindGameObjectsWithTag ("ELEV_TAG");	
 		// Chosen at random among elevators on floorcount. The position of elv is passed, but the
 		// pick does not depend on it.
-		GameObject releasecube = GetNearElevator (elv.transform.position, floorcount);
+		GameObject fromElv = GetNearElevator (elv.transform.position, floorcount);
 
 
 		// A visitor already on floor 1 gets an empty route.
 		if (floorcount != 1) {		
-			GameObject fmf = releasecube;
-			GameObject fmt = Manager<NPCMgr> .GetInstance ().GetElevator (1);
+			GameObject groundElv = Manager<NPCMgr> .GetInstance ().GetElevator (1);
 
-			if (fmf != null) {
-				NPCList [npcindex].GetComponent<NPCCtrl> ().PushDest (destarrayindex, fmf, floorcount); 
+			if (fromElv != null) {
+				NPCList [npcindex].GetComponent<NPCCtrl> ().PushDest (destarrayindex, fromElv, floorcount); 
 				destarrayindex++;
-				NPCList [npcindex].GetComponent<NPCCtrl> ().PushDest (destarrayindex, fmt, 1);
+				NPCList [npcindex].GetComponent<NPCCtrl> ().PushDest (destarrayindex, groundElv, 1);
 			}
 		}
 		
@@ -480,14 +479,14 @@ public class NPCMgr : Manager<NPCMgr> {
 	/// Random.Range(0, 0) gives 0 and key 0 is absent.
 	/// </summary>
 	public virtual GameObject GetElevator(int floorcount){		//엘리베이터 for문으로 있는곳 찾아준다....왜 만듬?
-		GameObject[] hero;
+		GameObject[] elevators;
 		// Keys run 0 to count-1, so any value Random.Range can return is a key whenever the floor
 		// has at least one elevator.
 		System.Collections.Generic.Dictionary<int, GameObject> holdderelevator = new System.Collections.Generic.Dictionary<int, GameObject> ();
 		int elvcount = 0;
 
-		hero = GameObject.FindGameObjectsWithTag ("ELEV_TAG");	
-		foreach(GameObject r in hero)
+		elevators = GameObject.FindGameObjectsWithTag ("ELEV_TAG");	
+		foreach(GameObject r in elevators)
 		{
 			if(r.gameObject.transform.GetComponent<CubeCtrl>().floor == floorcount)
 			{
@@ -498,10 +497,10 @@ public class NPCMgr : Manager<NPCMgr> {
 
 		int ARRAYSTART = 0;
 		int ARRAYMAX = holdderelevator.Count;
-		int rtem = UnityEngine.Random.Range(ARRAYSTART, ARRAYMAX);
+		int pick = UnityEngine.Random.Range(ARRAYSTART, ARRAYMAX);
 
-		if (holdderelevator.ContainsKey (rtem)) {
-			return holdderelevator [rtem].gameObject; 
+		if (holdderelevator.ContainsKey (pick)) {
+			return holdderelevator [pick].gameObject; 
 		} else
 			return null;
 	}
@@ -511,12 +510,12 @@ public class NPCMgr : Manager<NPCMgr> {
 	/// </summary>
 	public virtual GameObject GetNearElevator(Vector3 point, int floorcount){		//가까운 엘리베이터를 찾아준다
 
-		GameObject[] hero;
+		GameObject[] elevators;
 		System.Collections.Generic.Dictionary<int, GameObject> holdderelevator = new System.Collections.Generic.Dictionary<int, GameObject> ();
 		int elvcount = 0;
 
-		hero = GameObject.FindGameObjectsWithTag ("ELEV_TAG");	
-		foreach(GameObject r in hero)
+		elevators = GameObject.FindGameObjectsWithTag ("ELEV_TAG");	
+		foreach(GameObject r in elevators)
 		{
 			if(r.gameObject.transform.GetComponent<CubeCtrl>().floor == floorcount)
 			{
@@ -527,10 +526,10 @@ public class NPCMgr : Manager<NPCMgr> {
 
 		int ARRAYSTART = 0;
 		int ARRAYMAX = holdderelevator.Count;
-		int rtem = UnityEngine.Random.Range(ARRAYSTART, ARRAYMAX);
+		int pick = UnityEngine.Random.Range(ARRAYSTART, ARRAYMAX);
 
-		if (holdderelevator.ContainsKey (rtem)) {
-			return holdderelevator [rtem].gameObject; 
+		if (holdderelevator.ContainsKey (pick)) {
+			return holdderelevator [pick].gameObject; 
 		} else
 			return null;
 	}
@@ -539,10 +538,10 @@ public class NPCMgr : Manager<NPCMgr> {
 	/// Picks a random placed building for facility code 1 to 51. Returns null when no object
 	/// carries that tag.
 	/// </summary>
-	public virtual GameObject ResearchNPCDest(int nNowNPCIndex){
+	public virtual GameObject ResearchNPCDest(int code){
 		GameObject[] release = null;
 
-		switch (nNowNPCIndex) {
+		switch (code) {
 		case 1:
 			release = GameObject.FindGameObjectsWithTag ("LOBBY_TAG");	
 			break;
@@ -698,20 +697,20 @@ public class NPCMgr : Manager<NPCMgr> {
 			break;
 		}
 		System.Collections.Generic.Dictionary<int, GameObject> askdict = new System.Collections.Generic.Dictionary<int, GameObject> ();
-		int safe = 0;
+		int count = 0;
 
 		foreach (GameObject r in release) {
-			askdict.Add ( safe, r.gameObject);
-			safe++;
+			askdict.Add ( count, r.gameObject);
+			count++;
 		}
 
 		int ARRAYSTART = 0;
 		int ARRAYMAX = askdict.Count;
-		// The upper bound is exclusive, so rtem is always a valid key unless the set is empty.
-		int rtem = UnityEngine.Random.Range(ARRAYSTART, ARRAYMAX);
+		// The upper bound is exclusive, so pick is always a valid key unless the set is empty.
+		int pick = UnityEngine.Random.Range(ARRAYSTART, ARRAYMAX);
 
-		if (askdict.ContainsKey (rtem)) {
-			return askdict [rtem].gameObject; 
+		if (askdict.ContainsKey (pick)) {
+			return askdict [pick].gameObject; 
 		} else 
 			return null;
 		
@@ -911,10 +910,10 @@ public class NPCMgr : Manager<NPCMgr> {
 	/// SetNPCDest do not see it.
 	/// </summary>
 	public virtual void CreateAndLoadNPC( NPCData data ) {
-		GameObject buildingobj = (GameObject) Instantiate (NPCPrefab);
-		NPCCtrl building = buildingobj.GetComponent<NPCCtrl>();
-		building.Init( GetBuildingTypeData( data.code ) );
-		NPCInProgress.Add( building );
+		GameObject npcObj = Instantiate (NPCPrefab);
+		NPCCtrl npc = npcObj.GetComponent<NPCCtrl>();
+		npc.Init( GetBuildingTypeData( data.code ) );
+		NPCInProgress.Add( npc );
 	}
 											
 
