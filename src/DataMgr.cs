@@ -317,14 +317,14 @@ public class DataMgr : Manager<DataMgr>
 
                 // This mirrors each saved slot into SaveFile.ConstList, which is the list the
                 // CLOUD save and load methods use.
-                SaveConstForm tmpp = new SaveConstForm();
-                tmpp.Onlyindex = tmp.Onlyindex;
-                tmpp.Index = tmp.nCode;
-                tmpp.Level = tmp.level;
-                tmpp.Passtime = tmp.Passtime;
-                tmpp.Clean = tmp.nowclean;
+                SaveConstForm constForm = new SaveConstForm();
+                constForm.Onlyindex = tmp.Onlyindex;
+                constForm.Index = tmp.nCode;
+                constForm.Level = tmp.level;
+                constForm.Passtime = tmp.Passtime;
+                constForm.Clean = tmp.nowclean;
 
-                tmpConstList.Add(tmpp);
+                tmpConstList.Add(constForm);
             }
             
         }
@@ -354,7 +354,7 @@ public class DataMgr : Manager<DataMgr>
         Elsptime = Time.realtimeSinceStartup;
         // The load loop always reads 330 slots, whatever "maxcount" says. A slot whose "index" tag
         // is 0 is skipped and never built, so every facility must sit in a slot below 330.
-        int nHave = 330;
+        int nSlotCount = 330;
     
         // The current world is torn down before rebuilding so CreateBuilding does not stack onto
         // old facilities. The order matches DeleteWorld, minus the final NPC removal.
@@ -367,21 +367,21 @@ public class DataMgr : Manager<DataMgr>
         int tmpRank = 0;
         // Tags are keyed by slot number, so slot i here must match the CubeList key it was saved
         // under. The loop does not read the "x_size" tag.
-        for (int i = 0; i < nHave; i++)
+        for (int i = 0; i < nSlotCount; i++)
         {
-            int nTag2 = ES2.Load<int>(Application.persistentDataPath + "/Save/Texture" + 1 + ".txt" + "?tag=" + i + "OnlyIndex");
-            if (nTag2 == 26)
+            int nOnlyIndex = ES2.Load<int>(Application.persistentDataPath + "/Save/Texture" + 1 + ".txt" + "?tag=" + i + "OnlyIndex");
+            if (nOnlyIndex == 26)
                 Debug.Log("aaaa");
-            int nTag = ES2.Load<int>(Application.persistentDataPath + "/Save/Texture" + 1 + ".txt" + "?tag=" + i + "index");
+            int nCode = ES2.Load<int>(Application.persistentDataPath + "/Save/Texture" + 1 + ".txt" + "?tag=" + i + "index");
             int nLevel = ES2.Load<int>(Application.persistentDataPath + "/Save/Texture" + 1 + ".txt" + "?tag=" + i + "Level");
             float nPasstime = ES2.Load<float>(Application.persistentDataPath + "/Save/Texture" + 1 + ".txt" + "?tag=" + i + "passtime");
-            int nxClean = ES2.Load<int>(Application.persistentDataPath + "/Save/Texture" + 1 + ".txt" + "?tag=" + i + "nowclean");
+            int nClean = ES2.Load<int>(Application.persistentDataPath + "/Save/Texture" + 1 + ".txt" + "?tag=" + i + "nowclean");
 
             // An "index" of 0 means an empty slot, so no building is created for it.
-            if(nTag != 0)
+            if(nCode != 0)
             {
-                Manager<CubeManager>.GetInstance().CreateBuilding(nTag, nTag2, nLevel, nPasstime, nxClean);
-                Debug.Log("Create :   " + nTag + "  only : " + nTag2);
+                Manager<CubeManager>.GetInstance().CreateBuilding(nCode, nOnlyIndex, nLevel, nPasstime, nClean);
+                Debug.Log("Create :   " + nCode + "  only : " + nOnlyIndex);
             }
         }
 
@@ -466,11 +466,11 @@ public class DataMgr : Manager<DataMgr>
         // The wall-clock time since the last save is added to the world clock. For example, a save
         // at 10:00:00 loaded at 10:30:00 adds 1800 seconds to DeltaTime and sets PassedTime to
         // 1800. A clock moved backwards gives a negative span.
-        System.TimeSpan abc = System.DateTime.Now - tmpSaveTime;
+        System.TimeSpan sinceSave = System.DateTime.Now - tmpSaveTime;
         // This has to run after the saved WorldTime is assigned above; otherwise the offline
         // seconds would be overwritten.
-        Manager<TimeMgr>.GetInstance().DeltaTime += (float)abc.TotalSeconds;
-        Manager<TimeMgr>.GetInstance().PassedTime = (float)abc.TotalSeconds;
+        Manager<TimeMgr>.GetInstance().DeltaTime += (float)sinceSave.TotalSeconds;
+        Manager<TimeMgr>.GetInstance().PassedTime = (float)sinceSave.TotalSeconds;
         
         OptionObj.GetComponent<OptionMenu>().CloudSaveString.text = OptionObj.GetComponent<OptionMenu>().CloudString = SaveFile.SaveTime;
         // The info line is rebuilt from the live rank and gold rather than taken from the loaded
@@ -556,9 +556,9 @@ public class DataMgr : Manager<DataMgr>
         Manager<UserInfo>.GetInstance().totalcleannum = SaveFile.totalcleannum;
 
         System.DateTime tmpSaveTime = LoadSaveLastTime();
-        System.TimeSpan abc = System.DateTime.Now - tmpSaveTime;
-        Manager<TimeMgr>.GetInstance().DeltaTime += (float)abc.TotalSeconds;
-        Manager<TimeMgr>.GetInstance().PassedTime = (float)abc.TotalSeconds;
+        System.TimeSpan sinceSave = System.DateTime.Now - tmpSaveTime;
+        Manager<TimeMgr>.GetInstance().DeltaTime += (float)sinceSave.TotalSeconds;
+        Manager<TimeMgr>.GetInstance().PassedTime = (float)sinceSave.TotalSeconds;
 
         OptionObj.GetComponent<OptionMenu>().CloudSaveString.text = OptionObj.GetComponent<OptionMenu>().CloudString = SaveFile.SaveTime;
         SaveFile.UserInfoString = "LV " + SaveFile.Rank + "  " + Manager<UserInfo>.GetInstance().GetThousandCommaText(Manager<UserInfo>.GetInstance().Gold) + " GOLD";
@@ -619,15 +619,15 @@ public class DataMgr : Manager<DataMgr>
         foreach (SaveConstForm data in SaveFile.ConstList)
         {
             Debug.Log("LoadConstStateCLOUD : SaveFile.ConstList     2");
-            int nTag2 = data.Onlyindex;
-            int nTag = data.Index;
+            int nOnlyIndex = data.Onlyindex;
+            int nCode = data.Index;
             int nLevel = data.Level;
             float nPasstime = data.Passtime;
-            int nxClean = data.Clean;
+            int nClean = data.Clean;
 
-            if (nTag != 0)
+            if (nCode != 0)
             {
-                Manager<CubeManager>.GetInstance().CreateBuilding(nTag, nTag2, nLevel, nPasstime, nxClean);
+                Manager<CubeManager>.GetInstance().CreateBuilding(nCode, nOnlyIndex, nLevel, nPasstime, nClean);
             }
         }
         Debug.Log("LoadConstStateCLOUD : SaveFile.ConstList     3");
