@@ -316,8 +316,8 @@ public class UserInfo : Manager<UserInfo> {
 	}
 	// Update is called once per frame
 	void Update () {
-        GoldText.text = GetThousandCommaText((Gold)).ToString();
-        CashText.text = GetThousandCommaText((Cash)).ToString();
+        GoldText.text = GetThousandCommaText(Gold);
+        CashText.text = GetThousandCommaText(Cash);
 
 		SetUpdateClean();
 	}
@@ -510,12 +510,12 @@ public class UserInfo : Manager<UserInfo> {
 	/// <summary>
 	/// Highest level among buildings of the given type; 0 when none exist.
 	/// </summary>
-	public int GetCubeDataLevelFromIndex(int countt)
+	public int GetCubeDataLevelFromIndex(int code)
 	{
 		int lv = 0;
 		foreach(GameObject temp in LinkedObj)
 		{
-			if(temp.transform.gameObject.GetComponent<CubeCtrl>().index == countt)
+			if(temp.transform.gameObject.GetComponent<CubeCtrl>().index == code)
 			{
 				if(temp.transform.gameObject.GetComponent<CubeCtrl>().Level >= lv)
 				{
@@ -531,12 +531,12 @@ public class UserInfo : Manager<UserInfo> {
 	/// Despite the name, returns the type of the building at a 1-based position in the list, or 0
 	/// when the position is out of range.
 	/// </summary>
-	public int GetCubeDataCountFromIndex(int countt)
+	public int GetCubeDataCountFromIndex(int position)
 	{
 		int check = 1;
 		foreach(GameObject temp in LinkedObj)
 		{
-			if(countt == check)
+			if(position == check)
 			{
 				return temp.transform.gameObject.GetComponent<CubeCtrl>().index;
 			}
@@ -686,7 +686,7 @@ public class UserInfo : Manager<UserInfo> {
 
         if (rankData.Unlock1 != 0)
         {
-            GameObject listitem = (GameObject)Instantiate(ListItem);
+            GameObject listitem = Instantiate(ListItem);
             listitem.transform.SetParent(scrollContents.transform, false);
             UnlockItemData unlockitemdata = listitem.GetComponent<UnlockItemData>();
             // Every entry uses image code 0.
@@ -698,7 +698,7 @@ public class UserInfo : Manager<UserInfo> {
 
         if (rankData.Unlock2 != 0)
         {
-            GameObject listitem = (GameObject)Instantiate(ListItem);
+            GameObject listitem = Instantiate(ListItem);
             listitem.transform.SetParent(scrollContents.transform, false);
             UnlockItemData unlockitemdata = listitem.GetComponent<UnlockItemData>();
             unlockitemdata.imgcode = 0;
@@ -711,7 +711,7 @@ public class UserInfo : Manager<UserInfo> {
 
         if (rankData.Unlock3 != 0)
         {
-            GameObject listitem = (GameObject)Instantiate(ListItem);
+            GameObject listitem = Instantiate(ListItem);
             listitem.transform.SetParent(scrollContents.transform, false);
             UnlockItemData unlockitemdata = listitem.GetComponent<UnlockItemData>();
             unlockitemdata.imgcode = 0;
@@ -724,7 +724,7 @@ public class UserInfo : Manager<UserInfo> {
 
         if (rankData.Unlock4 != 0)
         {
-            GameObject listitem = (GameObject)Instantiate(ListItem);
+            GameObject listitem = Instantiate(ListItem);
             listitem.transform.SetParent(scrollContents.transform, false);
             UnlockItemData unlockitemdata = listitem.GetComponent<UnlockItemData>();
             unlockitemdata.imgcode = 0;
