@@ -18,8 +18,7 @@ public class AdMob : Manager<AdMob>
 
         print("event ad close!");
 
-        AdRequest.Builder Tmp = new AdRequest.Builder();
-        AdRequest request = Tmp.AddTestDevice(AdRequest.TestDeviceSimulator)
+        AdRequest request = new AdRequest.Builder().AddTestDevice(AdRequest.TestDeviceSimulator)
             .AddTestDevice("YOUR_TEST_DEVICE_ID")
             .Build();
         // The next interstitial is requested right after one closes so it can be ready for the
@@ -55,8 +54,7 @@ public class AdMob : Manager<AdMob>
 
     public void OffFrontAD()
     {
-        AdRequest.Builder Tmp = new AdRequest.Builder();
-        AdRequest request = Tmp.AddTestDevice(AdRequest.TestDeviceSimulator)
+        AdRequest request = new AdRequest.Builder().AddTestDevice(AdRequest.TestDeviceSimulator)
             .AddTestDevice("YOUR_TEST_DEVICE_ID")
             .Build();
         interstitial.LoadAd(request);
@@ -74,8 +72,7 @@ public class AdMob : Manager<AdMob>
        
         bannerView = new BannerView("YOUR_BANNER_AD_UNIT_ID", AdSize.SmartBanner, AdPosition.Bottom);
         
-        AdRequest.Builder Tmp = new AdRequest.Builder();
-        AdRequest request = Tmp.AddTestDevice(AdRequest.TestDeviceSimulator)
+        AdRequest request = new AdRequest.Builder().AddTestDevice(AdRequest.TestDeviceSimulator)
             .AddTestDevice("YOUR_TEST_DEVICE_ID")
             .Build();
         // The same request object is used for both the interstitial and the banner.
