@@ -94,17 +94,17 @@ public class CalculateMenu : Manager<CalculateMenu>
         Manager<UserInfo>.GetInstance().UseGold(stCost);
 
         //수익에서 비용을 뺸 총 수익
-        int ProfitPlusCost = stProfit - stCost;
-        if (ProfitPlusCost < 0) 
+        int netProfit = stProfit - stCost;
+        if (netProfit < 0) 
         { 
             Total.color = new Color(0.75686276f, 0, 0);
-            Total.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(ProfitPlusCost);
+            Total.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(netProfit);
         }
         else 
         {
             // Zero counts as non-negative and shows "+0" in blue.
             Total.color = new Color(0, 0.2509804f, 0.5294118f);
-            Total.text = "+" + Manager<UserInfo>.GetInstance().GetThousandCommaText(ProfitPlusCost);
+            Total.text = "+" + Manager<UserInfo>.GetInstance().GetThousandCommaText(netProfit);
         }
 
         ALtouch = false;
