@@ -30,8 +30,7 @@ public class CleanMenu : Manager<CleanMenu>
         else { gauge.value = Manager<UserInfo>.GetInstance().NowClean / Manager<UserInfo>.GetInstance().MaxClean; }
 
         // Truncated, so 0.995 shows as 99 %.
-        int t = (int)(gauge.value *100);
-        gaugeText.text = t + " %";
+        gaugeText.text = (int)(gauge.value *100) + " %";
         this.gameObject.SetActive(true);
         Manager<MenuInfo>.GetInstance().UICount++;
     }
@@ -65,8 +64,7 @@ public class CleanMenu : Manager<CleanMenu>
                 if (gauge.value >= 1)
                 {
                     gauge.value = 1;
-                    int t = (int)(gauge.value * 100);
-                    gaugeText.text = t + " %";
+                    gaugeText.text = (int)(gauge.value * 100) + " %";
                     nCharging = false;
                     Manager<TutorialMgr>.GetInstance().SetNext();
                 }
@@ -74,8 +72,7 @@ public class CleanMenu : Manager<CleanMenu>
                 {
                     nCharging = true;
                     gauge.value += 0.005f;
-                    int t = (int)(gauge.value * 100);
-                    gaugeText.text = t + " %";
+                    gaugeText.text = (int)(gauge.value * 100) + " %";
                 }
             }
         }
@@ -92,8 +89,7 @@ public class CleanMenu : Manager<CleanMenu>
                     nCharging = false;
                 }
 
-                int t = (int)(gauge.value * 100);
-                gaugeText.text = t + " %";
+                gaugeText.text = (int)(gauge.value * 100) + " %";
             }
 
         }
