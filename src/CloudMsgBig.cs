@@ -10,7 +10,7 @@ public class CloudMsgBig : MonoBehaviour
     float goldGetdelta;
     bool bClose;
     bool bTouch;
-    bool bGoleMaking;
+    bool bGoldPaid;
     public GameObject GetIcon;
 
     //아이콘
@@ -44,15 +44,15 @@ public class CloudMsgBig : MonoBehaviour
             SetClose();
         }
 
-        // The reward is paid here rather than in ClickCloud, and bGoleMaking makes sure one cloud
+        // The reward is paid here rather than in ClickCloud, and bGoldPaid makes sure one cloud
         // pays only once. Example: Rank 3 pays 150 gold.
-        if(bTouch && bGoleMaking == false)
+        if(bTouch && bGoldPaid == false)
         {
-            bGoleMaking = true;
+            bGoldPaid = true;
             bTouch = false;
             Manager<UserInfo>.GetInstance().GetGold(50 * Manager<UserInfo>.GetInstance().Rank);
             Manager<QuestMgr>.GetInstance().QuestCheck(5, 1);
-            coin = Instantiate(GetIcon, transform.gameObject.transform.position, Quaternion.identity) as GameObject;
+            coin = Instantiate(GetIcon, transform.position, Quaternion.identity);
             coin.GetComponent<GetGoldAnim>().SetIconPlay(0);
             goldGetdelta = 0.0f;
             Destroy(coin, 1.5f);
