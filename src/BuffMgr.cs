@@ -42,9 +42,9 @@ public class BuffMgr : Manager<BuffMgr> {
     /// <summary>
     /// This only checks that a buff with this code exists.
     /// </summary>
-    public virtual bool CanBuildBuilding(int buildingTypeId)
+    public virtual bool CanBuildBuilding(int code)
     {
-        if (types.ContainsKey(buildingTypeId))
+        if (types.ContainsKey(code))
         {
             return true;
         }

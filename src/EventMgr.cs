@@ -50,9 +50,9 @@ public class EventMgr : Manager<EventMgr>
 		if (loader == null)
 			loader = new Loader<NewsData>();
 		
-		List<NewsData> ty = loader.Load(dataFile);
+		List<NewsData> loadedNews = loader.Load(dataFile);
 		
-		foreach (NewsData item in ty)
+		foreach (NewsData item in loadedNews)
 		{
 			try
 			{

@@ -40,10 +40,10 @@ public class QuestMgrTest : Manager<QuestMgrTest>
         initialised = true;
     }
 
-    public virtual bool CanBuildBuilding(int buildingTypeId)
+    public virtual bool CanBuildBuilding(int code)
     {
 
-        if (types.ContainsKey(buildingTypeId))
+        if (types.ContainsKey(code))
         {
 
             return true;
@@ -68,16 +68,16 @@ public class QuestMgrTest : Manager<QuestMgrTest>
         }
 
 
-        List<QuestData> aBuildingScheme = loader.Load(dataFile);
+        List<QuestData> loadedQuests = loader.Load(dataFile);
 
 
-        foreach (QuestData buildingScheme in aBuildingScheme)
+        foreach (QuestData quest in loadedQuests)
         {
 
             try
             {
 
-                types.Add(buildingScheme.Code, buildingScheme);
+                types.Add(quest.Code, quest);
 
             }
             catch (System.Exception e)
