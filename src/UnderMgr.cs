@@ -17,17 +17,17 @@ public class UnderMgr : Manager < UnderMgr >  {
 	/// </summary>
 	public void SetUnderPlay(bool show, int index){
 		if (index >= 22){
-			int ai = index % 22;
-			int id=0;
-			int d=0;
+			int floor = index % 22;
+			int columnSlot=0;
+			int slot=0;
 
-			id = (index/ 22)*2;
+			columnSlot = (index/ 22)*2;
 
-			if (ai>=0 && ai<2){//0~1,
-				d = ai +id;
+			if (floor>=0 && floor<2){//0~1,
+				slot = floor +columnSlot;
 			}else return;
 
-			UnderPlay[d].gameObject.SetActive(show);
+			UnderPlay[slot].gameObject.SetActive(show);
 		}else if (index == 0 || index ==1)
 			UnderPlay[index].gameObject.SetActive(show);
 	}
