@@ -10,7 +10,7 @@ public class MsgBoxAlarm : Manager<MsgBoxAlarm> {
 	public GameObject MsgBox;
 	public GameObject UI;
 	public GameObject Happy;
-	GameObject tmpRp;
+	GameObject shownBox;
 	 
 	public GameObject PivotObj;
 	Vector3 tmpvec = new Vector3(0.0f, -380.0f, 0.0f);
@@ -28,26 +28,26 @@ public class MsgBoxAlarm : Manager<MsgBoxAlarm> {
 	
 	// Update is called once per frame
 	void Update () {
-		// A new box appears only after the previous clone is destroyed, which makes tmpRp null
+		// A new box appears only after the previous clone is destroyed, which makes shownBox null
 		// again.
-		if(tmpRp == null && MsgStack.Count != 0) {
-			tmpRp = MsgStack.Pop();
-			tmpRp.transform.SetParent(UI.transform);
-			tmpRp.gameObject.SetActive(true);
+		if(shownBox == null && MsgStack.Count != 0) {
+			shownBox = MsgStack.Pop();
+			shownBox.transform.SetParent(UI.transform);
+			shownBox.gameObject.SetActive(true);
 
 			Vector2 anchor = new Vector2();
 			Vector3 scale = new Vector3();
 
 			anchor.Set(0.5f, 0.5f);
-			tmpRp.GetComponent<RectTransform> ().anchorMax = anchor;
-			tmpRp.GetComponent<RectTransform> ().anchorMin = anchor;
-			tmpRp.GetComponent<RectTransform> ().pivot = anchor;			
+			shownBox.GetComponent<RectTransform> ().anchorMax = anchor;
+			shownBox.GetComponent<RectTransform> ().anchorMin = anchor;
+			shownBox.GetComponent<RectTransform> ().pivot = anchor;			
 			scale.Set(1, 1, 1);
 
 			// The clone is centred on the UI root and its scale reset to 1, since reparenting can
 			// change scale.
-			tmpRp.GetComponent<RectTransform>().position = UI.transform.position;
-			tmpRp.GetComponent<RectTransform> ().localScale = scale;
+			shownBox.GetComponent<RectTransform>().position = UI.transform.position;
+			shownBox.GetComponent<RectTransform> ().localScale = scale;
 		}
 		else {
 			return;
@@ -75,7 +75,7 @@ public class MsgBoxAlarm : Manager<MsgBoxAlarm> {
         }
 
         // Each entry is its own hidden copy of the template, so a later push leaves earlier ones as set.
-        GameObject box = Instantiate(MsgBox) as GameObject;
+        GameObject box = Instantiate(MsgBox);
         box.SetActive(false);
         box.GetComponent<MsgBox>().SetMsg(code, msg, type, yestext, oktext, notext);
         MsgStack.Push(box);
@@ -94,7 +94,7 @@ public class MsgBoxAlarm : Manager<MsgBoxAlarm> {
 			notext = Manager<StringMgr>.GetInstance().GetString(3);
 		}
 
-		GameObject box = Instantiate(MsgBox) as GameObject;
+		GameObject box = Instantiate(MsgBox);
 		box.SetActive(false);
 		box.GetComponent<MsgBox>().SetMegParam(param1, param2, param3);
 		box.GetComponent<MsgBox>().SetMsg(code, msg, type, yestext, oktext, notext);

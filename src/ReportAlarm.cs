@@ -15,7 +15,7 @@ public class ReportAlarm : Manager<ReportAlarm>
     public GameObject Happy;
 
     float delta;
-    GameObject tmpRp;
+    GameObject shownReport;
     Vector3 tmpvec = new Vector3(0f, -380f, 0f);
 
     void Start()
@@ -27,14 +27,14 @@ public class ReportAlarm : Manager<ReportAlarm>
     void Update()
     {
         delta += Time.deltaTime * Manager<TimeMgr>.GetInstance().GameSpeed;
-        if (tmpRp == null && delta >= 3.0f)
+        if (shownReport == null && delta >= 3.0f)
         {
             if (ReportStack.Count != 0)
             {
-                tmpRp = ReportStack.Pop();
-                tmpRp.SetActive(true);
-                tmpRp.transform.SetParent(UI.transform);
-                tmpRp.GetComponent<RectTransform>().transform.Translate(Happy.transform.position + tmpvec);
+                shownReport = ReportStack.Pop();
+                shownReport.SetActive(true);
+                shownReport.transform.SetParent(UI.transform);
+                shownReport.GetComponent<RectTransform>().transform.Translate(Happy.transform.position + tmpvec);
                 delta = 0f;
             }
         }
@@ -45,7 +45,7 @@ public class ReportAlarm : Manager<ReportAlarm>
     public void PushAlarm(int code, string msg)
     {
         // Each entry is its own hidden copy of the Report template, holding its own message.
-        GameObject rp = (GameObject)Instantiate(Report);
+        GameObject rp = Instantiate(Report);
         rp.SetActive(false);
         rp.GetComponent<Report>().SetReport(code, msg);
         ReportStack.Push(rp);
