@@ -8,7 +8,7 @@ using ArabicSupport;
 /// </summary>
 public class ArabicTextMgr : Manager<ArabicTextMgr>
 {
-    public Text SetArabic(Text myText, int align = 0)
+    public Text SetArabic(Text myText, int align = ARABIC_TEXT_TYPE.MSG)
     {
         if (Manager<StringMgr>.GetInstance().nLangIndex != 1)
             return myText;
@@ -19,12 +19,12 @@ public class ArabicTextMgr : Manager<ArabicTextMgr>
             // Reversal depends on the generator's line breaks, so the text is shaped first.
             myText.text = ReverseText(myText);
 
-            if (align == 0)
+            if (align == ARABIC_TEXT_TYPE.MSG)
                 myText.alignment = TextAnchor.UpperRight;
             else if (align == 1)
                 myText.alignment = TextAnchor.UpperLeft;
 
-            if (align == 2)
+            if (align == ARABIC_TEXT_TYPE.TITLE)
                 myText.alignment = TextAnchor.UpperCenter;
         }
 
@@ -33,8 +33,6 @@ public class ArabicTextMgr : Manager<ArabicTextMgr>
 
     public string ReverseText(Text myText)
     {
-        string myStr = string.Empty;
-
         // Forces layout so cachedTextGenerator reflects the newly shaped text.
         Canvas.ForceUpdateCanvases();
         if (myText.cachedTextGenerator.lines.Count < 2)
@@ -67,8 +65,6 @@ public class ArabicTextMgr : Manager<ArabicTextMgr>
         for (int i = 0; i < line.Length; i++)
             line[i] = originalText[line.Length - 1 - i];
 
-        myStr = string.Join("\n", line);
-
-        return myStr;
+        return string.Join("\n", line);
     }
 }

@@ -14,6 +14,6 @@ public class Jansori : Manager<Jansori> {
 	
 	public void SetJansori(string jansori) {
 		JanText.text = jansori;
-		JanText = Manager<ArabicTextMgr>.GetInstance().SetArabic(JanText, 0);
+		JanText = Manager<ArabicTextMgr>.GetInstance().SetArabic(JanText, ARABIC_TEXT_TYPE.MSG);
 	}
 }
