@@ -13,8 +13,7 @@ public class Loader<T> {
 			var types = typeof(T).Assembly.GetTypes().Where(t => t != typeof(T) && typeof(T).IsAssignableFrom(t)).ToArray();
 			var serializer = new XmlSerializer(typeof(List<T>), types);
 
-			var data = serializer.Deserialize(stream) as List<T>;
-			return data;
+			return serializer.Deserialize(stream) as List<T>;
 		}
 	}
 
