@@ -29,7 +29,7 @@ public class MyInfoMenu : Manager<MyInfoMenu> {
 	public bool GetShow() {
 		return bShow;
 	}
-	public void SetMyInfo(string buildname, string google, int rank, int nowexp, int maxexp, int maint, float nowclean, float maxclean, int happy, int safepre, int safepref) {
+	public void SetMyInfo(string buildname, string google, int rank, int nowexp, int maxexp, int maint, float nowclean, float maxclean, int happy, int safepre, int safeans) {
 
 		// A maintenance cost of 0 leaves every field unchanged.
 		if (maint == 0) {
@@ -50,7 +50,7 @@ public class MyInfoMenu : Manager<MyInfoMenu> {
 		Clean.text = Manager<UserInfo>.GetInstance().GetThousandCommaText((int)nowclean) + " / " + Manager<UserInfo>.GetInstance().GetThousandCommaText((int)maxclean) + " CP";
 		Happy.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(happy);
 		Safepre.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(safepre) + "% Increase";
-		SafeAns.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(safepref) + "Sec Decease";
+		SafeAns.text = Manager<UserInfo>.GetInstance().GetThousandCommaText(safeans) + "Sec Decease";
 		
 	}
 }
