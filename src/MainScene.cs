@@ -69,14 +69,14 @@ public class MainScene : MonoBehaviour {
 		// game starts fresh.
 		if(texfi1 .Exists && texfi2.Exists) {
 			// 최초 시작이 아니면 
-			Manager<CheckSave>.GetInstance().GetComponent<CheckSave>().SetCheckSave(true);
+			Manager<CheckSave>.GetInstance().SetCheckSave(true);
 			Loadingpage.GetComponent<LoadingPage>().ShowLoading();
             Debug.LogWarning("log in ok 2");
 
         }
 		else {
 			// 최초 시작이면 
-			Manager<CheckSave>.GetInstance().GetComponent<CheckSave>().SetCheckSave(false);
+			Manager<CheckSave>.GetInstance().SetCheckSave(false);
 			StartBtn.gameObject.SetActive(false);
 			Loadingpage.GetComponent<LoadingPage>().ShowLoading();
             Debug.LogWarning("log in ok 3");
