@@ -19,12 +19,12 @@ public class LoadingPage : MonoBehaviour {
 
 	public Text Loadingtext;
 	private float tooltime;
-	private int rand;
+	private int tipStringId;
     private bool bStart;
 	// Use this for initialization
 	void Start () {	
 		// Random.Range with ints excludes the upper bound, so tip string ids run 501 to 519.
-		rand = Random.Range(501, 520);
+		tipStringId = Random.Range(501, 520);
 	}
 
 	void Awake () {
@@ -41,7 +41,7 @@ public class LoadingPage : MonoBehaviour {
         }
 
         SliderBar.fillAmount = async_operation.progress;
-        Loadingtext.text = Manager<StringMgr>.GetInstance().GetString(rand);
+        Loadingtext.text = Manager<StringMgr>.GetInstance().GetString(tipStringId);
 
         // With allowSceneActivation false Unity stops progress at 0.9, so the scene waits for this
         // delay.
@@ -67,7 +67,7 @@ public class LoadingPage : MonoBehaviour {
 		LoadingBG_2.gameObject.SetActive(true);
 		SliderBar.gameObject.SetActive(true);
 
-		rand = Random.Range(501, 520);
+		tipStringId = Random.Range(501, 520);
 
 		StartCoroutine(StartLoad("ScPlay"));
 	}
