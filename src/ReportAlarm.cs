@@ -16,7 +16,7 @@ public class ReportAlarm : Manager<ReportAlarm>
 
     float delta;
     GameObject shownReport;
-    Vector3 tmpvec = new Vector3(0f, -380f, 0f);
+    Vector3 reportOffset = new Vector3(0f, -380f, 0f);
 
     void Start()
     {
@@ -34,7 +34,7 @@ public class ReportAlarm : Manager<ReportAlarm>
                 shownReport = ReportStack.Pop();
                 shownReport.SetActive(true);
                 shownReport.transform.SetParent(UI.transform);
-                shownReport.GetComponent<RectTransform>().transform.Translate(Happy.transform.position + tmpvec);
+                shownReport.GetComponent<RectTransform>().transform.Translate(Happy.transform.position + reportOffset);
                 delta = 0f;
             }
         }
