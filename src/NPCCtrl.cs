@@ -718,7 +718,7 @@ public class NPCCtrl : MonoBehaviour {
                         // times in 99 after leaving a non-queue facility.
                         if (UnityEngine.Random.Range(1, 100) <= 20)
                         {
-                            cloudtmp = (GameObject)GameObject.Instantiate(Cloud, Cloud.transform.position, Quaternion.identity);
+                            cloudtmp = GameObject.Instantiate(Cloud, Cloud.transform.position, Quaternion.identity);
                             cloudtmp.GetComponent<CloudMsgBig>().SetIcon(UnityEngine.Random.Range(0, 3));
                             cloudtmp.transform.SetParent(transform);
                         }
@@ -750,7 +750,7 @@ public class NPCCtrl : MonoBehaviour {
                     // is granted as both gold and experience.
                     FacilityUpgrade data = Manager<WorldMgr>.GetInstance().FatLevel.transform.GetComponent<FacilityLevelData>().GetLevelUpdata(NowDest.transform.gameObject.GetComponent<CubeCtrl>().index);
                     Manager<UserInfo>.GetInstance().GetGold(data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level - 1].costnum);
-                    Manager<QuestMgr>.GetInstance().QuestGoldGetCheck(3, NowDest.transform.gameObject.GetComponent<CubeCtrl>().index, data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level - 1].costnum);
+                    Manager<QuestMgr>.GetInstance().QuestGoldGetCheck((int)QUESTTYPE.GET_CHIP, NowDest.transform.gameObject.GetComponent<CubeCtrl>().index, data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level - 1].costnum);
                     Manager<UserInfo>.GetInstance().GetExp(data.Level[NowDest.transform.gameObject.GetComponent<CubeCtrl>().Level - 1].costnum);
                     // Cleanliness drops by an amount set by the player's rank and is clamped at 0. Rank 30,
                     // the last, has no row of its own and takes rank 29's, as UserInfo does.
@@ -791,7 +791,7 @@ public class NPCCtrl : MonoBehaviour {
                         coinCount++;
                         break;
                     }
-                    GameObject tmpGold = (GameObject)GameObject.Instantiate(GetIcon, tmpIcon, Quaternion.identity);
+                    GameObject tmpGold = GameObject.Instantiate(GetIcon, tmpIcon, Quaternion.identity);
                     tmpGold.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
                     DeltaTime = 0;
                     coinCount++;
@@ -807,7 +807,7 @@ public class NPCCtrl : MonoBehaviour {
                     }
                     if (DeltaTime > 0.2f)
                     {
-                        GameObject tmpGold = (GameObject)GameObject.Instantiate(GetIcon, tmpIcon, Quaternion.identity);
+                        GameObject tmpGold = GameObject.Instantiate(GetIcon, tmpIcon, Quaternion.identity);
                         tmpGold.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
                         DeltaTime = 0;
                         coinCount++;
@@ -824,7 +824,7 @@ public class NPCCtrl : MonoBehaviour {
                     }
                     if (DeltaTime > 0.2f)
                     {
-                        GameObject tmpGold = (GameObject)GameObject.Instantiate(GetIcon, tmpIcon, Quaternion.identity);
+                        GameObject tmpGold = GameObject.Instantiate(GetIcon, tmpIcon, Quaternion.identity);
                         tmpGold.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
                         DeltaTime = 0;
                         coinCount++;

@@ -707,7 +707,7 @@ public class NPCCtrl_2 : MonoBehaviour
 			// roughly 20%.
 			if(Random.Range(1,100)<=20)
 			{
-				cloudtmp = Instantiate (Cloud, Cloud.transform.position, Quaternion.identity) as GameObject;
+				cloudtmp = Instantiate (Cloud, Cloud.transform.position, Quaternion.identity);
 				cloudtmp.transform.SetParent (gameObject.transform);
 			}
 
@@ -767,7 +767,7 @@ public class NPCCtrl_2 : MonoBehaviour
 						break;
 					}
 
-					GameObject icon = Instantiate (GetIcon, tmpIcon, Quaternion.identity) as GameObject;
+					GameObject icon = Instantiate (GetIcon, tmpIcon, Quaternion.identity);
 					icon.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
 					DeltaTime = 0.0f;
 					coinCount++;
@@ -783,7 +783,7 @@ public class NPCCtrl_2 : MonoBehaviour
 					}
 					if(DeltaTime > 0.2f)
 					{
-						GameObject icon = Instantiate (GetIcon, tmpIcon, Quaternion.identity) as GameObject;
+						GameObject icon = Instantiate (GetIcon, tmpIcon, Quaternion.identity);
 						icon.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
 						DeltaTime = 0.0f;
 						coinCount++;
@@ -800,7 +800,7 @@ public class NPCCtrl_2 : MonoBehaviour
 					}
 					if(DeltaTime > 0.2f)
 					{
-						GameObject icon = Instantiate (GetIcon, tmpIcon, Quaternion.identity) as GameObject;
+						GameObject icon = Instantiate (GetIcon, tmpIcon, Quaternion.identity);
 						icon.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
 						DeltaTime = 0.0f;
 						coinCount++;
