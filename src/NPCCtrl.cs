@@ -102,9 +102,9 @@ public class NPCCtrl : MonoBehaviour {
     int coinCount = 0;
 
     public GameObject GetIcon;
-    Vector3 tmpIcon;
+    Vector3 iconPos;
     private float DeltaTime;
-    private float curTime;
+    private float frameTime;
 
 
     public virtual void Init(NPCData type)
@@ -171,7 +171,7 @@ public class NPCCtrl : MonoBehaviour {
     int spritecount;
     public Sprite[] npcSprite;
     public GameObject Appear;
-    GameObject cloudtmp;
+    GameObject thoughtCloud;
     IEnumerator NPCAppear()
     {
         yield return new WaitForSeconds(0.1f);
@@ -216,7 +216,7 @@ public class NPCCtrl : MonoBehaviour {
 
         // Frame time is scaled by GameSpeed, so every move and timer below runs faster or slower
         // with it.
-        curTime = Time.deltaTime * Manager<TimeMgr>.GetInstance().GameSpeed;
+        frameTime = Time.deltaTime * Manager<TimeMgr>.GetInstance().GameSpeed;
 
         if (bStart)
         {
@@ -591,9 +591,9 @@ public class NPCCtrl : MonoBehaviour {
                 }
                 break;
             case NPCState.NPC_ENTERING:
-                if (cloudtmp != null)
+                if (thoughtCloud != null)
                 {
-                    cloudtmp.GetComponent<CloudMsgBig>().SetClose();
+                    thoughtCloud.GetComponent<CloudMsgBig>().SetClose();
                 }
 
                 // The visitor moves inward along z toward the slot returned by AddNPC.
@@ -718,9 +718,9 @@ public class NPCCtrl : MonoBehaviour {
                         // times in 99 after leaving a non-queue facility.
                         if (UnityEngine.Random.Range(1, 100) <= 20)
                         {
-                            cloudtmp = GameObject.Instantiate(Cloud, Cloud.transform.position, Quaternion.identity);
-                            cloudtmp.GetComponent<CloudMsgBig>().SetIcon(UnityEngine.Random.Range(0, 3));
-                            cloudtmp.transform.SetParent(transform);
+                            thoughtCloud = GameObject.Instantiate(Cloud, Cloud.transform.position, Quaternion.identity);
+                            thoughtCloud.GetComponent<CloudMsgBig>().SetIcon(UnityEngine.Random.Range(0, 3));
+                            thoughtCloud.transform.SetParent(transform);
                         }
                     }
                 }
@@ -770,8 +770,8 @@ public class NPCCtrl : MonoBehaviour {
                     npcState = NPCState.NPC_CHARGING_COMPLETE;
                     DeltaTime = 0f;
                     // Coin icons spawn 0.2 to the left of the facility.
-                    tmpIcon = NowDest.transform.position;
-                    tmpIcon.x = tmpIcon.x - 0.2f;
+                    iconPos = NowDest.transform.position;
+                    iconPos.x = iconPos.x - 0.2f;
                 }
 
                 npcMOVState = NPCMoving_State.MOV_STOP;
@@ -791,7 +791,7 @@ public class NPCCtrl : MonoBehaviour {
                         coinCount++;
                         break;
                     }
-                    GameObject tmpGold = GameObject.Instantiate(GetIcon, tmpIcon, Quaternion.identity);
+                    GameObject tmpGold = GameObject.Instantiate(GetIcon, iconPos, Quaternion.identity);
                     tmpGold.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
                     DeltaTime = 0;
                     coinCount++;
@@ -807,7 +807,7 @@ public class NPCCtrl : MonoBehaviour {
                     }
                     if (DeltaTime > 0.2f)
                     {
-                        GameObject tmpGold = GameObject.Instantiate(GetIcon, tmpIcon, Quaternion.identity);
+                        GameObject tmpGold = GameObject.Instantiate(GetIcon, iconPos, Quaternion.identity);
                         tmpGold.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
                         DeltaTime = 0;
                         coinCount++;
@@ -824,7 +824,7 @@ public class NPCCtrl : MonoBehaviour {
                     }
                     if (DeltaTime > 0.2f)
                     {
-                        GameObject tmpGold = GameObject.Instantiate(GetIcon, tmpIcon, Quaternion.identity);
+                        GameObject tmpGold = GameObject.Instantiate(GetIcon, iconPos, Quaternion.identity);
                         tmpGold.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
                         DeltaTime = 0;
                         coinCount++;
@@ -926,7 +926,7 @@ public class NPCCtrl : MonoBehaviour {
         // 타겟 지점과 현재 위치의 거리 차에 관계없이 일정한 시간으로 타겟에 자연스럽게 다가간다. 
         // 거리가 가까울수록 천천히 갈 거 같지만 가까우면 가까울수록 더 빠른 속도로 다가간다.
         curMovementPoint = transform.position + moveDir * movementSmoothDistance;
-        curMovementPoint = Vector3.Slerp(curMovementPoint, newTargetPoint, curTime * movementMultiplier);
+        curMovementPoint = Vector3.Slerp(curMovementPoint, newTargetPoint, frameTime * movementMultiplier);
         // The smoothing point is pinned to the current floor's height, with floor 1 at y = -0.8.
         curMovementPoint.y = -0.8f + (nowFloor - 1);
 
@@ -969,6 +969,6 @@ public class NPCCtrl : MonoBehaviour {
         }
 
         moveDir.Normalize();
-        transform.Translate(moveDir * moveSpeed * curTime, Space.World);
+        transform.Translate(moveDir * moveSpeed * frameTime, Space.World);
     }
 }

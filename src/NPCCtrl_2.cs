@@ -61,10 +61,10 @@ public class NPCCtrl_2 : MonoBehaviour
 	private int coinCount = 0;
 
 	public GameObject GetIcon;
-	private Vector3 tmpIcon;
+	private Vector3 iconPos;
 
     private float DeltaTime;
-	private float curTime;
+	private float frameTime;
 
 	private int spritecount=0;
 	private float SpriteDelta=0.0f;
@@ -73,7 +73,7 @@ public class NPCCtrl_2 : MonoBehaviour
 
 	public GameObject Appear;
 
-	GameObject cloudtmp;
+	GameObject thoughtCloud;
 
     public enum NPCMoving_State
     {
@@ -192,7 +192,7 @@ public class NPCCtrl_2 : MonoBehaviour
 
 		// This frame's game-scaled time step. Move reads it, so it must be set before NPCCoroutine
 		// runs.
-		curTime = Time.deltaTime*Manager<TimeMgr>.GetInstance().GameSpeed;
+		frameTime = Time.deltaTime*Manager<TimeMgr>.GetInstance().GameSpeed;
 		if (bStart)
 		{
 			NPCCoroutine ();
@@ -707,8 +707,8 @@ public class NPCCtrl_2 : MonoBehaviour
 			// roughly 20%.
 			if(Random.Range(1,100)<=20)
 			{
-				cloudtmp = Instantiate (Cloud, Cloud.transform.position, Quaternion.identity);
-				cloudtmp.transform.SetParent (gameObject.transform);
+				thoughtCloud = Instantiate (Cloud, Cloud.transform.position, Quaternion.identity);
+				thoughtCloud.transform.SetParent (gameObject.transform);
 			}
 
                 npcState = NPCState.NPC_PATHFINDING;
@@ -746,8 +746,8 @@ public class NPCCtrl_2 : MonoBehaviour
                         npcState = NPCState.NPC_CHARGING_COMPLETE;
                         DeltaTime = 0.0f;
 						//공중 코인 효과 나옴
-						tmpIcon = NowDest.transform.position;
-						tmpIcon.x = tmpIcon.x - 0.2f;
+						iconPos = NowDest.transform.position;
+						iconPos.x = iconPos.x - 0.2f;
 
 					}
 					npcMOVState = NPCMoving_State.MOV_STOP;
@@ -767,7 +767,7 @@ public class NPCCtrl_2 : MonoBehaviour
 						break;
 					}
 
-					GameObject icon = Instantiate (GetIcon, tmpIcon, Quaternion.identity);
+					GameObject icon = Instantiate (GetIcon, iconPos, Quaternion.identity);
 					icon.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
 					DeltaTime = 0.0f;
 					coinCount++;
@@ -783,7 +783,7 @@ public class NPCCtrl_2 : MonoBehaviour
 					}
 					if(DeltaTime > 0.2f)
 					{
-						GameObject icon = Instantiate (GetIcon, tmpIcon, Quaternion.identity);
+						GameObject icon = Instantiate (GetIcon, iconPos, Quaternion.identity);
 						icon.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
 						DeltaTime = 0.0f;
 						coinCount++;
@@ -800,7 +800,7 @@ public class NPCCtrl_2 : MonoBehaviour
 					}
 					if(DeltaTime > 0.2f)
 					{
-						GameObject icon = Instantiate (GetIcon, tmpIcon, Quaternion.identity);
+						GameObject icon = Instantiate (GetIcon, iconPos, Quaternion.identity);
 						icon.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
 						DeltaTime = 0.0f;
 						coinCount++;
@@ -889,7 +889,7 @@ public class NPCCtrl_2 : MonoBehaviour
 		movementMultiplier = moveSpeed * movementSmooth;
 
         curMovementPoint = gameObject.transform.position + moveDir * movementSmoothDistance;
-        curMovementPoint = Vector3.Slerp(curMovementPoint, newTargetPoint, curTime  * movementMultiplier);
+        curMovementPoint = Vector3.Slerp(curMovementPoint, newTargetPoint, frameTime  * movementMultiplier);
 		// Walking stays on the current floor's line. Floor 1 gives y = -0.8, floor 3 gives y =
 		// 1.2. Patterns 3 and 4 override this with the destination floor.
 		curMovementPoint.y = -0.8f + ((nowFloor -1));
@@ -933,6 +933,6 @@ public class NPCCtrl_2 : MonoBehaviour
         
         // Only moveDir, speed and the time step move the visitor, in world space whatever its
         // rotation. The curMovementPoint computed above never reaches the transform.
-        transform.Translate(moveDir * moveSpeed * curTime, Space.World);
+        transform.Translate(moveDir * moveSpeed * frameTime, Space.World);
     }
 }
