@@ -202,16 +202,16 @@ public class NPCCtrl : MonoBehaviour {
         {
             if (transform.GetComponent<NPCAnim>().NPCMan.gameObject.GetComponent<SpriteRenderer>().color.a == 1)
             {
-                Color aa = transform.GetComponent<NPCAnim>().NPCMan.gameObject.GetComponent<SpriteRenderer>().color;
-                aa.a = 0;
-                transform.GetComponent<NPCAnim>().NPCMan.gameObject.GetComponent<SpriteRenderer>().color = aa;
+                Color color = transform.GetComponent<NPCAnim>().NPCMan.gameObject.GetComponent<SpriteRenderer>().color;
+                color.a = 0;
+                transform.GetComponent<NPCAnim>().NPCMan.gameObject.GetComponent<SpriteRenderer>().color = color;
             }
         }
         else if (transform.GetComponent<NPCAnim>().NPCMan.gameObject.GetComponent<SpriteRenderer>().color.a == 0)
         {
-            Color bb = transform.GetComponent<NPCAnim>().NPCMan.gameObject.GetComponent<SpriteRenderer>().color;
-            bb.a = 1f;
-            transform.GetComponent<NPCAnim>().NPCMan.gameObject.GetComponent<SpriteRenderer>().color = bb;
+            Color color = transform.GetComponent<NPCAnim>().NPCMan.gameObject.GetComponent<SpriteRenderer>().color;
+            color.a = 1f;
+            transform.GetComponent<NPCAnim>().NPCMan.gameObject.GetComponent<SpriteRenderer>().color = color;
         }
 
         // Frame time is scaled by GameSpeed, so every move and timer below runs faster or slower
@@ -250,15 +250,15 @@ public class NPCCtrl : MonoBehaviour {
         gameObject.SetActive(true);
         moveSpeed = Random.Range(1.7f, 2.5f);
 
-        int nAge = Random.Range(0, 10);
-        int nHair = Random.Range(0, 10);
-        int nFace = Random.Range(0, 10);
-        int nBody = Random.Range(0, 10);
-        int nPelvis = Random.Range(0, 10);
+        int nAgeIndex = Random.Range(0, 10);
+        int nHairIndex = Random.Range(0, 10);
+        int nFaceIndex = Random.Range(0, 10);
+        int nBodyIndex = Random.Range(0, 10);
+        int nPelvisIndex = Random.Range(0, 10);
 
         nNpcIndex = index;
         ResetNPCAppear();
-        gameObject.GetComponent<NPCAnim>().SetAppear(nPelvis, Random.Range(0, 2));
+        gameObject.GetComponent<NPCAnim>().SetAppear(nPelvisIndex, Random.Range(0, 2));
         Manager<NPCMgr>.GetInstance().SetNPCDest(index);
         nowFloor = 1;
         npcState = NPCState.NPC_WAITING;
@@ -277,13 +277,13 @@ public class NPCCtrl : MonoBehaviour {
         gameObject.SetActive(true);
         moveSpeed = Random.Range(1.7f, 2.5f);
 
-        int nAge = Random.Range(0, 10);
-        int nHair = Random.Range(0, 10);
-        int nFace = Random.Range(0, 10);
-        int nPelvis = Random.Range(0, 10);
+        int nAgeIndex = Random.Range(0, 10);
+        int nHairIndex = Random.Range(0, 10);
+        int nFaceIndex = Random.Range(0, 10);
+        int nPelvisIndex = Random.Range(0, 10);
 
         nNpcIndex = index;
-        SetNPCAppear(nNpcIndex, 1, nAge, nHair, nFace, 1, nPelvis);
+        SetNPCAppear(nNpcIndex, 1, nAgeIndex, nHairIndex, nFaceIndex, 1, nPelvisIndex);
         // A restarted visitor begins a fresh visit, as StartNPC does: its route is set before it
         // counts as started, since SetNPCDest leaves a started visitor's route alone.
         npcState = NPCState.NPC_WAITING;
@@ -463,7 +463,7 @@ public class NPCCtrl : MonoBehaviour {
                         // They lie 22 indexes apart. For example, entrance 66 and destination 22
                         // give (66 - 22) / 22 = 2, so indexes 44 and 66 are checked. If any of
                         // them is empty, the visitor is sent to the end of the floor instead.
-                        bool isFind = false;
+                        bool bEmpty = false;
                         
                         if (npcMOVState == NPCMoving_State.MOV_LEFT)
                         {
@@ -474,17 +474,17 @@ public class NPCCtrl : MonoBehaviour {
                             if (Entrance.name == "Cube(Clone)")
                                 break;
 
-                            int tmpCount = (Entrance.GetComponent<CubeCtrl>().OnlyIndex - NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex) / 22;
+                            int cubesBetween = (Entrance.GetComponent<CubeCtrl>().OnlyIndex - NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex) / 22;
 
-                            for (int i = 0; i < tmpCount; i++)
+                            for (int i = 0; i < cubesBetween; i++)
                             {
                                 if (Manager<CubeManager>.GetInstance().CubeList[NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex + (i + 1) * 22].GetComponent<CubeData>().bEmpty)
                                 {
-                                    isFind = true;
+                                    bEmpty = true;
                                 }
                             }
 
-                            if (isFind)
+                            if (bEmpty)
                             {
                                 Manager<NPCMgr>.GetInstance().GotoTheEnd(nNpcIndex, nowFloor, Entrance);
                                 npcState = NPCCtrl.NPCState.NPC_PATHFINDING;
@@ -504,16 +504,16 @@ public class NPCCtrl : MonoBehaviour {
 
                             // This mirrors the left case, with the destination index now the
                             // larger one.
-                            int tmpCount = (NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex - Entrance.GetComponent<CubeCtrl>().OnlyIndex) / 22;
+                            int cubesBetween = (NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex - Entrance.GetComponent<CubeCtrl>().OnlyIndex) / 22;
 
-                            for (int i = 0; i < tmpCount; i++)
+                            for (int i = 0; i < cubesBetween; i++)
                             {
                                 if (Manager<CubeManager>.GetInstance().CubeList[NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex - (i + 1) * 22].GetComponent<CubeData>().bEmpty)
                                 {
-                                    isFind = true;
+                                    bEmpty = true;
                                 }
                             }
-                            if (isFind)
+                            if (bEmpty)
                             {
                                 Manager<NPCMgr>.GetInstance().GotoTheEnd(nNpcIndex, nowFloor, Entrance);
                                 npcState = NPCCtrl.NPCState.NPC_PATHFINDING;
@@ -616,8 +616,8 @@ public class NPCCtrl : MonoBehaviour {
                 }
 
                 // The shop decides which animation the visitor plays while inside.
-                int tmpDest = NowDest.transform.gameObject.GetComponent<ShopCtrl>().GetBehav(nNpcIndex);
-                gameObject.GetComponent<NPCAnim>().nAniType = tmpDest;
+                int nAnimType = NowDest.transform.gameObject.GetComponent<ShopCtrl>().GetBehav(nNpcIndex);
+                gameObject.GetComponent<NPCAnim>().nAniType = nAnimType;
 
                 if (NowDest.transform.gameObject.GetComponent<CubeCtrl>().index == 2) // 줄서는 곳
                 {
@@ -791,11 +791,11 @@ public class NPCCtrl : MonoBehaviour {
                         coinCount++;
                         break;
                     }
-                    GameObject tmpGold = GameObject.Instantiate(GetIcon, iconPos, Quaternion.identity);
-                    tmpGold.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
+                    GameObject icon = GameObject.Instantiate(GetIcon, iconPos, Quaternion.identity);
+                    icon.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
                     DeltaTime = 0;
                     coinCount++;
-                    Destroy(tmpGold, 1.5f);
+                    Destroy(icon, 1.5f);
                 }
                 else if (coinCount == 1)
                 {
@@ -807,11 +807,11 @@ public class NPCCtrl : MonoBehaviour {
                     }
                     if (DeltaTime > 0.2f)
                     {
-                        GameObject tmpGold = GameObject.Instantiate(GetIcon, iconPos, Quaternion.identity);
-                        tmpGold.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
+                        GameObject icon = GameObject.Instantiate(GetIcon, iconPos, Quaternion.identity);
+                        icon.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
                         DeltaTime = 0;
                         coinCount++;
-                        Destroy(tmpGold, 1.5f);
+                        Destroy(icon, 1.5f);
                     }
                 }
                 else if (coinCount == 2)
@@ -824,11 +824,11 @@ public class NPCCtrl : MonoBehaviour {
                     }
                     if (DeltaTime > 0.2f)
                     {
-                        GameObject tmpGold = GameObject.Instantiate(GetIcon, iconPos, Quaternion.identity);
-                        tmpGold.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
+                        GameObject icon = GameObject.Instantiate(GetIcon, iconPos, Quaternion.identity);
+                        icon.GetComponent<GetGoldAnim>().SetIconPlay(coinCount);
                         DeltaTime = 0;
                         coinCount++;
-                        Destroy(tmpGold, 1.5f);
+                        Destroy(icon, 1.5f);
                     }
                 }
                 else if (coinCount == 3)
@@ -852,8 +852,8 @@ public class NPCCtrl : MonoBehaviour {
                 break;
 
             case NPCState.NPC_EXIT_MOVING:
-                Vector3 tmpdir3 = targetPoint - transform.position;
-                tmpdir3.Normalize();
+                Vector3 exitDir = targetPoint - transform.position;
+                exitDir.Normalize();
                 // bLeave makes the MOV_LEFT branch finish in NPC_EXIT instead of
                 // NPC_MOVING_COMPLETE.
                 bLeave = true;

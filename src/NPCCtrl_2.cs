@@ -388,9 +388,7 @@ public class NPCCtrl_2 : MonoBehaviour
 				// it start leaving.
 				if (NPCDesire.Count <= DestCount) {
 					if (nowFloor != 1) {
-						GameObject exitElv;
-						exitElv = Manager<NPCMgr>.GetInstance ().GetElevator (nowFloor);
-						Manager<NPCMgr>.GetInstance ().GotoTheEnd (nNpcIndex, nowFloor, exitElv);
+						Manager<NPCMgr>.GetInstance ().GotoTheEnd (nNpcIndex, nowFloor, Manager<NPCMgr>.GetInstance ().GetElevator (nowFloor));
 						npcState = NPCState.NPC_PATHFINDING;
 						DestCount = 0;
 					} else {
@@ -461,9 +459,9 @@ public class NPCCtrl_2 : MonoBehaviour
 						// Cube indices step by 22 per column, so this counts the columns between
 						// the destination and the cube the visitor stands on. An index 44 lower
 						// gives 2 columns, which are then checked for an empty gap.
-						int dfg = (exitCube.GetComponent<CubeCtrl>().OnlyIndex - NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex)/22;
+						int cubesBetween = (exitCube.GetComponent<CubeCtrl>().OnlyIndex - NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex)/22;
 
-						for(int i=0; i<dfg;i++)
+						for(int i=0; i<cubesBetween;i++)
 						{
 							// Any empty cell between here and the destination reroutes the visitor
 							// out through the nearest cube instead of walking across the gap.
@@ -501,9 +499,9 @@ public class NPCCtrl_2 : MonoBehaviour
 
 						// This mirrors the leftward case with the subtraction reversed. A
 						// destination to the right has the larger index.
-						int dfg = (NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex - exitCube.GetComponent<CubeCtrl>().OnlyIndex)/22;
+						int cubesBetween = (NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex - exitCube.GetComponent<CubeCtrl>().OnlyIndex)/22;
 
-						for(int i=0; i<dfg;i++)
+						for(int i=0; i<cubesBetween;i++)
 						{
 							if(Manager<CubeManager>.GetInstance().CubeList[NowDest.transform.gameObject.GetComponent<CubeCtrl>().OnlyIndex-(i+1)*22].GetComponent<CubeData>().bEmpty)
 							{
@@ -826,8 +824,8 @@ public class NPCCtrl_2 : MonoBehaviour
                 npcState = NPCState.NPC_EXIT_MOVING;
                 break;
             case NPCState.NPC_EXIT_MOVING:
-                Vector3 dirt = targetPoint - gameObject.transform.position;
-                dirt.Normalize();
+                Vector3 exitDir = targetPoint - gameObject.transform.position;
+                exitDir.Normalize();
 
 				bLeave = true;
 				npcMOVState = NPCMoving_State.MOV_LEFT;
