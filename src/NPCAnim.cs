@@ -21,13 +21,13 @@ public class NPCAnim : MonoBehaviour
         {
             // A new coroutine starts every frame while bStart is set, and each one runs a single
             // step after 0.1 seconds.
-            StartCoroutine(NPCAnimm());
+            StartCoroutine(Animate());
         }
 
        
     }
 
-    IEnumerator NPCAnimm()
+    IEnumerator Animate()
     {
         yield return new WaitForSeconds(0.1f);
 
