@@ -22,7 +22,7 @@ public class BuffMgr : Manager<BuffMgr> {
         {
             foreach (string dataFile in BuffDataFiles)
             {
-                LoadEventDataFromResource(dataFile, false);
+                LoadBuffDataFromResource(dataFile, false);
             }
         }
         initialised = true;
@@ -51,7 +51,7 @@ public class BuffMgr : Manager<BuffMgr> {
         return false;
     }
 
-    public virtual void LoadEventDataFromResource(string dataFile, bool skipDuplicates)
+    public virtual void LoadBuffDataFromResource(string dataFile, bool skipDuplicates)
     {
 
         if (loader == null)
@@ -81,7 +81,7 @@ public class BuffMgr : Manager<BuffMgr> {
     /// <summary>
     /// Returns null for an unknown id instead of throwing.
     /// </summary>
-    public virtual BuffData GetRankTypeData(int id)
+    public virtual BuffData GetBuffTypeData(int id)
     {
         if (types.ContainsKey(id))
         {

@@ -79,7 +79,7 @@ public class CalamityEventMgr : Manager<CalamityEventMgr>
         }
     }
     //재난 데이타들중 특정 코드의 데이타를 반환
-    public virtual CalamityEventData GetRankTypeData(int id)
+    public virtual CalamityEventData GetEventTypeData(int id)
     {
         // Returns null for an unknown code, so callers must check before use.
         if (this.types.ContainsKey(id))
@@ -208,19 +208,19 @@ public class CalamityEventMgr : Manager<CalamityEventMgr>
                                 // 재난 데이타 안에 debuff 있으면, Link_CubeList[Rndvalue] cube에 버프 추가
                                 if (types[i].DeBuff1 != 0)
                                 {
-                                    BuffData debuff = BuffMgr.GetInstance().GetRankTypeData(types[i].DeBuff1);
+                                    BuffData debuff = BuffMgr.GetInstance().GetBuffTypeData(types[i].DeBuff1);
                                     Link_CubeList[Rndvalue].gameObject.GetComponent<CubeCtrl>().AddBuff(types[i].Effect, debuff.BuffType, debuff.ValueType, debuff.ValueNum, types[i].EventEnergy);
                                     debuffAdded = true;
                                 }
                                 if (types[i].DeBuff2 != 0)
                                 {
-                                    BuffData debuff = BuffMgr.GetInstance().GetRankTypeData(types[i].DeBuff2);
+                                    BuffData debuff = BuffMgr.GetInstance().GetBuffTypeData(types[i].DeBuff2);
                                     Link_CubeList[Rndvalue].gameObject.GetComponent<CubeCtrl>().AddBuff(types[i].Effect, debuff.BuffType, debuff.ValueType, debuff.ValueNum, types[i].EventEnergy);
                                     debuffAdded = true;
                                 }
                                 if (types[i].DeBuff3 != 0)
                                 {
-                                    BuffData debuff = BuffMgr.GetInstance().GetRankTypeData(types[i].DeBuff3);
+                                    BuffData debuff = BuffMgr.GetInstance().GetBuffTypeData(types[i].DeBuff3);
                                     Link_CubeList[Rndvalue].gameObject.GetComponent<CubeCtrl>().AddBuff(types[i].Effect, debuff.BuffType, debuff.ValueType, debuff.ValueNum, types[i].EventEnergy);
                                     debuffAdded = true;
                                 }

@@ -163,7 +163,7 @@ public class NPCMgr : Manager<NPCMgr> {
 
 				// 랜덤으로 숫자를 뽑은다음 코드값을 얻고 거기에 해당하는 건물이 있나 검사하고 있으면 보냄
 				pick = UnityEngine.Random.Range(ARRAYSTART, cubenumber + 1);
-				facilityCode = Manager<UserInfo>.GetInstance().GetCubeDataCountFromIndex(pick);
+				facilityCode = Manager<UserInfo>.GetInstance().GetCubeDataCodeFromPosition(pick);
 
 
 				//lobby 엘레베이터 대기실 계단 목욕탕 원형계단 공조실 청소실 유리병 쓰레기장 보안프라이싱관련실 라운지
@@ -912,7 +912,7 @@ public class NPCMgr : Manager<NPCMgr> {
 	public virtual void CreateAndLoadNPC( NPCData data ) {
 		GameObject npcObj = Instantiate (NPCPrefab);
 		NPCCtrl npc = npcObj.GetComponent<NPCCtrl>();
-		npc.Init( GetBuildingTypeData( data.code ) );
+		npc.Init( GetNPCTypeData( data.code ) );
 		NPCInProgress.Add( npc );
 	}
 											
@@ -945,7 +945,7 @@ public class NPCMgr : Manager<NPCMgr> {
 	/// <summary>
 	/// Returns null, rather than throwing, for a code that was never loaded.
 	/// </summary>
-	public virtual NPCData GetBuildingTypeData(int id) {
+	public virtual NPCData GetNPCTypeData(int id) {
 		if( types.ContainsKey( id ) ) {
 			return types[ id ];
 		}
@@ -953,7 +953,7 @@ public class NPCMgr : Manager<NPCMgr> {
 		return null;
 	}
 
-	public virtual int GetBuildingDataCount() {
+	public virtual int GetNPCDataCount() {
 		return types.Count();
 	}
 

@@ -44,7 +44,7 @@ public class QuestMgr : Manager<QuestMgr>
             foreach (string dataFile in BuffDataFiles)
             {
 
-                LoadEventDataFromResource(dataFile, false);
+                LoadQuestDataFromResource(dataFile, false);
 
             }
         }
@@ -354,7 +354,7 @@ public class QuestMgr : Manager<QuestMgr>
     /// When skipDuplicates is true a repeated Code is skipped and the first entry is kept.
     /// Otherwise Dictionary.Add throws on the duplicate.
     /// </summary>
-    public virtual void LoadEventDataFromResource(string dataFile, bool skipDuplicates)
+    public virtual void LoadQuestDataFromResource(string dataFile, bool skipDuplicates)
     {
 
         if (loader == null)

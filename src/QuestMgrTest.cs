@@ -32,7 +32,7 @@ public class QuestMgrTest : Manager<QuestMgrTest>
             foreach (string dataFile in RankDataFiles)
             {
 
-                LoadExpDataFromResource(dataFile, false);
+                LoadQuestDataFromResource(dataFile, false);
 
             }
         }
@@ -57,7 +57,7 @@ public class QuestMgrTest : Manager<QuestMgrTest>
     /// When skipDuplicates is true a repeated Code is skipped and the first entry is kept.
     /// Otherwise the Dictionary.Add error is rethrown.
     /// </summary>
-    public virtual void LoadExpDataFromResource(string dataFile, bool skipDuplicates)
+    public virtual void LoadQuestDataFromResource(string dataFile, bool skipDuplicates)
     {
 
         if (loader == null)
@@ -99,7 +99,7 @@ public class QuestMgrTest : Manager<QuestMgrTest>
     /// <summary>
     /// Returns null for an unknown id, so callers must check before using the result.
     /// </summary>
-    public virtual QuestData GetRankTypeData(int id)
+    public virtual QuestData GetQuestData(int id)
     {
 
         if (types.ContainsKey(id))
@@ -115,7 +115,7 @@ public class QuestMgrTest : Manager<QuestMgrTest>
 
 
 
-    public virtual int GetRankDataCount()
+    public virtual int GetCount()
     {
 
         return types.Count();

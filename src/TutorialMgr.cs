@@ -289,7 +289,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 		{
 			foreach(var dataFile in TutoFiles)
 			{
-				LoadStringDataFromResource(dataFile, false);
+				LoadTutorialDataFromResource(dataFile, false);
 			}
 		}
 		initialised = true;
@@ -316,7 +316,7 @@ public class TutorialMgr : Manager<TutorialMgr> {
 	/// Dictionary.Add throws on a repeated code. With skipDuplicates set, the first row loaded for
 	/// a code wins. The loader is created once and reused for every file.
 	/// </summary>
-	public virtual void LoadStringDataFromResource(string dataFile, bool skipDuplicates)
+	public virtual void LoadTutorialDataFromResource(string dataFile, bool skipDuplicates)
 	{
 		if(loader == null) loader = new Loader<TutorialData>();
 		List<TutorialData> dataSet = loader.Load(dataFile);

@@ -528,10 +528,10 @@ public class UserInfo : Manager<UserInfo> {
 	}
 
 	/// <summary>
-	/// Despite the name, returns the type of the building at a 1-based position in the list, or 0
+	/// Returns the type of the building at a 1-based position in the list, or 0
 	/// when the position is out of range.
 	/// </summary>
-	public int GetCubeDataCountFromIndex(int position)
+	public int GetCubeDataCodeFromPosition(int position)
 	{
 		int check = 1;
 		foreach(GameObject temp in LinkedObj)

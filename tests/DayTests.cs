@@ -125,7 +125,7 @@ public class DayTests : GameTest
         Assert.NotEmpty(burning);
         Assert.Equal(burning.Count, GameObject.FindGameObjectsWithTag("FIRE").Length);
         Assert.All(burning, c => Assert.True(c.type == 1 || c.type == 2));
-        int cut = Manager<BuffMgr>.GetInstance().GetRankTypeData(1).ValueNum;
+        int cut = Manager<BuffMgr>.GetInstance().GetBuffTypeData(1).ValueNum;
         Assert.All(burning, c => Assert.Equal(c.CostNum - c.CostNum * cut / 100, c.CostNumNow));
         Assert.Contains("Textmsg: " + Text(3503), Screen());
 
